@@ -1,0 +1,104 @@
+using System.Text;
+using System.Runtime.InteropServices;
+
+namespace GalsaDex.Framework.IO
+{
+	/// <summary>
+	/// Provides mechanism to access all physical and logical volumes on the system,
+	/// can be used to send a filename to open dialogs or to access lettered drives.
+	/// </summary>
+	public abstract class VolumeUtils
+	{
+		/// <summary>
+		/// List all the Volumes including the type of volume.
+		/// </summary>
+		/// <returns>List of all volumes on the system</returns>
+		public static Volume[ ] GetVolumeList()
+		{
+			System.Collections.ArrayList list =  new System.Collections.ArrayList();
+
+			string[ ] drives = System.IO.Directory.GetLogicalDrives();	
+			foreach ( string drive in drives )
+			{
+				// GetLogicalDrives returns root paths such as C:\, so the first character is the
+				// drive letter.
+				char letter = drive[0];			
+				Volume volume = GetVolume( letter );
+				list.Add( volume );
+			}
+			return ( Volume[ ] ) list.ToArray( typeof ( Volume ) );
+		}	
+
+		/// <summary>
+		/// Get a specific volume by letter
+		/// </summary>
+		/// <param name="letter">letter of the volume</param>
+		/// <returns></returns>
+		public static Volume GetVolume( char letter )
+		{
+			uint serialNumber = 0;
+			uint maxCompLength = 0;
+			StringBuilder volLabel = new StringBuilder(256);   // Label
+			uint volFlags = 0;
+			StringBuilder fSysName = new StringBuilder(256);  // File System Name
+			
+			// Appending a colon and a backslash turns the letter into a root path; for example, D
+			// becomes D:\.
+			string drive = letter + ":\\";
+			// The buffer capacities are passed as the sizes, so at most 256 characters are written
+			// to each. If nothing is written, the label is empty.
+			long ret = GetVolumeInformation(
+				drive,  volLabel, (uint) volLabel.Capacity, 
+				ref serialNumber, ref maxCompLength, 
+				ref volFlags, fSysName, (uint) fSysName.Capacity);
+			
+			return new Volume( letter, volLabel.ToString(), GetVolumeType ( letter ) );
+		}
+
+		/// <summary>
+		/// Get the type of the volume.
+		/// </summary>
+		/// <param name="letter">letter of the volume</param>
+		/// <returns></returns>
+		private static VolumeType GetVolumeType( char letter )
+		{
+			string drive = letter + ":\\";
+
+			// The mask keeps the low three bits. The Win32 drive type codes are 2 for removable, 3
+			// for fixed, 4 for remote, 5 for CD-ROM and 6 for RAM disk; 0 and 1 fall through to
+			// FixedLocal. GetDriveType is called again for each test.
+			if ( ( GetDriveType( drive ) & 7) == 5 )
+				return VolumeType.CD;
+			
+			if ( ( GetDriveType( drive ) & 7) == 3 )
+				return VolumeType.FixedLocal;
+			
+			if ( ( GetDriveType( drive ) & 7) == 2 )
+				return VolumeType.Removable;
+			
+			if ( ( GetDriveType( drive ) & 7) == 4 )
+				return VolumeType.Network;
+			
+			if ( ( GetDriveType( drive ) & 7) == 6 )
+				return VolumeType.RAMDisk;
+			
+			//assume it's the norm
+			return VolumeType.FixedLocal;
+		}
+
+		[DllImport("kernel32.dll")]
+		public static extern long GetDriveType(string driveLetter);
+
+		[DllImport("kernel32.dll")]
+		static extern long GetVolumeInformation(
+			string PathName,
+			StringBuilder VolumeNameBuffer,
+			uint VolumeNameSize,
+			ref uint VolumeSerialNumber,
+			ref uint MaximumComponentLength,
+			ref uint FileSystemFlags,
+			StringBuilder FileSystemNameBuffer,
+			uint FileSystemNameSize
+			);
+	}
+}

@@ -1,0 +1,11 @@
+namespace GalsaDex.Framework.Interfaces.WorkFlowManagement
+{
+    /// <summary>
+    /// Event data for a step moving into a lifecycle phase.
+    /// </summary>
+    public interface IWorkFlowItemChangedEventArgs
+    {
+        IWorkFlowItem Item { get; }
+        WalkThroughMode Mode { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace GalsaDex.Framework.WorkFlowManagement.Enums
+{
+    /// <summary>
+    /// A plain two-way analyzer answer.
+    /// </summary>
+    public enum AnalyzerYesNo
+    {
+        Yes,
+        No
+    }
+}
