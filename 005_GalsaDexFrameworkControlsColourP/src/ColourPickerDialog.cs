@@ -58,13 +58,9 @@ namespace GalsaDex.Framework.Controls.ColourPicker
                 _trialMode.Visible = true;
             }
 
-            // The cursor resource is read twice: once here and again each time desktop picking
-            // starts.
+            // The cursor resource is read once here; desktop picking uses the same cursor.
             _eyeDropperStream = Assembly.GetExecutingAssembly().GetManifestResourceStream("GalsaDex.Framework.Controls.ColourPicker.Cursors.dropper.cur");
             _eyeDropperCursor = new Cursor(_eyeDropperStream);
-            // Creating a Cursor leaves the stream read to its end, so rewind it for the next
-            // Cursor built from it.
-            _eyeDropperStream.Position = 0;
 
             // This runs while _mode still holds its default, which is harmless because
             // UpdateControls does not read _mode. UpdateVisibleControls does read it, so _mode
@@ -460,8 +456,7 @@ namespace GalsaDex.Framework.Controls.ColourPicker
             Size area = new Size(11, 11);
 
             // Get the cursor position
-            Point location = new Point();
-            ScreenCursor.GetCursorPos(ref location);
+            Point location = Cursor.Position;
 
             // Set the top left
             location.X = location.X - (area.Width / 2);
@@ -644,16 +639,13 @@ namespace GalsaDex.Framework.Controls.ColourPicker
             if (_pickDesktopColour.Checked)
             {
                 _desktopColourPickerTimer.Enabled = true;
-                // A fresh Cursor is built from the stream for each pick session, and the stream is
-                // rewound after each read.
-                _screenCursor.SetCursor(new Cursor(_eyeDropperStream));
-                _eyeDropperStream.Position = 0;
+                _screenCursor.SetCursor(_eyeDropperCursor);
             }
             else
             {
                 _desktopColourPickerTimer.Enabled = false;
-                // The system-wide cursor set for picking must be put back here, or it stays
-                // changed after picking ends.
+                // The cursor set for picking must be put back here, or it stays changed after
+                // picking ends.
                 _screenCursor.ResetCursor();
             }
         }

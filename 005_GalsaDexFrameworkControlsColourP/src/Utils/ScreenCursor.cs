@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace GalsaDex.Framework.Controls.ColourPicker.Utils
 {
     /// <summary>
-    /// Replaces the system-wide normal arrow, so the picking cursor also shows over other windows
-    /// until ResetCursor puts an arrow back.
+    /// Replaces the application's cursor with the picking cursor until ResetCursor puts an arrow
+    /// back.
     /// </summary>
     internal class ScreenCursor
     {
@@ -55,14 +55,12 @@ namespace GalsaDex.Framework.Controls.ColourPicker.Utils
             if (_cursorSet)
                 ResetCursor();
 
-            // A copy of the arrow is saved because SetSystemCursor takes ownership of the handle
-            // it receives and destroys it later.
             _oldCursor = Cursors.Arrow.CopyHandle();
             _newCursor = cursor.Handle;
 
-            // A zero handle leaves the system cursor unchanged, yet _cursorSet is still set.
+            // A zero handle leaves the cursor unchanged, yet _cursorSet is still set.
             if (!_newCursor.Equals(IntPtr.Zero))
-                SetSystemCursor(_newCursor, OCR_NORMAL);
+                Cursor.Current = cursor;
 
             _cursorSet = true;
         }
@@ -73,7 +71,7 @@ namespace GalsaDex.Framework.Controls.ColourPicker.Utils
         public void ResetCursor()
         {
             if (!_oldCursor.Equals(IntPtr.Zero))
-                SetSystemCursor(_oldCursor, OCR_NORMAL);
+                Cursor.Current = Cursors.Arrow;
         }
         #endregion
     }
