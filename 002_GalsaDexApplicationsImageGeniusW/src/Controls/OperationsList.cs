@@ -181,7 +181,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
         private static string MakeTrialText(IExternalOperation externalOperation)
         {
             string trialMsg = "";
-            if (externalOperation.PluginState == PluginState.Trial)
+            if (externalOperation.PluginState == PluginState.InTrialMode)
             {
                 trialMsg = " (Trial";
                 if (externalOperation.TrialDaysRemaining > -1)
@@ -553,7 +553,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
                     // The handler is attached to this new instance, so the node label is refreshed
                     // only when this instance raises the event, typically from its unlock UI.
                     extOp.PluginStateChanged += new EventHandler(externalOperation_PluginStateChanged);
-                    if (extOp.HasUnlockUI && (extOp.PluginState == PluginState.Trial || extOp.PluginState == PluginState.TrialExpired))
+                    if (extOp.HasUnlockUI && (extOp.PluginState == PluginState.InTrialMode || extOp.PluginState == PluginState.TrialExpired))
                     {
                         extOp.ShowUnlockUI();
                     }
@@ -599,7 +599,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
                 if (ReflectionUtils.ImplementsInterface(operation, typeof(IExternalOperation)))
                 {
                     IExternalOperation extOp = (IExternalOperation)operation;
-                    if (extOp.PluginState == PluginState.Trial || extOp.PluginState == PluginState.TrialExpired)
+                    if (extOp.PluginState == PluginState.InTrialMode || extOp.PluginState == PluginState.TrialExpired)
                     {
                         e.Cancel = false;
                         _unlockTrial.Enabled = false;
@@ -627,7 +627,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
                 if (ReflectionUtils.ImplementsInterface(operation, typeof(IExternalOperation)))
                 {
                     IExternalOperation extOp = (IExternalOperation)operation;
-                    if (extOp.HasBuyNowUI && (extOp.PluginState == PluginState.Trial || extOp.PluginState == PluginState.TrialExpired))
+                    if (extOp.HasBuyNowUI && (extOp.PluginState == PluginState.InTrialMode || extOp.PluginState == PluginState.TrialExpired))
                     {
                         extOp.ShowBuyNowUI();
                     }

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.IO.Analyzers;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
-using GalsaDex.Framework.WorkFlowManagement.Attributes;
 using GalsaDex.Framework.WorkFlowManagement.Enums;
 
 namespace GalsaDex.Framework.WorkFlowManagement

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using GalsaDex.Framework.Interfaces.Common;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
-using GalsaDex.Framework.WorkFlowManagement.Types;
 
 using GalsaDex.Framework.Common;
 using GalsaDex.Framework.Common.Types;

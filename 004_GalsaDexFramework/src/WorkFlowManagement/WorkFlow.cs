@@ -4,7 +4,6 @@ using System.Xml;
 using System.Text;
 
 using GalsaDex.Framework.WorkFlowManagement.Events;
-using GalsaDex.Framework.Common.Xml;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement.Delegates;
 

@@ -319,6 +319,11 @@ namespace GalsaDex.Framework.Common.PropertyInfo
             }
         }
 
+        public PropertyInfoAttribute(string displayName, string description, string category)
+            : this(displayName, description, category, null)
+        {
+        }
+
         public PropertyInfoAttribute(string displayName, string description, string category, Type typeConverter)
         {
             _displayName = displayName;

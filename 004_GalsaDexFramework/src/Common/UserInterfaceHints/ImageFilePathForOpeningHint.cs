@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using GalsaDex.Commonality;
 
 namespace GalsaDex.Framework.Common.UserInterfaceHints
 {

@@ -5,14 +5,12 @@ using System.IO;
 using System.ComponentModel;
 
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 using GalsaDex.Framework.Interfaces.IO;
 using GalsaDex.Framework.Interfaces.Common;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
-using GalsaDex.Framework.Common.Data;
 using GalsaDex.Framework.Common.PropertyInfo;
-using GalsaDex.Framework.Common.WorkFlowManagement;
 using GalsaDex.Framework.Common.UserInterfaceHints;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
@@ -26,7 +24,7 @@ namespace GalsaDex.Framework.IO.Processors
     /// archive beside it and then replacing it.
     /// </summary>
     [Serializable]
-    public class AddToZipFile : ProcessorWithPrePostSupport
+    public class AddToZipFile : ProcessorWithPrePostSupport, IWorkFlowProcessor
     {
         private string _zipFilePath = "";
         private string _fileToAddPath = "";

@@ -9,7 +9,6 @@ using GalsaDex.Framework.WorkFlowManagement.Exceptions;
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.Common.UserInterfaceHints;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
-using GalsaDex.Framework.Common.Constants;
 
 namespace GalsaDex.Framework.IO.Processors
 {

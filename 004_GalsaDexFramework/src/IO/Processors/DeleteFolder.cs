@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.Common.UserInterfaceHints;
-using GalsaDex.Framework.Interfaces.Common.PropertyInfo;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;

@@ -6,14 +6,9 @@ using System.Data.Odbc;
 
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.Common.UserInterfaceHints;
-using GalsaDex.Framework.Imaging;
-using GalsaDex.Framework.Imaging.CommonData;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
-using GalsaDex.Framework.WorkFlowManagement.Exceptions.Handlers;
-using GalsaDex.Framework.Logging;
-using GalsaDex.Framework.Imaging.Comparers;
 using GalsaDex.Framework.Common;
 
 namespace GalsaDex.Framework.IO.Processors

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.ComponentModel;
-using CP = GalsaDex.Framework.Common.PropertyInfo.PropertyInfo;
+using CP = GalsaDex.Framework.Common.PropertyInfo.PropertyInfoAttribute;
 using GalsaDex.Framework.Common.Globalization;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement;

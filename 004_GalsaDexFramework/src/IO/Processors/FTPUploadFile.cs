@@ -227,7 +227,7 @@ namespace GalsaDex.Framework.IO.Processors
 				client.Connect(remoteServer, _port, userName, password, _mode, FtpTransferMode.Binary);
 				// The handler is attached before UploadFile so that upload progress is forwarded
 				// to the workflow.
-				client.FileUploadPercentProcessedChanged += new Delegates.PercentProcessedChangedHandler(ftp_PercentProcessedChanged);
+				client.FileUploadPercentProcessedChanged += new Interfaces.Common.Delegates.PercentProcessedChangedHandler(ftp_PercentProcessedChanged);
 				MessageChanged("Changing the remote folder...");
 
 				#region "- Changing to remote directory -"

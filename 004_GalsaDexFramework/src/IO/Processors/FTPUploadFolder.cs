@@ -11,7 +11,7 @@ using System.IO;
 namespace GalsaDex.Framework.IO.Processors
 {
     [Serializable]
-    public class FTPUploadFolder : ProcessorWithPrePostSupport, IFtpFolderConnector
+    public class FTPUploadFolder : ProcessorWithPrePostSupport, IWorkFlowProcessor, IFtpFolderConnector
     {
 
         /// <summary>

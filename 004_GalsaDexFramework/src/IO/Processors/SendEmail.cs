@@ -16,7 +16,7 @@ using System.Net;
 namespace GalsaDex.Framework.IO.Processors
 {
     [Serializable]
-    public class SendEmail : ProcessorWithPrePostSupport
+    public class SendEmail : ProcessorWithPrePostSupport, IWorkFlowProcessor
     {
         #region "Fields"
         private string _smtpServer = "";

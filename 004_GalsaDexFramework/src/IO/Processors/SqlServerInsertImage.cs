@@ -3,13 +3,10 @@ using System.Data;
 using System.IO;
 using System.Data.SqlClient;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
-using GalsaDex.Framework.Common.LocalisedDialogs;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
-using GalsaDex.Framework.Common.ResourceManagement;
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.Common.UserInterfaceHints;
-using GalsaDex.Framework.Interfaces.UserInformation;
 
 namespace GalsaDex.Framework.IO.Processors
 {

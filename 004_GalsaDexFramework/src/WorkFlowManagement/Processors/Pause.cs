@@ -4,7 +4,6 @@ using System.Threading;
 using System.Windows.Forms;
 
 using GalsaDex.Framework.Common.Types;
-using GalsaDex.Framework.Imaging.Processors;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
 

@@ -4,11 +4,8 @@ using System;
 using System.ComponentModel;
 
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
-using GalsaDex.Framework.Common.WorkFlowManagement;
-using GalsaDex.Framework.Common.CodeDom;
 using GalsaDex.Framework.WorkFlowManagement.Processors;
 using GalsaDex.Framework.Common.PropertyInfo;
-using GalsaDex.Framework.Interfaces.WorkFlowManagement.Exceptions;
 using GalsaDex.Framework.Common.Scripting;
 using GalsaDex.Framework.WorkFlowManagement;
 
@@ -21,7 +18,7 @@ namespace GalsaDex.Framework.WorkFlowManagement.Processors
     /// creating the variable if needed.
     /// </summary>
     [Serializable]
-    public class SetVariable : WorkFlowProcessor
+    public class SetVariable : WorkFlowProcessor, IWorkFlowProcessor
     {
         private string _variableName = "";
         private string _expression = "";

@@ -1,0 +1,7 @@
+namespace GalsaDex.Framework.Interfaces.Controls.Delegates
+{
+    /// <summary>
+    /// Handler for an event that carries a flowchart line.
+    /// </summary>
+    public delegate void FlowChartLineEventHandler(object sender, IFlowChartLineEventArgs e);
+}
