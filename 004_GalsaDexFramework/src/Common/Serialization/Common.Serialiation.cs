@@ -44,7 +44,7 @@ namespace GalsaDex.Framework.Common.Serialization
             string result = "";
             TypeConverter tc = TypeDescriptor.GetConverter(font);
             // Like the colour, the font text depends on the current culture.
-            result = (tc.ConvertTo(font, result.GetType())).ToString();
+            result = (tc.ConvertTo(null, System.Globalization.CultureInfo.CurrentCulture, font, result.GetType())).ToString();
             return result;
         }
         public static Font DeserializeFont(string font)
