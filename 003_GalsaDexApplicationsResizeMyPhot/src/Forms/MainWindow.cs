@@ -721,7 +721,7 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
         {
             // Kept in a field so the Stop button can reach it from the UI thread. It is set back
             // to null in finally, after which Stop does nothing.
-            _currentRunner = new ImageProcessingWorkFlowRunner(workflow, ImageProcessingErrorMode.ContinueWithNextImage, _runningMode);
+            _currentRunner = new ImageProcessingWorkFlowRunner(workflow, ImageProcessingErrorMode.ContinueProcessing, _runningMode);
             _currentRunner.StartedProcessingImageFile += new GalsaDex.Framework.Interfaces.Imaging.ImageProcessing.Delegates.ImageFileEventHandler(runner_StartedProcessingImageFile);
             _currentRunner.FinishedProcessingImageFile += new GalsaDex.Framework.Interfaces.Imaging.ImageProcessing.Delegates.ImageFileEventHandler(_currentRunner_FinishedProcessingImageFile);
             _currentRunner.ProcessingImageFileFailed += new GalsaDex.Framework.Interfaces.Imaging.ImageProcessing.Delegates.ImageFileEventHandler(runner_ProcessingImageFileFailed);
@@ -751,7 +751,7 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
         /// <param name="workflow"></param>
         private void ThreadPreviewWorkflow(IImageProcessingWorkFlow workflow)
         {
-            ImageProcessingWorkFlowRunner runner = new ImageProcessingWorkFlowRunner(workflow, ImageProcessingErrorMode.ContinueWithNextImage, _runningMode);
+            ImageProcessingWorkFlowRunner runner = new ImageProcessingWorkFlowRunner(workflow, ImageProcessingErrorMode.ContinueProcessing, _runningMode);
             runner.ProcessingImageFileFailed += new GalsaDex.Framework.Interfaces.Imaging.ImageProcessing.Delegates.ImageFileEventHandler(previewRunner_ProcessingImageFileFailed);
             try
             {

@@ -1,4 +1,3 @@
-using GalsaDex.Framework.Common.Exceptions;
 
 namespace GalsaDex.Framework.Imaging
 {

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 
@@ -18,6 +19,8 @@ namespace GalsaDex.Framework.Imaging {
 		// Pointers to the first byte of the image data.
 		private unsafe byte *_readBase = null;
 		private unsafe byte *_writeBase = null;
+		// The pixel handed out for reads outside the image in ReturnBackground mode.
+		private unsafe PixelDataARGB *_outsidePixel = null;
 
 		#endregion
 
@@ -168,6 +171,28 @@ namespace GalsaDex.Framework.Imaging {
 		} //LockBitmap
 
 		/// <summary>
+		/// Four bytes per pixel, as WritePixelAtARGB. Outside the image, ReturnNearestPixel clamps
+		/// to the nearest edge pixel and ReturnBackground gives a pixel holding Background.
+		/// </summary>
+		public unsafe PixelDataARGB *ReadPixelAtARGB(int x, int y) {
+			if (x < 0 || y < 0 || x > _readImageWidth - 1 || y > _readImageHeight - 1) {
+				if (_outsideBoundsReadMode == OutsideBoundsReadMode.ReturnBackground) {
+					if (_outsidePixel == null) {
+						_outsidePixel = (PixelDataARGB *) System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(PixelDataARGB));
+					} //if
+					_outsidePixel->Alpha = _background.A;
+					_outsidePixel->Red = _background.R;
+					_outsidePixel->Green = _background.G;
+					_outsidePixel->Blue = _background.B;
+					return _outsidePixel;
+				} //if
+				x = Math.Max(0, Math.Min(x, _readImageWidth - 1));
+				y = Math.Max(0, Math.Min(y, _readImageHeight - 1));
+			} //if
+			return (PixelDataARGB *) (_readBase + y * _readStride + x * 4);
+		} //ReadPixelAtARGB
+
+		/// <summary>
 		/// Coordinates outside the image are clamped to the nearest edge pixel, so (-5, 3) reads
 		/// (0, 3). One byte per pixel: the address is base + y * stride + x.
 		/// </summary>
@@ -252,6 +277,11 @@ namespace GalsaDex.Framework.Imaging {
 			_readBitmapData = null;
 			_readBase = null;
 			_readBitmap = null;
+
+			if (_outsidePixel != null) {
+				System.Runtime.InteropServices.Marshal.FreeHGlobal((System.IntPtr) _outsidePixel);
+				_outsidePixel = null;
+			} //if
 		} //UnlockBitmap
 	} //FastBitmap
 } //GalsaDex.Framework.Imaging

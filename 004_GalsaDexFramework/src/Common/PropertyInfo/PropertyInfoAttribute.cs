@@ -324,6 +324,38 @@ namespace GalsaDex.Framework.Common.PropertyInfo
         {
         }
 
+        // The overloads below take no converter; each passes null for it to the overload above
+        // that has one.
+        public PropertyInfoAttribute(string displayName, string description, string category, int ordinal)
+            : this(displayName, description, category, null, ordinal)
+        {
+        }
+
+        public PropertyInfoAttribute(string displayName, string description, string category, int ordinal, double numericMin, double numericMax, double numericInterval, string postLabel)
+            : this(displayName, description, category, null, ordinal, numericMin, numericMax, numericInterval, postLabel)
+        {
+        }
+
+        public PropertyInfoAttribute(Type callingType, string displayName, string description, string category, int ordinal)
+            : this(callingType, displayName, description, category, null, ordinal)
+        {
+        }
+
+        public PropertyInfoAttribute(Type callingType, string displayName, string description, string category, int ordinal, bool password, bool multiline)
+            : this(callingType, displayName, description, category, null, ordinal, password, multiline)
+        {
+        }
+
+        public PropertyInfoAttribute(Type callingType, string displayName, string description, string category, int ordinal, double numericMin, double numericMax, double numericInterval)
+            : this(callingType, displayName, description, category, null, ordinal, numericMin, numericMax, numericInterval)
+        {
+        }
+
+        public PropertyInfoAttribute(Type callingType, string displayName, string description, string category, int ordinal, double numericMin, double numericMax, double numericInterval, string postLabel)
+            : this(callingType, displayName, description, category, null, ordinal, numericMin, numericMax, numericInterval, postLabel)
+        {
+        }
+
         public PropertyInfoAttribute(string displayName, string description, string category, Type typeConverter)
         {
             _displayName = displayName;

@@ -9,7 +9,6 @@ using GalsaDex.Framework.Interfaces.Imaging;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.Imaging.Exif;
 using GalsaDex.Framework.Imaging.Converters;
-using GalsaDex.Framework.Exceptions;
 using GalsaDex.Framework.WorkFlowManagement.Enums;
 using GalsaDex.Framework.WorkFlowManagement.Converters;
 using GalsaDex.Framework.Common.PropertyInfo;

@@ -6,7 +6,6 @@ using System.ComponentModel;
 
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Enums;
-using GalsaDex.Framework.WorkFlowManagement.Attributes;
 using GalsaDex.Framework.WorkFlowManagement.Converters;
 
 using GalsaDex.Framework.Common.PropertyInfo;

@@ -15,7 +15,7 @@ namespace GalsaDex.Framework.Imaging.Analyzers
 	/// An image analyzer that checks the format of an image based on its original file extension.
 	/// </summary>
 	[Serializable]
-	public class AnalyzeFormat : ImageAnalyzer
+	public class AnalyzeFormat : ImageAnalyzer, Interfaces.Imaging.IImageAnalyzer
 	{
 		#region Private Variables
 		/// <summary>

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
-using GalsaDex.Commonality;
 using GalsaDex.Framework.Common;
 
 namespace GalsaDex.Framework.Imaging.Analyzers

@@ -2,8 +2,6 @@ using System;
 using System.Xml;
 using System.Reflection;
 using System.Collections.Generic;
-using GalsaDex.Framework.Common.Exceptions;
-using GalsaDex.Framework.Common.IO;
 using GalsaDex.Framework.Common.Reflection;
 
 namespace GalsaDex.Framework.Imaging.Exif

@@ -137,8 +137,8 @@ namespace GalsaDex.Framework.Imaging.IO
             }
 
             // ProcessOutput resolves this relative path against the executing assembly's folder,
-            // so dcraw.exe must sit in a DCRaw subfolder there.
-            string path = @"DCRaw\dcraw.exe";
+            // so dcraw.exe sits in a DCRaw subfolder there, or else dcraw is on the PATH.
+            string path = Path.Combine("DCRaw", "dcraw.exe");
             string options = "-a -q 3 -n 3 -c -T";      // Auto-white balance using preset quality and wavelet coefficient values.
 
             // Open a temporary stream with the right options
@@ -179,10 +179,10 @@ namespace GalsaDex.Framework.Imaging.IO
             if ((fileType != FIF.FIF_UNKNOWN) && FreeImage.FIFSupportsReading(fileType))
             {
                 // Load the file
-                uint bitmapPtr = FreeImage.Load(fileType, filePath, 0);
+                IntPtr bitmapPtr = FreeImage.Load(fileType, filePath, 0);
                 
-                // Load returns 0 when decoding fails.
-                if (bitmapPtr != 0)
+                // Load returns IntPtr.Zero when decoding fails.
+                if (bitmapPtr != IntPtr.Zero)
                 {
                     Guid tempGuid = Guid.NewGuid();
                     string resultFilePath = Path.Combine(_tempFolder.FullPath, tempGuid.ToString() + ".tif");
@@ -269,7 +269,10 @@ namespace GalsaDex.Framework.Imaging.IO
                 {
                     // Relative paths are taken from the assembly's folder, not the current working
                     // directory.
-                    startInfo.FileName = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + "\\" + path;
+                    startInfo.FileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), path);
+                    // Without a copy beside the program, the one on the PATH runs (dcraw).
+                    if (!File.Exists(startInfo.FileName))
+                        startInfo.FileName = Path.GetFileNameWithoutExtension(path);
                 }
                 
                 startInfo.Arguments = arguments;

@@ -256,8 +256,8 @@ namespace GalsaDex.Framework.Imaging.IO
 			}
 			if (fileType != FIF.FIF_UNKNOWN && FreeImage.FIFSupportsReading(fileType))
 			{
-				uint num = FreeImage.Load(fileType, openPath, 0);
-				if (num != 0u)
+				IntPtr num = FreeImage.Load(fileType, openPath, 0);
+				if (num != IntPtr.Zero)
 				{
 					FreeImage.Save(saveFormat, num, saveAsPath, savingFlags);
 					// The FreeImage handle is unmanaged and must be unloaded after saving.

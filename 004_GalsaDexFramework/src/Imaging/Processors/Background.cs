@@ -13,7 +13,6 @@ using GalsaDex.Framework.Interfaces.Imaging;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
-using GalsaDex.Framework.WorkFlowManagement.Exceptions.Handlers;
 
 namespace GalsaDex.Framework.Imaging.Processors
 {

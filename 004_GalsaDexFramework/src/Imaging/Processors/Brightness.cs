@@ -1,11 +1,8 @@
 using System;
 using System.Drawing;
 using GalsaDex.Framework.Common;
-using GalsaDex.Framework.Common.GdiUtility;
 using GalsaDex.Framework.Common.PropertyInfo;
-using GalsaDex.Framework.Exceptions;
 using GalsaDex.Framework.Imaging.Exif;
-using GalsaDex.Framework.Imaging.Utilities;
 using GalsaDex.Framework.Interfaces.Imaging;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
 

@@ -2,15 +2,12 @@ using System;
 using System.Drawing;
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.Common.Types;
-using GalsaDex.Framework.Imaging.Configuration.PropertyDependencies;
 using GalsaDex.Framework.Imaging.Converters;
 using GalsaDex.Framework.Imaging.Exif;
-using GalsaDex.Framework.Imaging.Helpers;
 using GalsaDex.Framework.Imaging.PropertyDependencies;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
 using GalsaDex.Framework.Interfaces.Imaging;
 using GalsaDex.Framework.WorkFlowManagement;
-using GalsaDex.Framework.Localisation;
 
 namespace GalsaDex.Framework.Imaging.Processors
 {    

@@ -1,8 +1,8 @@
 using GalsaDex.Framework.Common.Converters;
+using BooleanConverter = GalsaDex.Framework.Common.Converters.BooleanConverter;
 using GalsaDex.Framework.Common.Types;
 using GalsaDex.Framework.Common.UserInterfaceHints;
 using GalsaDex.Framework.Common.PropertyInfo;
-using GalsaDex.Framework.Configuration;
 using GalsaDex.Framework.Imaging.Converters;
 using GalsaDex.Framework.Imaging.Exif;
 using GalsaDex.Framework.Imaging.IO;

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
 
-using GalsaDex.Framework.Common.Constants;
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.Common.UserInterfaceHints;
 using GalsaDex.Framework.Imaging.Exif;
@@ -18,7 +17,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 	/// </summary>
 	/// @stereotype operation
 	[Serializable]
-	public class OilPainting : ImageProcessor
+	public class OilPainting : ImageProcessor, IImageProcessor
 	{
 		#region Member Variables
 		/// <summary>

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using GalsaDex.Framework.Common;
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.Common.UserInterfaceHints;
-using GalsaDex.Framework.Common.ExtensionMethods;
-using GalsaDex.Framework.Common.StringFormatter;
 using GalsaDex.Framework.Common.Types;
 using GalsaDex.Framework.Imaging;
 using GalsaDex.Framework.Interfaces.Imaging;

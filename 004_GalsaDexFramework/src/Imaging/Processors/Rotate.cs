@@ -9,7 +9,6 @@ using GalsaDex.Framework.Imaging.Exif;
 using GalsaDex.Framework.Interfaces.Imaging;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
-using GalsaDex.Framework.WorkFlowManagement.ProgressManagement;
 using GalsaDex.Framework.Common.Globalization;
 
 namespace GalsaDex.Framework.Imaging.Processors

@@ -15,7 +15,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 	/// </summary>
 	/// @stereotype operation
 	[Serializable]
-	public class SetEXIFProperty : ImageProcessor
+	public class SetEXIFProperty : ImageProcessor, IImageProcessor
 	{
 		#region Member Variables
 		private SetEXIFPropertyTag _tag = SetEXIFPropertyTag.Title;

@@ -8,7 +8,6 @@ using GalsaDex.Framework.Common.Globalization;
 using GalsaDex.Framework.Interfaces.Imaging;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
-using GalsaDex.Framework.Common.Logging;
 
 namespace GalsaDex.Framework.Imaging.Processors
 {

@@ -9,17 +9,13 @@ using System.Windows.Forms;
 
 using GalsaDex.Framework.Common;
 using GalsaDex.Framework.Common.PropertyInfo;
-using GalsaDex.Framework.Compression;
 using GalsaDex.Framework.Common.Converters;
+using BooleanConverter = GalsaDex.Framework.Common.Converters.BooleanConverter;
 using GalsaDex.Framework.Common.Types;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.Interfaces.Imaging;
-using GalsaDex.Framework.Imaging.Providers;
-using GalsaDex.Framework.Imaging.Providers.Compression;
-using GalsaDex.Framework.Imaging.Providers.Metadata;
 using GalsaDex.Framework.Imaging.PropertyDependencies;
 using GalsaDex.Framework.Imaging.Converters;
-using GalsaDex.Framework.Imaging.Masks;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
 

@@ -10,7 +10,7 @@ using GalsaDex.Framework.WorkFlowManagement.Exceptions;
 namespace GalsaDex.Framework.Imaging.Processors
 {
     [Serializable]
-	public class Wave : ImageProcessor
+	public class Wave : ImageProcessor, IImageProcessor
 	{
 		/// <summary>
 		/// Bilinear is the mode used when no constructor arguments are given.

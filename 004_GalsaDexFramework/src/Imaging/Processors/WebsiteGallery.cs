@@ -15,7 +15,6 @@ using GalsaDex.Framework.Common.Globalization;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
 using GalsaDex.Framework.Common.Network.Ftp;
-using GalsaDex.Framework.Common.Network.Ftp.Converters;
 using GalsaDex.Framework.Common.Network.HTTP;
 using GalsaDex.Framework.Common.Reflection;
 using GalsaDex.Framework.Common.Types;
@@ -1464,7 +1463,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 						// end up at the end of the gallery.
 						_images.InsertRange(0, importedImages);
 					}
-					else if(mode == WebsiteGalleryIfExistingMode.AddImagesToBeginning)
+					else if(mode == WebsiteGalleryIfExistingMode.AddImagesToStart)
 					{
 						// The existing images are appended after the new ones, so newly added
 						// images end up at the start of the gallery. Any other mode leaves the

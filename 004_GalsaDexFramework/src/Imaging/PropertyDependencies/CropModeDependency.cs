@@ -1,4 +1,3 @@
-using GalsaDex.Framework.Common.Constants;
 using GalsaDex.Framework.Common.Globalization;
 using GalsaDex.Framework.Imaging.Processors;
 using GalsaDex.Framework.Interfaces.Common;

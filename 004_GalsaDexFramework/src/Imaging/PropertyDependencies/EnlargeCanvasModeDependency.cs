@@ -4,7 +4,6 @@ namespace GalsaDex.Framework.Imaging.PropertyDependencies {
     using System.Drawing;
 
     using GalsaDex.Framework.Imaging.Processors;
-    using GalsaDex.Framework.Common.Imaging;
     using GalsaDex.Framework.Common.Globalization;
     using GalsaDex.Framework.Interfaces.Common;
     #endregion

@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using GalsaDex.Framework.Common;
-using GalsaDex.Commonality;
 
 namespace GalsaDex.Framework.Imaging.PropertyDependencies
 {

@@ -3,7 +3,6 @@ namespace GalsaDex.Framework.Imaging.PropertyDependencies {
 
 
     using GalsaDex.Framework.Imaging.Processors;
-    using GalsaDex.Framework.Common.Imaging;
     using GalsaDex.Framework.Common.Globalization;
     using GalsaDex.Framework.Interfaces.Common;
     #endregion

@@ -1,0 +1,11 @@
+namespace GalsaDex.Framework.Imaging.Processors
+{
+    /// <summary>
+    /// Whether a canvas is enlarged by an amount or to a size.
+    /// </summary>
+    public enum EnlargeCanvasMode
+    {
+        EnlargeByAmount,
+        EnlargeToSize
+    }
+}

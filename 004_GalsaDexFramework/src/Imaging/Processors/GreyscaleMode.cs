@@ -1,0 +1,11 @@
+namespace GalsaDex.Framework.Imaging.Processors
+{
+    /// <summary>
+    /// How a colour becomes a grey.
+    /// </summary>
+    public enum GreyscaleMode
+    {
+        Averaged,
+        ColourCorrected
+    }
+}

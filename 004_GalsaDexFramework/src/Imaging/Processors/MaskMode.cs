@@ -1,0 +1,11 @@
+namespace GalsaDex.Framework.Imaging.Processors
+{
+    /// <summary>
+    /// What a mask is blended with.
+    /// </summary>
+    public enum MaskMode
+    {
+        Colour,
+        Image
+    }
+}

@@ -1,0 +1,10 @@
+namespace GalsaDex.Framework.Imaging.Processors
+{
+    /// <summary>
+    /// Where the tiles of a photo mosaic come from.
+    /// </summary>
+    public enum PhotoMosaicMode
+    {
+        UseLibraryImages
+    }
+}

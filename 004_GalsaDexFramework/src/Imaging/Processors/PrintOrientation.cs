@@ -1,0 +1,11 @@
+namespace GalsaDex.Framework.Imaging.Processors
+{
+    /// <summary>
+    /// The way a page is turned.
+    /// </summary>
+    public enum PrintOrientation
+    {
+        Portrait,
+        Landscape
+    }
+}

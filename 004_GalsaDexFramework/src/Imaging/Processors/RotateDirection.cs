@@ -1,0 +1,11 @@
+namespace GalsaDex.Framework.Imaging.Processors
+{
+    /// <summary>
+    /// Which way an image is turned.
+    /// </summary>
+    public enum RotateDirection
+    {
+        Clockwise,
+        AntiClockwise
+    }
+}

@@ -1,0 +1,12 @@
+namespace GalsaDex.Framework.Imaging.Processors
+{
+    /// <summary>
+    /// How pixels between source positions are blended.
+    /// </summary>
+    public enum SkewSmoothing
+    {
+        None,
+        Bilinear,
+        Bicubic
+    }
+}

@@ -1,0 +1,11 @@
+namespace GalsaDex.Framework.Interfaces.Common
+{
+    /// <summary>
+    /// How FTP transfers file data.
+    /// </summary>
+    public enum FtpTransferMode
+    {
+        Ascii,
+        Binary
+    }
+}
