@@ -10,7 +10,8 @@ namespace GalsaDex.Framework.Imaging.Exif
 	/// <summary>
 	/// Reads, writes and copies the EXIF properties a bitmap carries as GDI+ property items.
 	/// Text is stored as ASCII, the user comment with its ASCII character code prefix, and the
-	/// orientation as a short.
+	/// orientation as a short. Under Mono, only images read from JPEG, PNG or TIFF data can hold
+	/// properties.
 	/// </summary>
 	public static class ExifProperties
 	{
@@ -60,7 +61,15 @@ namespace GalsaDex.Framework.Imaging.Exif
 				item.Value = Encoding.ASCII.GetBytes(value + "\0");
 			}
 			item.Len = item.Value.Length;
-			bitmap.SetPropertyItem(item);
+			try
+			{
+				bitmap.SetPropertyItem(item);
+			}
+			catch (NotSupportedException)
+			{
+				// libgdiplus keeps properties only on images read from JPEG, PNG or TIFF data;
+				// any other bitmap is left without the property.
+			}
 		}
 
 		/// <summary>

@@ -903,7 +903,9 @@ namespace GalsaDex.Framework.Imaging.IO
 			int height = bitmap.Height;
 			Bitmap bitmap2 = new Bitmap(width, height, bitmap.PixelFormat);
 			ExifProperties.CopyImageProperties(bitmap, bitmap2);
-			bitmap2.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+			// Mono gives a bitmap made in memory no resolution (0 dpi), which SetResolution refuses.
+			if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
+				bitmap2.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
 			Graphics graphics = Graphics.FromImage(bitmap2);
 			graphics.Clear(newColour);
 			graphics.DrawImage(bitmap, 0, 0, width, height);
