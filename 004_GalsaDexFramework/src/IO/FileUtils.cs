@@ -244,15 +244,16 @@ namespace GalsaDex.Framework.IO
         }
 
         /// <summary>
-        /// Ensures that the path ends with a '\', so that you may append the filename onto it.
+        /// Ensures that the path ends with the directory separator ('\' on Windows, '/' on Unix), so
+        /// that you may append the filename onto it.
         /// </summary>
         /// <param name="path"></param>
         /// <returns></returns>
         public static string SafePath(string path)
         {
             // For example, "C:\a" becomes "C:\a\", and "C:\a\" is returned unchanged.
-            if (!path.EndsWith("\\"))
-                path = path + "\\";
+            if (!path.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
+                path = path + System.IO.Path.DirectorySeparatorChar;
 
             return path;
         }

@@ -576,6 +576,10 @@ namespace GalsaDex.Framework.Imaging.ImageProcessing
 
 			int currentImageNumberForFolder = 0;
 
+			// Child folders are listed before the files are processed, so a folder that the run
+			// saves into is not processed as well.
+			string[] folders = Directory.GetDirectories(folderPath);
+
 			// Process files
 			string[] files = Directory.GetFiles(folderPath);
 			foreach (string file in files)
@@ -588,7 +592,6 @@ namespace GalsaDex.Framework.Imaging.ImageProcessing
 			// Look in child folders if recursive is true
 			if (recursive)
 			{
-				string[] folders = Directory.GetDirectories(folderPath);
 				foreach (string folder in folders)
 				{
 					if (_stopping) break;
