@@ -7,7 +7,6 @@ using System.Threading;
 using System.Windows.Forms;
 using GalsaDex.Framework.Controls.CustomOpenFileDialog.Controls;
 using GalsaDex.Framework.Common.Globalization;
-using GalsaDex.Framework.Common.Architecture;
 using GalsaDex.Framework.Imaging.Processors;
 using GalsaDex.Framework.Imaging.IO;
 using GalsaDex.Framework.IO;

@@ -1,4 +1,3 @@
-using GalsaDex.Commonality;
 
 namespace GalsaDex.Framework.Controls.Events
 {

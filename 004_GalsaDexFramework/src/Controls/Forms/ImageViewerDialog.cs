@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using GalsaDex.Framework.Controls.UserControls;
 using GalsaDex.Framework.Imaging.IO;
-using GalsaDex.Framework.Imaging.Surface;
-using GalsaDex.Framework.Interfaces.Imaging.Surface;
 
 namespace GalsaDex.Framework.Controls.Forms
 {

@@ -3,6 +3,7 @@ using System.Collections;
 
 using GalsaDex.Framework.Controls.Events;
 using GalsaDex.Framework.Interfaces.Controls;
+using GalsaDex.Framework.Interfaces.Controls.Delegates;
 
 /// <summary>
 /// Define the GalsaDex.Framework.Controls Namespace

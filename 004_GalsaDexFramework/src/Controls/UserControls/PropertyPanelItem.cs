@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 
 using GalsaDex.Framework.Controls.ColourPicker;
-using GalsaDex.Framework.Controls.FileSelector;
 
 namespace GalsaDex.Framework.Controls.UserControls
 {

@@ -94,6 +94,51 @@ namespace GalsaDex.Framework.Imaging.Exif
 			}
 		}
 
+		/// <summary>
+		/// Every property the bitmap holds as text, ordered by tag: numbers as numbers, fractions
+		/// as decimals; binary data is left out.
+		/// </summary>
+		public static ExifPropertyTagValue[] GetAllImagePropertiesForDisplay(Bitmap bitmap)
+		{
+			System.Collections.Generic.List<ExifPropertyTagValue> values = new System.Collections.Generic.List<ExifPropertyTagValue>();
+			foreach (PropertyItem item in bitmap.PropertyItems)
+			{
+				byte[] value = item.Value ?? new byte[0];
+				string text = null;
+				switch (item.Type)
+				{
+					case TypeAscii:
+						text = Encoding.ASCII.GetString(value).TrimEnd('\0');
+						break;
+					case TypeShort:
+						text = value.Length >= 2 ? BitConverter.ToUInt16(value, 0).ToString(CultureInfo.InvariantCulture) : null;
+						break;
+					case 4:
+						text = value.Length >= 4 ? BitConverter.ToUInt32(value, 0).ToString(CultureInfo.InvariantCulture) : null;
+						break;
+					case 9:
+						text = value.Length >= 4 ? BitConverter.ToInt32(value, 0).ToString(CultureInfo.InvariantCulture) : null;
+						break;
+					case 5:
+						if (value.Length >= 8 && BitConverter.ToUInt32(value, 4) != 0)
+							text = ((double)BitConverter.ToUInt32(value, 0) / BitConverter.ToUInt32(value, 4)).ToString(CultureInfo.InvariantCulture);
+						break;
+					case 10:
+						if (value.Length >= 8 && BitConverter.ToInt32(value, 4) != 0)
+							text = ((double)BitConverter.ToInt32(value, 0) / BitConverter.ToInt32(value, 4)).ToString(CultureInfo.InvariantCulture);
+						break;
+					case TypeUndefined:
+						if (item.Id == (int)ExifPropertyTags.ExifUserComment)
+							text = GetImageProperty(bitmap, ExifPropertyTags.ExifUserComment);
+						break;
+				}
+				if (text != null)
+					values.Add(new ExifPropertyTagValue((ExifPropertyTags)item.Id, text));
+			}
+			values.Sort();
+			return values.ToArray();
+		}
+
 		public static void RemoveProperty(Bitmap bitmap, ExifPropertyTags tag)
 		{
 			if (Array.IndexOf(bitmap.PropertyIdList, (int)tag) >= 0)

@@ -117,7 +117,7 @@ namespace GalsaDex.Framework.Controls.UserControls.AccordionPages
 			else
 			{
 				// The page icon is marked OK before handlers of the next-page event run.
-				this.ChangeIcon(AccordionPage.PageIcon.OK);
+				this.ChangeIcon(PageIcon.OK);
 				OnNextPageClicked();
 			}
 		}
@@ -126,7 +126,7 @@ namespace GalsaDex.Framework.Controls.UserControls.AccordionPages
 		{
 			if (this.AreSettingsValid())
 			{
-				this.ChangeIcon(AccordionPage.PageIcon.OK);
+				this.ChangeIcon(PageIcon.OK);
 				OnNextPageClicked();
 			}
 		}

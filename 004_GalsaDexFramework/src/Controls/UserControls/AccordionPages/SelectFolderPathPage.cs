@@ -8,7 +8,7 @@ namespace GalsaDex.Framework.Controls.UserControls.AccordionPages
     /// This wizard page offers three exclusive output choices: original folder, a named subfolder
     /// of it, or a custom folder.
     /// </summary>
-    public class SelectFolderPathPage : GalsaDex.Framework.Controls.UserControls.AccordionPages.AccordionPage
+    public class SelectFolderPathPage : GalsaDex.Framework.Controls.UserControls.AccordionPage
     {
         private System.Windows.Forms.GroupBox _customFolderGroup;
         private System.Windows.Forms.TextBox _customFolderPath;

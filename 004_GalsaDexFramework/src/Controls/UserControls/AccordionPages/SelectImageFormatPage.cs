@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using GalsaDex.Framework.Controls.Accordion;
-using GalsaDex.Framework.Controls.Accordion.AccordionPages;
 using GalsaDex.Framework.Common;
 using GalsaDex.Framework.Common.Types;
 using GalsaDex.Framework.Imaging.IO;

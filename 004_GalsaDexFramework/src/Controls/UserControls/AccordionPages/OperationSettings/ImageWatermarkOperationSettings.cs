@@ -6,10 +6,8 @@ using GalsaDex.Framework.Imaging.Processors;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.Common.Types;
 using GalsaDex.Framework.Common.Converters;
-using GalsaDex.Framework.Common.UserPersistence;
 using GalsaDex.Framework.Controls.CustomOpenFileDialog;
 using GalsaDex.Framework.Controls.CustomOpenFileDialog.Controls;
-using GalsaDex.Framework.Controls.UserControls.AccordionControl;
 
 namespace GalsaDex.Framework.Controls.UserControls.AccordionPages.OperationSettings
 {

@@ -6,14 +6,10 @@ using System.Windows.Forms;
 using System.Xml;
 
 using GalsaDex.Framework.Controls;
-using GalsaDex.Framework.Common.Imaging;
-using GalsaDex.Framework.Common.Logging;
 using GalsaDex.Framework.Common.Types;
 using GalsaDex.Framework.Imaging;
 using GalsaDex.Framework.Imaging.Converters;
 using GalsaDex.Framework.Imaging.Processors;
-using GalsaDex.Framework.Common.Framework;
-using GalsaDex.Framework.Common.Types.WorkFlowManagement;
 using GalsaDex.Framework.Controls.Events;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 
