@@ -35,6 +35,48 @@ namespace GalsaDex.Tests
             return texts;
         }
 
+        /// <summary>
+        /// Runs the action, which shows modal forms, while the steps act on the forms it opens in
+        /// turn: each step is offered every open form until it returns true for one.
+        /// </summary>
+        public static void WithModals(Action action, params Func<Form, bool>[] steps)
+        {
+            int next = 0;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    if (next >= steps.Length) return;
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                    {
+                        if (steps[next](form)) { next++; break; }
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            Assert.Equal(steps.Length, next);
+        }
+
+        /// <summary>A step that answers a message box with OK.</summary>
+        public static bool MessageBox(Form form)
+        {
+            if (form.GetType().Name != "MessageBoxForm") return false;
+            form.Close();
+            return true;
+        }
+
+        /// <summary>Shows the control in a form of its own, as a host window does.</summary>
+        public static Form Host(Control control, int width = 800, int height = 600)
+        {
+            Form host = new Form { Width = width, Height = height };
+            control.Dock = DockStyle.Fill;
+            host.Controls.Add(control);
+            host.Show();
+            Application.DoEvents();
+            return host;
+        }
+
         public static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();
@@ -50,7 +92,7 @@ namespace GalsaDex.Tests
 
         public static void Raise(Control control, string onEvent, EventArgs args)
         {
-            typeof(Control).GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { args });
+            control.GetType().GetMethod(onEvent, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { args });
         }
 
         /// <summary>Lets the message loop run until the condition holds or two seconds pass.</summary>

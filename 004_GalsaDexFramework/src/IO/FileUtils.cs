@@ -52,11 +52,12 @@ namespace GalsaDex.Framework.IO
         public static bool PathContainsInvalidChars(string filePath)
         {
             // This list leaves out backslash and colon, so a full path such as C:\Images\x.jpg
-            // passes. A single quote anywhere in the path still counts as invalid.
+            // passes, and '/' counts only where it is not the directory separator (it is on Unix).
+            // A single quote anywhere in the path still counts as invalid.
             char[] invalidChars = new char[] {'<', '>', '"', '?', '*', '/', '|', '\''};
             foreach(char invalidChar in invalidChars)
             {
-                if (filePath.IndexOf(invalidChar) >= 0)
+                if (filePath.IndexOf(invalidChar) >= 0 && invalidChar != System.IO.Path.DirectorySeparatorChar)
                     return true;
             }
 

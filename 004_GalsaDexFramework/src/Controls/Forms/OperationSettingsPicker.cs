@@ -75,8 +75,10 @@ namespace GalsaDex.Framework.Controls.Forms
 		private void _add_Click(object sender, System.EventArgs e)
 		{
 			// The nodes are detached so the caller can add them to another tree. SelectedTreeNode
-			// keeps the chosen node after clearing.
+			// keeps the chosen node after clearing, which on Mono selects the nodes it removes.
+			TreeNode selectedTreeNode = _selectedTreeNode;
 			_tasks.Nodes.Clear();
+			_selectedTreeNode = selectedTreeNode;
 
 			DialogResult = DialogResult.OK;
 			Close();
@@ -91,7 +93,9 @@ namespace GalsaDex.Framework.Controls.Forms
 
 		private void _tasks_DoubleClick(object sender, System.EventArgs e)
 		{
+			TreeNode selectedTreeNode = _selectedTreeNode;
 			_tasks.Nodes.Clear();
+			_selectedTreeNode = selectedTreeNode;
 
 			DialogResult = DialogResult.OK;
 			Close();
