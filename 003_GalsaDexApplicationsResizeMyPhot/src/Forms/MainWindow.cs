@@ -679,7 +679,7 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
                         _lastFolderPath = xmlLastLocation.InnerText;
                     }
                     // An empty stored path falls back to the user's Pictures folder.
-                    if (_lastFolderPath.Length == 0)
+                    if (string.IsNullOrEmpty(_lastFolderPath))
                     {
                         _lastFolderPath = FileUtils.SafePath(Environment.GetFolderPath(Environment.SpecialFolder.MyPictures));
                     }
@@ -901,7 +901,7 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
         {
             // Help pages are local .htm files named after the help point id, opened through a file
             // URL.
-            string path = Path.Combine(Application.StartupPath, @"Help\" + e.HelpPointId + ".htm");
+            string path = Path.Combine(Application.StartupPath, "Help", e.HelpPointId + ".htm");
 
             HelpDialog dlg = new HelpDialog("file://" + path);
             dlg.Text = "Just Resize My Photos - Help";
@@ -985,7 +985,8 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
             {
                 // Writing to the original folder while keeping original names would replace the
                 // source photos. Answering No returns to the folder step.
-                if (!_selectFolderPathPage.IsCustomFolderPath && _selectFileNamePage.KeepOriginalFilename)
+                bool keepNames = _selectFileNamePage.UseSimpleSettings ? _selectFileNamePage.SimpleKeepOriginalFilename : _selectFileNamePage.KeepOriginalFilename;
+                if (!_selectFolderPathPage.IsCustomFolderPath && !_selectFolderPathPage.IsOriginalSubFolder && keepNames)
                 {
                     if (MessageBox.Show("The settings you have selected will overwrite your original files. Are you sure this is what you want to do?",
                         Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
@@ -1025,7 +1026,7 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
             if (_pathToPreview != null)
             {
                 _lastPreviewOriginalPath = e.FilePath;
-                _lastPreviewSavePath = Path.Combine(Application.StartupPath, @"Temp\" + Guid.NewGuid().ToString() + Path.GetExtension(_lastPreviewOriginalPath));
+                _lastPreviewSavePath = Path.Combine(Application.StartupPath, "Temp", Guid.NewGuid().ToString() + Path.GetExtension(_lastPreviewOriginalPath));
                 e.OverridePath = true;
                 e.FilePath = _lastPreviewSavePath;
             }
