@@ -83,7 +83,7 @@ namespace GalsaDex.Tests
         }
 
         /// <summary>
-        /// Goes from the welcome page to the confirmation page: the photos, a custom output
+        /// Goes from the welcome page to the confirmation page: the photos or folders, a custom output
         /// folder, numbered names "img", PNG, and a resize to 40 x 20.
         /// </summary>
         void ChooseSettings(string[] photos, string output)
@@ -133,10 +133,10 @@ namespace GalsaDex.Tests
             string output = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Start();
             Assert.EndsWith(" Trial", _window.Text);
-            ChooseSettings(Photos(2), output);
+            ChooseSettings(Photos(2).Concat(new[] { Path.GetDirectoryName(Photos(1)[0]) }).ToArray(), output);
             Ui.Find<Button>(Page<Control>("_confirmationPreviewPage"), "_startProcessing").PerformClick();
             Assert.True(Finished());
-            Assert.Equal(new[] { "img00001.png 40x20", "img00002.png 40x20" }, Sizes(output));
+            Assert.Equal(new[] { "img00001.png 40x20", "img00002.png 40x20", "img00003.png 40x20" }, Sizes(output));
 
             // Saved under a name, the settings become a box on the welcome page.
             var finish = Page<Control>("_finishedPage");
