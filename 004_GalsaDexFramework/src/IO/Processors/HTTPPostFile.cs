@@ -152,7 +152,7 @@ namespace GalsaDex.Framework.IO.Processors
 				contentType = "application/octet-stream";
 			}
 
-			if(!url.ToLower().StartsWith(@"http://"))
+			if(!url.ToLower().StartsWith(@"http://") && !url.ToLower().StartsWith(@"https://"))
 			{
 				url = "http://" + url;
 			}

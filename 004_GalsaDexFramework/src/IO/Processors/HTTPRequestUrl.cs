@@ -101,7 +101,7 @@ namespace GalsaDex.Framework.IO.Processors
 				ThrowException(new ProcessingException("Unable to make the request because the url address is empty.", this));
 			}
 
-			if(url.ToLower().StartsWith("http://") == false)
+			if(url.ToLower().StartsWith("http://") == false && url.ToLower().StartsWith("https://") == false)
 			{
 				url = "http://" + url;
 			}

@@ -123,7 +123,7 @@ namespace GalsaDex.Framework.IO.Processors
                 }
                 else
                 {
-                    client.UseDefaultCredentials = true;
+                    client.Credentials = CredentialCache.DefaultNetworkCredentials;
                 }
                 // The sender is built as name plus "<address>". For example, fromName "Studio"
                 // gives "Studio<" + from + ">". An empty name leaves just "<address>".
@@ -152,17 +152,17 @@ namespace GalsaDex.Framework.IO.Processors
             }
         }
         /// <summary>
-        /// Keeps the first occurrence of each path, compared and returned lower-cased. For example,
-        /// {"C:\A.jpg", "c:\a.jpg", "B.jpg"} gives {"c:\a.jpg", "b.jpg"}.
+        /// Keeps the first occurrence of each path, compared ignoring case. For example,
+        /// {"C:\A.jpg", "c:\a.jpg", "B.jpg"} gives {"C:\A.jpg", "B.jpg"}.
         /// </summary>
         private string[] RemoveDuplicatesFromArray(string[] array)
         {
             List<string> returnList = new List<string>();
             foreach (string nextItem in array)
             {
-                if (returnList.Contains(nextItem.ToLower()) == false)
+                if (returnList.Exists(delegate(string item) { return string.Equals(item, nextItem, StringComparison.OrdinalIgnoreCase); }) == false)
                 {
-                    returnList.Add(nextItem.ToLower());
+                    returnList.Add(nextItem);
                 }
             }
             return returnList.ToArray();
