@@ -36,23 +36,13 @@ namespace GalsaDex.Framework.IO
 		/// <returns></returns>
 		public static Volume GetVolume( char letter )
 		{
-			uint serialNumber = 0;
-			uint maxCompLength = 0;
-			StringBuilder volLabel = new StringBuilder(256);   // Label
-			uint volFlags = 0;
-			StringBuilder fSysName = new StringBuilder(256);  // File System Name
-			
 			// Appending a colon and a backslash turns the letter into a root path; for example, D
-			// becomes D:\.
+			// becomes D:\. Under Mono the letter is '/', and DriveInfo finds the mount it begins.
 			string drive = letter + ":\\";
-			// The buffer capacities are passed as the sizes, so at most 256 characters are written
-			// to each. If nothing is written, the label is empty.
-			long ret = GetVolumeInformation(
-				drive,  volLabel, (uint) volLabel.Capacity, 
-				ref serialNumber, ref maxCompLength, 
-				ref volFlags, fSysName, (uint) fSysName.Capacity);
+			System.IO.DriveInfo info = new System.IO.DriveInfo( drive );
 			
-			return new Volume( letter, volLabel.ToString(), GetVolumeType ( letter ) );
+			// A drive that is not ready, such as an empty CD drive, has an empty label.
+			return new Volume( letter, info.IsReady ? info.VolumeLabel : "", GetVolumeType ( letter ) );
 		}
 
 		/// <summary>
@@ -86,19 +76,12 @@ namespace GalsaDex.Framework.IO
 			return VolumeType.FixedLocal;
 		}
 
-		[DllImport("kernel32.dll")]
-		public static extern long GetDriveType(string driveLetter);
-
-		[DllImport("kernel32.dll")]
-		static extern long GetVolumeInformation(
-			string PathName,
-			StringBuilder VolumeNameBuffer,
-			uint VolumeNameSize,
-			ref uint VolumeSerialNumber,
-			ref uint MaximumComponentLength,
-			ref uint FileSystemFlags,
-			StringBuilder FileSystemNameBuffer,
-			uint FileSystemNameSize
-			);
+		/// <summary>
+		/// DriveInfo's DriveType values are the Win32 drive type codes.
+		/// </summary>
+		public static long GetDriveType(string driveLetter)
+		{
+			return (long) new System.IO.DriveInfo( driveLetter ).DriveType;
+		}
 	}
 }

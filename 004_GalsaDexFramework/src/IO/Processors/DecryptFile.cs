@@ -240,6 +240,10 @@ namespace GalsaDex.Framework.IO.Processors
 			// Open the source file and outupt files for reading and writing
 			FileStream sourceFileStream = new FileStream(sourceFilePath, FileMode.Open, FileAccess.Read);
 			FileStream destinFileStream = new FileStream(destinationFilePath, FileMode.Create, FileAccess.Write);
+			// Both streams are closed however this ends, so a failed run leaves neither file open.
+			using (sourceFileStream)
+			using (destinFileStream)
+			{
 
 			// Read the key data in from the XML file
 			byte[] keyBytes = null;
@@ -340,6 +344,7 @@ namespace GalsaDex.Framework.IO.Processors
 
 			// flush the members
 			cryptoStream.Close();
+			}
 		}
 		#endregion
 	}
