@@ -115,17 +115,13 @@ namespace GalsaDex.Tests
             string secret = Encrypted("meet at noon");
             string incomplete = Path.Combine(Folder(), "key.xml");
             File.WriteAllText(incomplete, "<KeyFile><Key>" + Convert.ToBase64String(Bytes(32, 1)) + "</Key></KeyFile>");
-            var cases = new Dictionary<string, string>
-            {
-                { Path.Combine(Folder(), "none.xml"), "does not exist" },
-                { incomplete, "invalid format" },
-                { KeyFile(Bytes(32, 3), Bytes(16, 2)), "for the following reason" },
-            };
-            foreach (var keyFile in cases)
-            {
-                var error = Assert.Throws<ProcessingException>(() => Run(Chain(new DecryptFile("[OriginalFullPath]", "[OriginalFullPath].txt", keyFile.Key)), secret));
-                Assert.Contains(keyFile.Value, error.Message);
-            }
+            Func<string, ProcessingException> decrypt = keyFile =>
+                Assert.Throws<ProcessingException>(() => Run(Chain(new DecryptFile("[OriginalFullPath]", "[OriginalFullPath].txt", keyFile)), secret));
+
+            Assert.Contains("does not exist", decrypt(Path.Combine(Folder(), "none.xml")).Message);
+            Assert.Contains("invalid format", decrypt(incomplete).Message);
+            // The same destination again: the failed runs before left it closed.
+            Assert.IsAssignableFrom<CryptographicException>(decrypt(KeyFile(Bytes(32, 3), Bytes(16, 2))).InnerException);
         }
 
         [Fact]
