@@ -46,8 +46,8 @@ namespace GalsaDex.Framework.Common.Reflection
             // from it.
             string sExePath = Assembly.GetExecutingAssembly().CodeBase;
             Uri m_uri = new Uri(sExePath);
-            // A backslash is always appended, so callers can concatenate a file name directly.
-            string m_sExePath = Path.GetDirectoryName(m_uri.LocalPath) + @"\";
+            // A separator is always appended, so callers can concatenate a file name directly.
+            string m_sExePath = Path.GetDirectoryName(m_uri.LocalPath) + Path.DirectorySeparatorChar;
             return m_sExePath;
         }
 

@@ -209,12 +209,12 @@ namespace GalsaDex.Framework.Controls.Forms
 		{
 			// Templates live in subfolders of "Templates" beside the assembly. A folder named
 			// after the current culture, such as "en-US", takes precedence over "Default". If
-			// neither exists, the list stays empty.
+			// neither exists, the list stays empty. The invariant culture (no name) has no folder.
 			string templatesFolder = System.IO.Path.Combine(ReflectionUtils.GetExecutingAssemblyFolder(), "Templates");
 			string cultureName = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
 			string currentCultureFolder = System.IO.Path.Combine(templatesFolder, cultureName);
 
-			if (System.IO.Directory.Exists(currentCultureFolder))
+			if (cultureName.Length > 0 && System.IO.Directory.Exists(currentCultureFolder))
 			{
 				PopulateTemplatesList(currentCultureFolder);
 			}

@@ -4,7 +4,6 @@ using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.Common.UserInterfaceHints;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
-using GalsaDex.Framework.Common.Progress;
 using GalsaDex.Framework.Common.Network.Ftp;
 using GalsaDex.Framework.Interfaces.Common;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;

@@ -3,11 +3,9 @@ using System.IO;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
-using GalsaDex.Framework.Common.Images.Codecs.BitmapCodecs;
 using GalsaDex.Framework.Common.PropertyInfo;
 using GalsaDex.Framework.Common.UserInterfaceHints;
 using GalsaDex.Framework.Common.Network.Ftp;
-using GalsaDex.Framework.Images.Processors;
 using GalsaDex.Framework.Interfaces.Common;
 using GalsaDex.Framework.Interfaces.Imaging;
 

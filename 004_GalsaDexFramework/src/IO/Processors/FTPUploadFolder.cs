@@ -11,7 +11,7 @@ using System.IO;
 namespace GalsaDex.Framework.IO.Processors
 {
     [Serializable]
-    public class FTPUploadFolder : ProcessorWithPrePostSupport, IWorkFlowProcessor, IFtpFolderConnector
+    public class FTPUploadFolder : ProcessorWithPrePostSupport, Interfaces.WorkFlowManagement.IWorkFlowProcessor, IFtpFolderConnector
     {
 
         /// <summary>

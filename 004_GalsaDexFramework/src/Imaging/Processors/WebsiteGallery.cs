@@ -298,8 +298,8 @@ namespace GalsaDex.Framework.Imaging.Processors
 				string cultureTemplateFolder = Path.Combine(templateFolderPath, localCulture);
 
 				// If the culture folder exists but has no subfolders, the result stays empty and
-				// Default is not tried.
-				if(Directory.Exists(cultureTemplateFolder))
+				// Default is not tried. The invariant culture (no name) has no folder of its own.
+				if(localCulture.Length>0 && Directory.Exists(cultureTemplateFolder))
 				{
 					string[] subNodes = Directory.GetDirectories(cultureTemplateFolder);
 
