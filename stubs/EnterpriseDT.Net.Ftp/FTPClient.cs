@@ -80,7 +80,7 @@ namespace EnterpriseDT.Net.Ftp
 		public string RemoteHost { get; set; }
 		public int ControlPort { get; set; } = 21;
 		/// <summary>
-		/// Milliseconds to wait for the server.
+		/// Milliseconds to wait for the server; with 0 FluentFTP keeps its own read and connect waits.
 		/// </summary>
 		public int Timeout { get; set; } = 120000;
 		public FTPConnectMode ConnectMode { get; set; } = FTPConnectMode.PASV;
@@ -105,7 +105,7 @@ namespace EnterpriseDT.Net.Ftp
 			}
 			using (TcpClient tcp = new TcpClient())
 			{
-				if (!tcp.ConnectAsync(RemoteHost, ControlPort).Wait(Math.Max(1, Timeout)))
+				if (!tcp.ConnectAsync(RemoteHost, ControlPort).Wait(Timeout > 0 ? Timeout : -1))
 					throw new SocketException((int)SocketError.TimedOut);
 				string greeting = new StreamReader(tcp.GetStream()).ReadLine() ?? "";
 				if (!greeting.StartsWith("220"))
@@ -117,8 +117,8 @@ namespace EnterpriseDT.Net.Ftp
 		public void Login(string user, string password)
 		{
 			FtpClient session = new FtpClient(RemoteHost, user, password, ControlPort);
-			session.Config.ConnectTimeout = Timeout;
-			session.Config.ReadTimeout = Timeout;
+			if (Timeout > 0)
+				session.Config.ConnectTimeout = session.Config.ReadTimeout = Timeout;
 			session.Config.DataConnectionType = ConnectMode == FTPConnectMode.ACTIVE ? FtpDataConnectionType.PORT : FtpDataConnectionType.PASV;
 			session.Config.TransferChunkSize = TransferBufferSize;
 			session.Config.DownloadDataType = session.Config.UploadDataType = TransferType == FTPTransferType.ASCII ? FtpDataType.ASCII : FtpDataType.Binary;

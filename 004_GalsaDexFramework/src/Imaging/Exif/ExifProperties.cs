@@ -166,11 +166,13 @@ namespace GalsaDex.Framework.Imaging.Exif
 
 		/// <summary>
 		/// Reads an EXIF date, "yyyy:MM:dd HH:mm:ss"; text in another form is read as a date in the
-		/// current culture.
+		/// current culture. No text (the image has no such property) gives the present time.
 		/// </summary>
 		public static DateTime FormatExifDateTime(string exifDateTime)
 		{
 			DateTime result;
+			if (exifDateTime.Trim('\0', ' ').Length == 0)
+				return DateTime.Now;
 			if (DateTime.TryParseExact(exifDateTime.Trim('\0', ' '), "yyyy:MM:dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
 				return result;
 			return DateTime.Parse(exifDateTime);
