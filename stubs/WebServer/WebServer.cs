@@ -1,16 +1,23 @@
 // Stand-in for the maker's web services, which can't be had: one small HTTP server on 127.0.0.1
 // that answers the calls the programs make, for real. It reads the latest version of each
-// product from versions.xml in its data folder, serves the files in downloads/, and stores each
-// error report it is sent as a file in reports/.
+// product from versions.xml in its data folder, serves the files in downloads/, stores each
+// error report it is sent as a file in reports/, and stands in for the photo upload services
+// (First4Fotos, Flickr): each photo posted to /SERVICE/upload is stored in
+// uploads/SERVICE/USER/[ALBUM/]FILE, its other fields beside it in FILE.xml. When the data folder
+// has a users.xml (<users><user name="..." password="..."/></users>), only the users it names
+// may upload, each with its password.
 //
 //   mono WebServer.exe PORT [DATA-FOLDER]
 //
 // The programs find it through the GalsaDexWebServicesUrl setting of their app.config,
-// http://127.0.0.1:8099/Service.asmx by default.
+// http://127.0.0.1:8099/Service.asmx by default; the upload steps through First4FotosUploadUrl
+// and FlickrUploadUrl, http://127.0.0.1:8099/first4fotos/upload and .../flickr/upload by default.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Xml;
 
@@ -100,6 +107,11 @@ namespace GalsaDex.Stubs
 				context.Response.Close();
 				return;
 			}
+			if (context.Request.HttpMethod == "POST" && path.EndsWith("/upload"))
+			{
+				StoreUpload(context, path.Trim('/').Split('/')[0]);
+				return;
+			}
 			if (context.Request.HttpMethod == "POST" && path.EndsWith("/Service.asmx"))
 			{
 				XmlDocument request = new XmlDocument();
@@ -167,6 +179,78 @@ namespace GalsaDex.Stubs
 				report.AppendFormat("<{0}>{1}</{0}>", field, Escape(Value(call, field)));
 			File.WriteAllText(Path.Combine(folder, name), report.Append("</ErrorReport>").ToString());
 			return "true";
+		}
+
+		/// <summary>
+		/// Reads the multipart form: its fields "user", "password", "album" and the file "photo".
+		/// </summary>
+		private void StoreUpload(HttpListenerContext context, string service)
+		{
+			Encoding bytes = Encoding.GetEncoding(28591);
+			string body;
+			using (StreamReader reader = new StreamReader(context.Request.InputStream, bytes))
+				body = reader.ReadToEnd();
+			string boundary = "--" + context.Request.ContentType.Substring(context.Request.ContentType.IndexOf("boundary=") + 9);
+			Dictionary<string, string> fields = new Dictionary<string, string>();
+			string fileName = null, photo = null;
+			foreach (string part in body.Split(new[] { boundary }, StringSplitOptions.None))
+			{
+				int end = part.IndexOf("\r\n\r\n");
+				Match name = Regex.Match(part.Substring(0, Math.Max(end, 0)), "name=\"([^\"]*)\"(; filename=\"([^\"]*)\")?");
+				if (end < 0 || !name.Success)
+					continue;
+				string value = part.Substring(end + 4, part.Length - end - 6);
+				if (name.Groups[3].Success)
+				{
+					fileName = Path.GetFileName(Encoding.UTF8.GetString(bytes.GetBytes(name.Groups[3].Value)));
+					photo = value;
+				}
+				else
+					fields[name.Groups[1].Value] = Encoding.UTF8.GetString(bytes.GetBytes(value));
+			}
+			string user = fields.ContainsKey("user") ? fields["user"] : "";
+			if (photo == null || fileName.Length == 0 || user.Length == 0)
+			{
+				Reply(context.Response, 400, "text/plain", "A user and a photo are needed.");
+				return;
+			}
+			if (!PasswordMatches(user, fields.ContainsKey("password") ? fields["password"] : ""))
+			{
+				Reply(context.Response, 403, "text/plain", "Wrong user name or password.");
+				return;
+			}
+			string folder = Path.Combine(_dataFolder, "uploads", service, Path.GetFileName(user));
+			if (fields.ContainsKey("album") && fields["album"].Length > 0)
+				folder = Path.Combine(folder, Path.GetFileName(fields["album"]));
+			Directory.CreateDirectory(folder);
+			File.WriteAllBytes(Path.Combine(folder, fileName), bytes.GetBytes(photo));
+			StringBuilder details = new StringBuilder("<Upload>");
+			foreach (KeyValuePair<string, string> field in fields)
+			{
+				if (field.Key != "user" && field.Key != "password" && field.Key != "album")
+					details.AppendFormat("<{0}>{1}</{0}>", XmlConvert.EncodeLocalName(field.Key), Escape(field.Value));
+			}
+			File.WriteAllText(Path.Combine(folder, fileName + ".xml"), details.Append("</Upload>").ToString());
+			Reply(context.Response, 200, "text/plain", "OK");
+		}
+
+		/// <summary>
+		/// Without users.xml every user is let in; with it, only a user it names, with that password.
+		/// </summary>
+		private bool PasswordMatches(string user, string password)
+		{
+			string file = Path.Combine(_dataFolder, "users.xml");
+			if (!File.Exists(file))
+				return true;
+			XmlDocument users = new XmlDocument();
+			users.XmlResolver = null;
+			users.Load(file);
+			foreach (XmlElement entry in users.DocumentElement.SelectNodes("user"))
+			{
+				if (entry.GetAttribute("name") == user)
+					return entry.GetAttribute("password") == password;
+			}
+			return false;
 		}
 
 		private static string Escape(string text)

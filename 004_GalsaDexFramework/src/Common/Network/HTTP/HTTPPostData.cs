@@ -18,19 +18,30 @@ namespace GalsaDex.Framework.Common.Network.HTTP
             _items.Add(new HTTPPostDataItem(name, value, contentType, filename));
         }
 
+        public void AddData(string name, string value)
+        {
+            _items.Add(new HTTPPostDataItem(name, value));
+        }
+
         internal string Boundary
         {
             get { return _boundary; }
         }
 
         /// <summary>
-        /// One part per item; the file name sent is the name without its folder.
+        /// One part per item; the file name sent is the name without its folder. A text item is
+        /// sent as a plain field, with no file name or content type.
         /// </summary>
         internal byte[] GetBytes()
         {
             MemoryStream body = new MemoryStream();
             foreach (HTTPPostDataItem item in _items)
             {
+                if (item.ValueAsBytes == null)
+                {
+                    Write(body, "--" + _boundary + "\r\nContent-Disposition: form-data; name=\"" + item.Name + "\"\r\n\r\n" + item.ValueAsString + "\r\n");
+                    continue;
+                }
                 Write(body, "--" + _boundary + "\r\nContent-Disposition: form-data; name=\"" + item.Name + "\"; filename=\""
                     + Path.GetFileName(item.FileName) + "\"\r\nContent-Type: " + item.ContentType + "\r\n\r\n");
                 body.Write(item.ValueAsBytes, 0, item.ValueAsBytes.Length);
