@@ -447,7 +447,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 
                     // Only a watcher that was on is restarted. A failed restart leaves it off but
                     // keeps the new settings.
-                    if(state == FolderWatcherState.On)
+                    if(state == FolderWatcherState.Running)
                     {
                         // See if we can start the folder watcher.
                         try

@@ -42,12 +42,12 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms {
 			this._copyrightNotice.Text = string.Format("Copyright GalsaDex Ltd 2006-{0}. All rights reserved.", DateTime.Now.Year);
 
 			// The edition of this program we have.
-			if (application.RunningMode == RunningMode.Interactive_TimeLimited) {
+			if (application.RunningMode == RunningMode.Trial) {
 				// Time-limited runs add "Trial", expired runs add "Trial Expired", and every other
 				// mode shows the plain edition name.
 				this._edition.Text = application.Edition.Name + " Trial";
 			}
-			else if (application.RunningMode == RunningMode.Interactive_Expired) {
+			else if (application.RunningMode == RunningMode.LicenceExpired) {
 				this._edition.Text = application.Edition.Name + " Trial Expired";
 			}
 			else {
@@ -55,7 +55,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms {
 			}
 
 			// Add the registration details of the user if they have registered.
-			if (application.LicenceInformation != null && application.RunningMode == RunningMode.Interactive_Unrestricted) {
+			if (application.LicenceInformation != null && application.RunningMode == RunningMode.Full) {
 				this._registeredToName.Text = application.LicenceInformation.LicencedTo;
 				this._registeredToEmail.Text = application.LicenceInformation.Email;
 				this._registrationCode.Text = application.LicenceInformation.RegistrationCode;

@@ -8,9 +8,6 @@ namespace GalsaDex.Framework.Interfaces.Common
         Full,
         Trial,
         Registered,
-        LicenceExpired,
-        Interactive_TimeLimited,
-        Interactive_Expired,
-        Interactive_Unrestricted
+        LicenceExpired
     }
 }

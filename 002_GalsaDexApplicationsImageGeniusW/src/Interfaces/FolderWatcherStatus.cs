@@ -1,0 +1,9 @@
+namespace GalsaDex.Applications.ImageGenius.Interfaces
+{
+	public enum FolderWatcherStatus
+	{
+		Waiting,
+		Processing,
+		Error
+	}
+}

@@ -1,0 +1,8 @@
+namespace GalsaDex.Applications.ImageGenius.Interfaces
+{
+	public enum MoveDirection
+	{
+		Up,
+		Down
+	}
+}
