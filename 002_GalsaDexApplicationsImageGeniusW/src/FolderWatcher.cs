@@ -23,6 +23,7 @@ namespace GalsaDex.Applications.ImageGenius
 		private FolderMonitor _monitor;
 		private Timer _timer;
 		private List<object> _newFiles = new List<object>();
+		private object _timerLock = new object();
 
 		public event ImageFileEventHandler StartedProcessingImageFile;
 		public event EventHandler FinishedProcessing;
@@ -134,12 +135,23 @@ namespace GalsaDex.Applications.ImageGenius
 
 		private void ProcessNewFiles(object state)
 		{
+			// One run at a time: files that come during a run wait for the next.
+			lock (_timerLock)
+			{
+				ProcessFiles();
+			}
+		}
+
+		private void ProcessFiles()
+		{
 			List<object> files;
 			lock (_newFiles)
 			{
 				files = new List<object>(_newFiles);
 				_newFiles.Clear();
 			}
+			if (files.Count == 0)
+				return;
 			try
 			{
 				long freeMB = new DriveInfo(Path.GetPathRoot(Path.GetFullPath(FolderPath))).AvailableFreeSpace / (1024 * 1024);

@@ -201,6 +201,10 @@ namespace GalsaDex.Applications.ImageGenius
 			if (Directory.Exists(pluginsFolderPath))
 				foreach (string file in Directory.GetFiles(pluginsFolderPath, "*.dll"))
 					assemblies.Add(Assembly.LoadFrom(file));
+			// Pipelines name their operations' types with the assembly's name, which the runtime
+			// does not look up among assemblies loaded from a path.
+			AppDomain.CurrentDomain.AssemblyResolve -= FindLoadedAssembly;
+			AppDomain.CurrentDomain.AssemblyResolve += FindLoadedAssembly;
 			foreach (Assembly assembly in assemblies)
 				foreach (Type type in assembly.GetExportedTypes())
 				{
@@ -222,6 +226,14 @@ namespace GalsaDex.Applications.ImageGenius
 					else if (typeof(IImageSource).IsAssignableFrom(type) && ImageSourceLoaded != null)
 						ImageSourceLoaded(this, new ImageSourceLoadedEventArgs((IImageSource)Activator.CreateInstance(type)));
 				}
+		}
+
+		private static Assembly FindLoadedAssembly(object sender, ResolveEventArgs e)
+		{
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+				if (assembly.FullName == e.Name)
+					return assembly;
+			return null;
 		}
 
 		/// <summary>
@@ -253,7 +265,13 @@ namespace GalsaDex.Applications.ImageGenius
 				"Today", "Today's date.",
 				"ImageKey", "The key of the image given by its image source." };
 			for (int i = 0; i < variables.Length; i += 2)
-				_variableStore.Set(variables[i], _variableStore.FindByName(variables[i]) == null ? "" : _variableStore.FindByName(variables[i]).Value, gu.GetText(variables[i + 1]));
+			{
+				if (_variableStore.FindByName(variables[i]) == null)
+					_variableStore.Set(variables[i], "");
+				IVariable variable = _variableStore.FindByName(variables[i]);
+				variable.VariableType = VariableType.System;
+				variable.Description = gu.GetText(variables[i + 1]);
+			}
 		}
 
 		#endregion
