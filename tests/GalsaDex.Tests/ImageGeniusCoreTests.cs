@@ -99,6 +99,27 @@ namespace GalsaDex.Tests
         }
 
         [Fact]
+        public void CopiedItemsArePastedAsNewLinkedSteps()
+        {
+            var app = new ImageGeniusApplication();
+            IPipeline pipeline = app.LoadPipeline(SavedPipeline(app, NewFolder()));
+            IFlowChartItem open = pipeline.FlowChart.Items[1], save = pipeline.FlowChart.Items[2];
+            open.Selected = save.Selected = true;
+            string fragment = pipeline.SerializeSelectedItems();
+            pipeline.AddPipelineFragment(fragment);
+
+            Assert.Equal((6, 4, 6), (pipeline.FlowChart.Items.Count, pipeline.FlowChart.Lines.Count, pipeline.WorkFlow.Items.Count));
+            IFlowChartItem openCopy = pipeline.FlowChart.Items[4], saveCopy = pipeline.FlowChart.Items[5];
+            Assert.Equal(new[] { openCopy, saveCopy }, pipeline.FlowChart.SelectedItems);
+            Assert.Equal(new Point(open.Location.X + 10, open.Location.Y + 10), openCopy.Location);
+            var openStep = (IWorkFlowItem)openCopy.Tag;
+            Assert.IsType<OpenCurrentImage>(openStep.Operation);
+            Assert.NotEqual(((IWorkFlowItem)open.Tag).Uid, openStep.Uid);
+            Assert.True(pipeline.WorkFlow.IsLinked(openStep, (IWorkFlowItem)saveCopy.Tag));
+            Assert.True(pipeline.HasUnsavedChanges);
+        }
+
+        [Fact]
         public void ImagePathsToProcessAreImportedAndExported()
         {
             var app = new ImageGeniusApplication();
