@@ -6,12 +6,9 @@ using System.Threading;
 using System.Windows.Forms;
 
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
-using GalsaDex.Framework.Configuration;
 using GalsaDex.Framework.Interfaces.Controls;
-using GalsaDex.Framework.Common.WinForms;
 using GalsaDex.Framework.Common.Reflection;
 using GalsaDex.Framework.Controls.UserControls;
-using GalsaDex.Framework.Files;
 
 namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
 {

@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using GalsaDex.Framework.Exceptions;
-using GalsaDex.Applications.ImageGenius.Exceptions;
 
 namespace GalsaDex.Applications.ImageGenius.WinApp.Forms {
 	/// <summary>
