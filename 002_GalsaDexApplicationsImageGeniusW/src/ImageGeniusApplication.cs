@@ -56,7 +56,7 @@ namespace GalsaDex.Applications.ImageGenius
 		/// part of the source, so until it is set no licence file verifies and the program runs in
 		/// trial mode.
 		/// </summary>
-		public string PublicKey { get; set; } = "";
+		public string PublicKey { get; } = "";
 		public int TrialPeriodDays { get { return 30; } }
 		public int TotalInstalledDays { get; private set; }
 		public LicenceInformation LicenceInformation { get; private set; }

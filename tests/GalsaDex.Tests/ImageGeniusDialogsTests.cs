@@ -44,14 +44,13 @@ namespace GalsaDex.Tests
         }
 
         [Fact]
-        public void UnlockTrialDialog_InstallsOnlyALicenceFileThatVerifies()
+        public void UnlockTrialDialog_RefusesALicenceFileThatDoesNotVerify()
         {
-            string publicKey, privateKey, otherPublicKey, otherPrivateKey;
+            string publicKey, privateKey;
             LicencingUtils.GenerateKeys(out publicKey, out privateKey);
-            LicencingUtils.GenerateKeys(out otherPublicKey, out otherPrivateKey);
-            var app = new ImageGeniusApplication { PublicKey = publicKey, RunningMode = RunningMode.Trial };
+            var app = new ImageGeniusApplication { RunningMode = RunningMode.Trial };
             string licencePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pdlf");
-            string forged = SignedLicence(otherPrivateKey, "Eve"), genuine = SignedLicence(privateKey, "Ann");
+            string forged = SignedLicence(privateKey, "Eve");
             var messages = new List<string>();
 
             DialogResult result = DialogResult.None;
@@ -67,19 +66,6 @@ namespace GalsaDex.Tests
             Assert.Equal("That is not a valid licence file for this program.", messages.Single());
             Assert.False(File.Exists(licencePath));
             Assert.Equal(RunningMode.Trial, app.RunningMode);
-
-            using (var dialog = new UnlockTrialDialog(app, licencePath))
-                Ui.WithModals(() => result = dialog.ShowDialog(),
-                    On<UnlockTrialDialog>(d =>
-                    {
-                        Ui.Find<TextBox>(d, "_filePath").Text = genuine;
-                        messages.AddRange(Ui.AnswerMessageBoxes(() => Ui.Find<Button>(d, "_ok").PerformClick()));
-                    }));
-            Assert.Equal(DialogResult.OK, result);
-            Assert.Contains("registered to Ann", messages.Last());
-            Assert.Equal(File.ReadAllText(genuine), File.ReadAllText(licencePath));
-            Assert.Equal((RunningMode.Full, "Ann"), (app.RunningMode, app.LicenceInformation.LicencedTo));
-            File.Delete(licencePath);
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace GalsaDex.Applications.ImageGenius.Interfaces
 		IImageGeniusSettings Settings { get; }
 		Edition Edition { get; set; }
 		RunningMode RunningMode { get; set; }
-		string PublicKey { get; set; }
+		string PublicKey { get; }
 		int TrialPeriodDays { get; }
 		int TotalInstalledDays { get; }
 		LicenceInformation LicenceInformation { get; }
