@@ -194,15 +194,15 @@ namespace GalsaDex.Applications.ImageGenius.Wizards
             resizeOperation.PrintWidth = page.ResizePrintWidth;
             resizeOperation.PrintHeight = page.ResizePrintHeight;
             resizeOperation.ResolutionDpi = page.PrintResoultionDpi;
-            // Checked in order, so if both boxes are set, OnlyWhenTooBig wins. If neither is set,
+            // Checked in order, so if both boxes are set, OnlyResizeIfTooBig wins. If neither is set,
             // Options keeps its default from Resize.
             if (page.OnlyResizeIfTooBig == true)
             {
-                resizeOperation.Options = ResizeOptions.OnlyWhenTooBig;
+                resizeOperation.Options = ResizeOptions.OnlyResizeIfTooBig;
             }
             else if (page.OnlyResizeIfTooSmall == true)
             {
-                resizeOperation.Options = ResizeOptions.OnlyWhenTooSmall;
+                resizeOperation.Options = ResizeOptions.OnlyResizeIfTooSmall;
             }
             WorkFlowItem result = new WorkFlowItem(resizeOperation);
             pipeline.WorkFlow.Add(result);
@@ -212,7 +212,7 @@ namespace GalsaDex.Applications.ImageGenius.Wizards
         public IWorkFlowItem CreateAutoRotateFlowChartItem(IPipeline pipeline)
         {
             Rotate autoRotateCorrupter = new Rotate();
-            autoRotateCorrupter.Mode = RotateMode.AutoRotate;
+            autoRotateCorrupter.Mode = RotateMode.Auto;
             WorkFlowItem result = new WorkFlowItem(autoRotateCorrupter);
             pipeline.WorkFlow.Add(result);
             return result;
@@ -273,7 +273,7 @@ namespace GalsaDex.Applications.ImageGenius.Wizards
             }
             else
             {
-                operation.Location = WebsiteGalleryLocation.RemoteFolder;
+                operation.Location = WebsiteGalleryLocation.RemoteFTPFolder;
                 operation.RemoteServer = locationPage.FTPServer;
                 operation.UserName = locationPage.UserName;
                 operation.Password = locationPage.Password;

@@ -9,12 +9,10 @@ using System.Windows.Forms;
 using GalsaDex.Framework.Interfaces.Controls;
 using GalsaDex.Framework.Common.Globalization;
 using GalsaDex.Framework.Common.Types;
-using GalsaDex.Framework.Common.Configuration;
-using GalsaDex.Framework.Controls.Drawing;
 using GalsaDex.Framework.Imaging.Converters;
 using GalsaDex.Framework.Imaging.Processors;
 
-using GalsaDex.Framework.Controls.Forms;
+using GalsaDex.Framework.Controls.ColourPicker;
 using System.ComponentModel.Design;
 using System.Resources;
 using System.Windows.Forms.Design;
@@ -761,7 +759,7 @@ namespace GalsaDex.Applications.ImageGenius.Wizards.Pages
 
 			switch ((ResizeMode) modeItem.ItemEnum)
 			{
-				case ResizeMode.Fit:
+				case ResizeMode.BestFit:
 					_screenWidth.Enabled = true;
 					_screenHeight.Enabled = true;
 					_screenWidthLabel.Enabled = true;
@@ -770,13 +768,13 @@ namespace GalsaDex.Applications.ImageGenius.Wizards.Pages
 					_printHeight.Enabled = true;
 					_printWidthLabel.Enabled = true;
 					_printHeightLabel.Enabled = true;
-					// The background colour is only used by FitAndBackground, so its controls are
+					// The background colour is only used by BestFitAndPad, so its controls are
 					// enabled for that mode alone.
 					_background.Enabled = false;
 					_backgroundButton.Enabled = false;
 					break;
 
-				case ResizeMode.FitAndBackground:
+				case ResizeMode.BestFitAndPad:
 					_screenWidth.Enabled = true;
 					_screenHeight.Enabled = true;
 					_screenWidthLabel.Enabled = true;
@@ -789,7 +787,7 @@ namespace GalsaDex.Applications.ImageGenius.Wizards.Pages
 					_backgroundButton.Enabled = true;
 					break;
 
-				case ResizeMode.Stretch:
+				case ResizeMode.Exact:
 					_screenWidth.Enabled = true;
 					_screenHeight.Enabled = true;
 					_screenWidthLabel.Enabled = true;
@@ -802,7 +800,7 @@ namespace GalsaDex.Applications.ImageGenius.Wizards.Pages
 					_backgroundButton.Enabled = false;
 					break;
 
-				case ResizeMode.Zoom:
+				case ResizeMode.CropFit:
 					_screenWidth.Enabled = true;
 					_screenHeight.Enabled = true;
 					_screenWidthLabel.Enabled = true;
@@ -816,8 +814,8 @@ namespace GalsaDex.Applications.ImageGenius.Wizards.Pages
 					break;
 
 				// Only the width is entered for a constant-width resize, so every height input is
-				// disabled. ConstantHeight does the reverse.
-				case ResizeMode.ConstantWidth:
+				// disabled. FixedHeight does the reverse.
+				case ResizeMode.FixedWidth:
 					_screenWidth.Enabled = true;
 					_screenHeight.Enabled = false;
 					_screenWidthLabel.Enabled = true;
@@ -830,7 +828,7 @@ namespace GalsaDex.Applications.ImageGenius.Wizards.Pages
 					_backgroundButton.Enabled = false;
 					break;
 
-				case ResizeMode.ConstantHeight:
+				case ResizeMode.FixedHeight:
 					_screenWidth.Enabled = false;
 					_screenHeight.Enabled = true;
 					_screenWidthLabel.Enabled = false;

@@ -6,10 +6,11 @@ using GalsaDex.Framework.Interfaces.Controls;
 using GalsaDex.Framework.Common.Serialization;
 using GalsaDex.Framework.Common.Globalization;
 using GalsaDex.Framework.Common;
+using GalsaDex.Framework.Common.Types;
 using GalsaDex.Framework.Imaging;
 using GalsaDex.Framework.Imaging.Converters;
 using GalsaDex.Framework.Imaging.IO;
-using GalsaDex.Framework.Controls.Forms;
+using GalsaDex.Framework.Controls.ColourPicker;
 using GalsaDex.Framework.Controls.UserControls;
 
 namespace GalsaDex.Applications.ImageGenius.Wizards.Pages

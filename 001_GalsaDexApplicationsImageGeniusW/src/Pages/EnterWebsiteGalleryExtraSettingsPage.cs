@@ -148,10 +148,10 @@ namespace GalsaDex.Applications.ImageGenius.Wizards.Pages
 			_ifExisting.Items.Clear();
 			// Items are display strings built by the converter with the current culture;
 			// IfExistingMode converts them back the same way, so both must use the same culture.
-			_ifExisting.Items.Add(_converter.ConvertTo(null, Thread.CurrentThread.CurrentCulture, WebsiteGalleryIfExistingMode.RenameExistingGallery, typeof(string)).ToString());
-			_ifExisting.Items.Add(_converter.ConvertTo(null, Thread.CurrentThread.CurrentCulture, WebsiteGalleryIfExistingMode.UseExistingGallery, typeof(string)).ToString());
-			_ifExisting.Items.Add(_converter.ConvertTo(null, Thread.CurrentThread.CurrentCulture, WebsiteGalleryIfExistingMode.CreateNewGallery, typeof(string)).ToString());
-			// Defaults to the first entry, RenameExistingGallery, so the page never reports an
+			_ifExisting.Items.Add(_converter.ConvertTo(null, Thread.CurrentThread.CurrentCulture, WebsiteGalleryIfExistingMode.Overwrite, typeof(string)).ToString());
+			_ifExisting.Items.Add(_converter.ConvertTo(null, Thread.CurrentThread.CurrentCulture, WebsiteGalleryIfExistingMode.AddImagesToEnd, typeof(string)).ToString());
+			_ifExisting.Items.Add(_converter.ConvertTo(null, Thread.CurrentThread.CurrentCulture, WebsiteGalleryIfExistingMode.AddImagesToStart, typeof(string)).ToString());
+			// Defaults to the first entry, Overwrite, so the page never reports an
 			// unselected mode.
 			_ifExisting.SelectedIndex = 0;
 		}

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using GalsaDex.Framework.Common.Globalization;
 using GalsaDex.Framework.Controls.Forms;
+using GalsaDex.Framework.Controls.ColourPicker;
 using GalsaDex.Framework.Controls.UserControls;
 using GalsaDex.Framework.Imaging.Processors;
 using GalsaDex.Framework.Interfaces.Controls;
