@@ -9,26 +9,17 @@ using System.Threading;
 using System.Windows.Forms;
 using GalsaDex.Applications.ImageGenius.Interfaces;
 using GalsaDex.Framework.Common;
-using GalsaDex.Framework.Common.Classes;
 using GalsaDex.Framework.Common.Globalization;
-using GalsaDex.Framework.Common.IO.Dialogs;
 using GalsaDex.Framework.Common.Reflection;
 using GalsaDex.Framework.Controls;
 using GalsaDex.Framework.Controls.UserControls;
-using GalsaDex.Framework.Imaging.ImageProcessing.OperationTemplates;
-using GalsaDex.Framework.Imaging.ImageProcessing.OperationTemplates.CoreOperations;
-using GalsaDex.Framework.Imaging.ImageProcessing.OperationTemplates.MetadataUtilities;
-using GalsaDex.Framework.Imaging.ImageProcessing.Pipelines;
 using GalsaDex.Framework.Interfaces.Common;
 using GalsaDex.Framework.Interfaces.Controls;
 using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing;
 using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing.Delegates;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using Crownwood.Magic.Docking;
-using MagicLibrary;
 using ICSharpCode.SharpZipLib.Zip;
-using GalsaDex.Applications.ImageGenius.Interfaces.Imaging.Files;
-using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing.Observer;
 
 namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 {
@@ -58,16 +49,16 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
             {
                 switch (e.Mode)
                 {
-                    case WalkThroughMode.Setup:
+                    case WalkThroughMode.Init:
                         _messageStatusLabel.Text = string.Format(_gu.GetText("Initialising {0}..."), e.Item.Operation.Name);
                         break;
-                    case WalkThroughMode.Validate:
+                    case WalkThroughMode.Validation:
                         _messageStatusLabel.Text = string.Format(_gu.GetText("Validating {0}..."), e.Item.Operation.Name);
                         break;
-                    case WalkThroughMode.PreProcess:
+                    case WalkThroughMode.PreProcessing:
                         _messageStatusLabel.Text = string.Format(_gu.GetText("Pre-Processing {0}..."), e.Item.Operation.Name);
                         break;
-                    case WalkThroughMode.Process:
+                    case WalkThroughMode.Processing:
                         // A disabled item still reaches the Process step. It is logged as skipped,
                         // but it still sets the processing-mode flag and is highlighted below like
                         // any other item.
@@ -89,7 +80,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
                             RefreshFlowChart();
                         }
                         break;
-                    case WalkThroughMode.PostProcess:
+                    case WalkThroughMode.PostProcessing:
                         _messageStatusLabel.Text = string.Format(_gu.GetText("Post processing {0}..."), e.Item.Operation.Name);
 
                         // Post processing highlights the same chart item again. The Process case

@@ -12,7 +12,6 @@ using GalsaDex.Applications.ImageGenius.WinApp.Controls;
 using GalsaDex.Applications.ImageGenius.Interfaces;
 using GalsaDex.Applications.ImageGenius.WinApp.Forms;
 using GalsaDex.Framework.Common.Globalization;
-using GalsaDex.Framework.Common.Imaging;
 using GalsaDex.Framework.Common.Reflection;
 using GalsaDex.Framework.Common.Types;
 using GalsaDex.Framework.Controls;
@@ -116,10 +115,10 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
                     // so only the thumbnail stays in memory afterwards.
                     ImageReader reader = new ImageReader();
                     Bitmap tempImage = reader.Read(path.Path, true);
-                    Resize resize = new Resize(new ScreenMeasurement(_application.Settings.ImagesToProcessThumbnailWidth, ScreenUnits.Pixels), new ScreenMeasurement(_application.Settings.ImagesToProcessThumbnailHeight, ScreenUnits.Pixels), ResizeMode.ExactDimensions, ResizeMethod.Resample);
-                    // ScaleEnlarge with ExactDimensions lets images smaller than the thumbnail
+                    Resize resize = new Resize(new ScreenMeasurement(_application.Settings.ImagesToProcessThumbnailWidth, ScreenUnits.Pixels), new ScreenMeasurement(_application.Settings.ImagesToProcessThumbnailHeight, ScreenUnits.Pixels), ResizeMode.Exact, ResizeMethod.HighQualityBicubic);
+                    // AlwaysResize with Exact lets images smaller than the thumbnail
                     // size be scaled up as well as down.
-                    resize.Options = ResizeOptions.ScaleEnlarge;
+                    resize.Options = ResizeOptions.AlwaysResize;
                     Bitmap thumb = resize.Apply(tempImage);
 
                     // The viewer is updated before the cache write, so a failure while saving

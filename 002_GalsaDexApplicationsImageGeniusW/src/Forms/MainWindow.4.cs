@@ -8,21 +8,14 @@ using System.Drawing;
 using System.Diagnostics;
 using System.ComponentModel;
 using System.Threading;
-using GalsaDex.Applications.ImageGenius.Implementations;
 using GalsaDex.Applications.ImageGenius.Interfaces;
-using GalsaDex.Applications.ImageGenius.WinApp.Implementation;
-using GalsaDex.Framework.Common.Configuration;
-using GalsaDex.Framework.Common.Configuration.Implementations;
 using GalsaDex.Framework.Common.Deployment;
 using GalsaDex.Framework.Common.Reflection;
 using GalsaDex.Framework.Controls.UserControls;
-using GalsaDex.Framework.Helpers;
 using GalsaDex.Framework.Interfaces.Controls;
-using GalsaDex.Framework.Implementations.WorkFlowManagement;
 using GalsaDex.Framework.IO;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing;
-using GalsaDex.Framework.Tools;
 
 namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 {

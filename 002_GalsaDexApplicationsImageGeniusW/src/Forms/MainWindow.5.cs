@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using GalsaDex.Applications.ImageGenius.Interfaces;
 using GalsaDex.Framework.Interfaces.Controls;
-using GalsaDex.Applications.ImageGenius.Implementations.Controls.PipelineText;
 
 
 namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
@@ -79,7 +78,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
     {
       try
       {
-        string fileName = System.IO.Path.Combine(Application.StartupPath, @"Help\Getting Started Guide.pdf");
+        string fileName = System.IO.Path.Combine(Application.StartupPath, "Help", "Getting Started Guide.pdf");
         // Opening the PDF by path relies on the shell's file association, so any failure here,
         // including no reader installed, ends in the message below.
         Process.Start(fileName);

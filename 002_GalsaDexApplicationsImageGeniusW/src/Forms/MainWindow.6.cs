@@ -13,13 +13,11 @@ using GalsaDex.Applications.ImageGenius.Interfaces;
 using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.Common;
-using GalsaDex.Framework.Common.IO;
 using GalsaDex.Framework.Common.Network.HTTP;
 using GalsaDex.Framework.Common.Reflection;
 using GalsaDex.Framework.Controls;
 using GalsaDex.Framework.Controls.Forms;
 using GalsaDex.Framework.Controls.UserControls;
-using GalsaDex.Framework.WindowsExplorer;
 
 
 namespace GalsaDex.Applications.ImageGenius.WinApp.Forms

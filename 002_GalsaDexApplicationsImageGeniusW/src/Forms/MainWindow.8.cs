@@ -10,29 +10,16 @@ using GalsaDex.Framework.Interfaces.Common.Delegates;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing;
 using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing.Delegates;
-using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing.Events;
 using GalsaDex.Framework.Imaging.ImageProcessing.Events;
-using GalsaDex.Framework.Imaging.ImageProcessing.Sources;
 using GalsaDex.Framework.Common;
-using GalsaDex.Framework.Common.IO.Compression;
 using GalsaDex.Framework.Common.Network.HTTP;
-using GalsaDex.Framework.CommonWin.Collections;
-using GalsaDex.Framework.CommonWin.Data;
-using GalsaDex.Framework.CommonWin.Utils;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Exceptions;
-using GalsaDex.Framework.WorkFlowManagement.Items;
-using GalsaDex.Framework.WorkFlowManagement.Operations;
 
 using GalsaDex.Framework.Controls.Forms;
-using GalsaDex.Framework.Controls.SimpleControls.ToolBars;
-using GalsaDex.Framework.Controls.SimpleControls.TaskDialogs;
 
 using GalsaDex.Applications.ImageGenius;
 using GalsaDex.Applications.ImageGenius.Interfaces;
-using GalsaDex.Applications.ImageGenius.WorkFlowManagement.Scripting.WSH;
-using GalsaDex.Applications.ImageGenius.Common;
-using GalsaDex.Applications.ImageGenius.Common.Network.FTP;
 
 using GalsaDex.Framework.Imaging.Execeptions;
 
@@ -44,7 +31,6 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 
 		#region Application Events
 
-		private IImageGeniusApplication _application;
 
 		private delegate void HandleStartedProcessingImageFileDelegate(IImageFileEventArgs	e);
 		private delegate void HandleFinishedProcessingImageFileDelegate(IImageFileEventArgs	e);

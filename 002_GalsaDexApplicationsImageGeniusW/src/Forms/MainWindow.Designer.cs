@@ -5,27 +5,16 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 
 // Utilities
-using GalsaDex.Commons.UI.WindowsForm;
-using GalsaDex.Commons.UI.BackgroundTask;
-using GalsaDex.Commons.WebServices;
 using GalsaDex.Framework;
-using Magic.Framework.Providers;
-using Magic.Framework.Services;
-using Magic.Framework.Externals;
-using Magic.Framework.Configuration;
-using Magic.Framework.Configuration.RegistryProvider;
 using System.ComponentModel;
 using System.Drawing;
 
 // User Define Operation Import
-using GalsaDex.Applications.ImageGenius.Operation;
-using GalsaDex.Applications.ImageGenius.Commons;
 
 // User Defined Controls
 using GalsaDex.Applications.ImageGenius.WinApp.Controls;
 
 // User Defined Forms
-using GalsaDex.Commons.UI.WindowsForm;
 
 
 namespace GalsaDex.Applications.ImageGenius.WinApp.Forms

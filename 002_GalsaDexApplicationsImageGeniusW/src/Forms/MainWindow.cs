@@ -7,38 +7,21 @@ using System.Windows.Forms;
 using Crownwood.Magic.Docking;
 using ICSharpCode.SharpZipLib.Zip;
 
-using GalsaDex.Applications.ImageGenius.Plugins;
 using GalsaDex.Framework.Common;
 using GalsaDex.Framework.Common.Deployment;
-using GalsaDex.Framework.Common.Diagnostics;
 using GalsaDex.Framework.Common.Globalization;
 using GalsaDex.Framework.Common.Performance;
 using GalsaDex.Framework.Common.Reflection;
-using GalsaDex.Framework.Common.Security;
-using GalsaDex.Framework.Common.StringHandling;
-using GalsaDex.Framework.Common.Threading;
-using GalsaDex.Framework.Common.Web;
-using GalsaDex.Framework.Common.Xml;
-using GalsaDex.Framework.Controls.Dialogs;
-using GalsaDex.Framework.Controls.Toolstrips;
 using GalsaDex.Framework.Controls.UserControls;
-using GalsaDex.Framework.Controls.VisualFilter;
-using GalsaDex.Framework.Drawing;
-using GalsaDex.Framework.FileSystem;
-using GalsaDex.Framework.FileSystem.Monitor;
 using GalsaDex.Framework.Imaging.ImageProcessing;
 using GalsaDex.Framework.Imaging.ImageProcessing.Events;
 using GalsaDex.Framework.Interfaces.Common;
 using GalsaDex.Framework.Interfaces.Controls;
 using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing;
-using GalsaDex.Framework.Interfaces.VisualFilter;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
-using GalsaDex.Framework.Workflow;
 
 using GalsaDex.Applications.ImageGenius;
-using GalsaDex.Applications.ImageGenius.Controls;
 using GalsaDex.Applications.ImageGenius.Interfaces;
-using GalsaDex.Applications.ImageGenius.Serialization;
 using GalsaDex.Applications.ImageGenius.WinApp.Controls;
 using GalsaDex.Applications.ImageGenius.WinApp.Forms;
 
