@@ -104,7 +104,6 @@ namespace GalsaDex.Applications.ImageGenius
 			_recentFileList.Clear();
 			foreach (XmlNode node in document.DocumentElement.SelectNodes("RecentFile"))
 				_recentFileList.Add(node.InnerText);
-			OnRecentFileListChanged();
 		}
 	}
 }

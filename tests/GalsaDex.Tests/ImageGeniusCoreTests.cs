@@ -23,7 +23,7 @@ namespace GalsaDex.Tests
 {
     public class ImageGeniusCoreTests
     {
-        static string NewFolder()
+        internal static string NewFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
@@ -31,7 +31,7 @@ namespace GalsaDex.Tests
         }
 
         /// <summary>Start → OpenCurrentImage → save as GIF into the output folder → End, drawn as a column of chart items, saved as .igpf.</summary>
-        static string SavedPipeline(ImageGeniusApplication app, string output)
+        internal static string SavedPipeline(ImageGeniusApplication app, string output)
         {
             var pipeline = new Pipeline("To GIF", "Saves each image as a GIF", new FlowChart(), new ImageProcessingWorkFlow(app.VariableStore));
             var steps = new IOperation[] { new StartOperation(), new OpenCurrentImage(), new SaveImageSimple { OriginalFolder = false, CustomFolderPath = output, OriginalFormat = false, CustomFormat = new SupportedFormats().GetSupportedFormat(".gif") }, new EndOperation() };

@@ -16,7 +16,7 @@ namespace GalsaDex.Framework.Controls.Forms
 		private LicenceInformation _licenceInfo = null;
 		private Label _message = new Label { Name = "_message", Location = new Point(12, 12), Size = new Size(360, 48) };
 		private Button _enterLicence = new Button { Name = "_enterLicence", Text = "Enter Licence...", Location = new Point(12, 72), Size = new Size(110, 23) };
-		private Button _continue = new Button { Name = "_continue", Text = "Continue Trial", Location = new Point(262, 72), Size = new Size(110, 23), DialogResult = DialogResult.Cancel };
+		private Button _continue = new Button { Name = "_continue", Text = "Continue Trial", Location = new Point(262, 72), Size = new Size(110, 23), DialogResult = DialogResult.OK };
 
 		public TrialDialog(string publicKey)
 		{
