@@ -179,5 +179,33 @@ namespace GalsaDex.Tests
             Assert.False(Field<Content>("_messagesPanelContent").Visible);
             Assert.True(Field<Content>("_variablesPanelContent").Visible);
         }
+    
+
+        [Fact]
+        public void AFolderWatcherCreatedFromItsDialogProcessesAnImageDroppedIntoItsFolder()
+        {
+            Start();
+            string watched = ImageGeniusCoreTests.NewFolder(), output = ImageGeniusCoreTests.NewFolder();
+            string pipeline = ImageGeniusCoreTests.SavedPipeline(new ImageGeniusApplication(), output);
+            Ui.WithModals(() => Click("_createANewFolderWatcherContextToolStripMenuItem"), form =>
+            {
+                if (!(form is FolderWatcherDialog)) return false;
+                Ui.Find<TextBox>(form, "_folderPath").Text = watched;
+                Ui.Find<TextBox>(form, "_pipelineFilePath").Text = pipeline;
+                Ui.Find<TextBox>(form, "_formats").Text = "*.png";
+                Ui.Find<NumericUpDown>(form, "_inactiveSeconds").Value = 0;
+                Ui.Find<NumericUpDown>(form, "_pollingSeconds").Value = 1;
+                Ui.Find<Button>(form, "_ok").PerformClick();
+                return true;
+            });
+            IFolderWatcher watcher = App.FolderWatchers.Single();
+            Assert.Equal((FolderWatcherState.Running, 1), (watcher.State, Field<ListView>("_folderWatchers").Items.Count));
+
+            // The watcher's first pass records the files already there.
+            Ui.PumpUntil(() => false);
+            File.Copy(Photos(1)[0], Path.Combine(watched, "dropped.png"));
+            for (int i = 0; i < 15 && Directory.GetFiles(output).Length == 0; i++) Ui.PumpUntil(() => Directory.GetFiles(output).Length > 0);
+            Assert.Equal(new[] { "dropped.gif" }, Directory.GetFiles(output).Select(Path.GetFileName));
+        }
     }
 }
