@@ -21,6 +21,8 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
 		public StartPage()
 		{
 			BackColor = ControlPaint.LightLight(SystemColors.GradientInactiveCaption);
+			// Mono's scrolling panels fail when squeezed to nothing, so the groups keep a usable size.
+			MinimumSize = new Size(600, 300);
 			Padding = new Padding(8);
 			_openExisting.HeaderArea.Controls.Add(_openLink);
 			_openLink.LinkClicked += delegate
