@@ -182,6 +182,30 @@ namespace GalsaDex.Tests
     
 
         [Fact]
+        public void OptionsChangedInTheDialogAreKeptForTheNextStart()
+        {
+            Start();
+            Assert.True(App.Settings.AutomaticallyCheckForUpdates);
+            // The General page asks to create a missing thumbnail cache folder; here it exists.
+            Directory.CreateDirectory(App.Settings.ImagesToProcessThumbnailCacheFolderPath);
+            var said = Ui.AnswerMessageBoxes(() => Ui.WithModals(() => Click("_optionsToolStripMenuItem"), form =>
+            {
+                if (!(form is ApplicationOptionsDialog)) return false;
+                ListBox pages = Ui.Find<ListBox>(form, "_pages");
+                pages.SelectedIndex = pages.Items.IndexOf("Auto Updates");
+                All(Ui.Find<Panel>(form, "_pageArea")).OfType<CheckBox>().Single(c => c.Visible).Checked = false;
+                Ui.Find<Button>(form, "_ok").PerformClick();
+                return true;
+            }));
+            Assert.Empty(said);
+            Assert.False(App.Settings.AutomaticallyCheckForUpdates);
+            Ui.AnswerMessageBoxes(() => _window.Close());
+
+            Start();
+            Assert.False(App.Settings.AutomaticallyCheckForUpdates);
+        }
+
+        [Fact]
         public void AFolderWatcherCreatedFromItsDialogProcessesAnImageDroppedIntoItsFolder()
         {
             Start();
