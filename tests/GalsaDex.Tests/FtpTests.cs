@@ -30,13 +30,22 @@ namespace GalsaDex.Tests
         public FtpServer()
         {
             Directory.CreateDirectory(Home);
-            _server = Process.Start(new ProcessStartInfo("/usr/bin/python3", $"-m pyftpdlib -i 127.0.0.1 -p {Port} -w -d \"{Home}\" -u {User} -P {Password}") { UseShellExecute = false, RedirectStandardError = true });
-            _server.ErrorDataReceived += (s, e) => { };
-            _server.BeginErrorReadLine();
+            _server = Start($"-m pyftpdlib -i 127.0.0.1 -p {Port} -w -d \"{Home}\" -u {User} -P {Password}", Port);
+        }
+
+        /// <summary>
+        /// Starts Debian's python3 (the one on the PATH may lack the Debian modules) with the
+        /// arguments, and returns once its server accepts connections on 127.0.0.1:port.
+        /// </summary>
+        public static Process Start(string arguments, int port)
+        {
+            var server = Process.Start(new ProcessStartInfo("/usr/bin/python3", arguments) { UseShellExecute = false, RedirectStandardError = true });
+            server.ErrorDataReceived += (s, e) => { };
+            server.BeginErrorReadLine();
             for (DateTime end = DateTime.Now.AddSeconds(20); ; System.Threading.Thread.Sleep(100))
             {
-                try { using (new TcpClient("127.0.0.1", Port)) return; }
-                catch (SocketException) { if (DateTime.Now > end || _server.HasExited) throw; }
+                try { using (new TcpClient("127.0.0.1", port)) return server; }
+                catch (SocketException) { if (DateTime.Now > end || server.HasExited) throw; }
             }
         }
 

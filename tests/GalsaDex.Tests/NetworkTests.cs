@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using GalsaDex.Framework.Imaging.ImageProcessing;
@@ -154,12 +153,7 @@ namespace GalsaDex.Tests
         /// <summary>Debian's aiosmtpd on 127.0.0.1:25 (SendEmail gives only the host), storing mail in a Maildir.</summary>
         static Process StartMailServer(string maildir)
         {
-            var server = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox " + maildir) { UseShellExecute = false });
-            for (int tries = 0; ; tries++)
-            {
-                try { using (new TcpClient("127.0.0.1", 25)) return server; }
-                catch (SocketException) when (tries < 100) { Thread.Sleep(100); }
-            }
+            return FtpServer.Start("-m aiosmtpd -n -l 127.0.0.1:25 -c aiosmtpd.handlers.Mailbox " + maildir, 25);
         }
 
         static string[] Mails(string maildir)
