@@ -285,6 +285,43 @@ namespace GalsaDex.Tests
             finally { server.Stop(); }
         }
 
+        static System.Collections.Generic.IEnumerable<Control> Visible(Control parent)
+        {
+            return parent.Controls.Cast<Control>().Where(c => c.Visible).SelectMany(c => new[] { c }.Concat(Visible(c)));
+        }
+
+        /// <summary>Every button of the page lies on the page, and no other control lies over it.</summary>
+        static void AssertButtonsClear(AccordionPage page)
+        {
+            Application.DoEvents();
+            Rectangle pageArea = page.RectangleToScreen(new Rectangle(0, 0, page.Width, page.Height));
+            foreach (Button button in Visible(page).OfType<Button>())
+            {
+                Rectangle area = button.Parent.RectangleToScreen(button.Bounds);
+                Assert.True(pageArea.Contains(area), page.Title + ": " + button.Name + " " + area + " is off the page " + pageArea);
+                Assert.Empty(Visible(page).Where(c => c != button && !c.Contains(button) && c.Parent.RectangleToScreen(c.Bounds).IntersectsWith(area)).Select(c => page.Title + ": " + c.Name + " over " + button.Name));
+            }
+        }
+
+        [Fact]
+        public void EveryStepsButtonsCanBeClicked_AfterThePagesWereOpenedInTurn()
+        {
+            Start();
+            var accordion = Page<Accordion>("_accordion");
+            foreach (AccordionPage page in accordion.Pages.Take(7).Concat(accordion.Pages.Take(7)))
+            {
+                accordion.ShowPage(page);
+                AssertButtonsClear(page);
+            }
+            var namePage = Page<SelectFileNamePage>("_selectFileNamePage");
+            accordion.ShowPage(namePage);
+            LinkLabel advanced = Ui.Find<LinkLabel>(namePage, "_showAdvancedLink");
+            Ui.Raise(advanced, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(advanced.Links[0]));
+            AssertButtonsClear(namePage);
+            Ui.Find<RadioButton>(namePage, "_originalFilename").PerformClick();
+            AssertButtonsClear(namePage);
+        }
+
         [Fact]
         public void AHelpPointOpensItsHelpPage()
         {

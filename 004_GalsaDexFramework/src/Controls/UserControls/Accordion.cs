@@ -104,6 +104,7 @@ namespace GalsaDex.Framework.Controls.UserControls {
             page.BackPageClicked += delegate { Move(page, -1); };
             page.TitleClicked += delegate { if (_enableTitleClicks) ShowPage(page); };
             Controls.Add(page);
+            page.BringToFront();
             if (_selectedPage == null)
                 ShowPage(page);
             else
@@ -125,8 +126,10 @@ namespace GalsaDex.Framework.Controls.UserControls {
             int top = 0;
             foreach (AccordionPage page in _pages)
             {
+                // Every page keeps the open height, so its anchored controls keep their margins;
+                // a closed page's content lies under the page after it, which is in front.
                 int height = page == _selectedPage ? open : _titleHeight;
-                page.SetBounds(0, top, ClientSize.Width, height);
+                page.SetBounds(0, top, ClientSize.Width, open);
                 top += height + _separationHeight;
             }
         }

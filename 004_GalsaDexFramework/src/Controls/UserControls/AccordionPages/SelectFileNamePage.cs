@@ -98,6 +98,15 @@ namespace GalsaDex.Framework.Controls.UserControls.AccordionPages
 			_basicControls.Visible = true;
 		}
 
+		protected override void OnLayout(LayoutEventArgs e)
+		{
+			base.OnLayout(e);
+			// Mono leaves a hidden panel where it was when the page is resized, so the panel shown
+			// is given the page below its top, as both panels' anchors ask.
+			Control shown = _basicControls.Visible ? _basicControls : _advancedControls;
+			shown.Size = new Size(ClientSize.Width, ClientSize.Height - shown.Top);
+		}
+
 		private void _showAdvancedLink_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
 			_advancedControls.Visible = true;
