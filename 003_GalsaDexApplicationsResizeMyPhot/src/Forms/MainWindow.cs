@@ -844,8 +844,8 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
         /// </summary>
         private void ShowUpdateLink()
         {
-            // Invoke if needed
-            if (InvokeRequired)
+            // Invoke if needed; asked of the page, as Mono's form answers false on any thread
+            if (_welcomePage.InvokeRequired)
             {
                 BeginInvoke(new VoidDelegate(ShowUpdateLink));
                 return;
