@@ -323,6 +323,16 @@ namespace GalsaDex.Tests
         }
 
         [Fact]
+        public void CloseOnTheFinishedPage_SavesTheSettings()
+        {
+            Start();
+            Ui.Find<CheckBox>(Page<Control>("_welcomePage"), "_checkForUpdates").Checked = false;
+            Page<Accordion>("_accordion").ShowPage(Page<AccordionPage>("_finishedPage"));
+            Ui.Find<Button>(Page<Control>("_finishedPage"), "_close").PerformClick();
+            Assert.Contains("<CheckForUpdates>False</CheckForUpdates>", File.ReadAllText(Path.Combine(Application.StartupPath, "Settings.xml")));
+        }
+
+        [Fact]
         public void AHelpPointOpensItsHelpPage()
         {
             Start();

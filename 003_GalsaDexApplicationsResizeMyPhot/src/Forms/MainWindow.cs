@@ -1090,7 +1090,7 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
 
         private void _finishedPage_CloseClicked(object sender, EventArgs e)
         {
-            Application.Exit();
+            Close();
         }
 
         private void _finishedPage_OpenFolderClicked(object sender, EventArgs e)
