@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using GalsaDex.Framework.Common.Deployment;
@@ -31,6 +32,14 @@ namespace GalsaDex.Tests
             var server = new WebServer(8099, data);
             server.Start();
             return server;
+        }
+
+        /// <summary>The version the programs compare with the server's is their plain version, as the server names it.</summary>
+        [Fact]
+        public void BothProgramsGiveTheirPlainVersion()
+        {
+            foreach (var program in new[] { typeof(GalsaDex.Applications.ResizeMyPhotos.Forms.MainWindow).Assembly, typeof(GalsaDex.Applications.ImageGenius.WinApp.Forms.MainWindow).Assembly })
+                Assert.Equal(program.GetName().Version.ToString(), program.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion);
         }
 
         [Fact]
