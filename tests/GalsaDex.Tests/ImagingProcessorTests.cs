@@ -7,7 +7,6 @@ using GalsaDex.Framework.Imaging;
 using GalsaDex.Framework.Imaging.Analyzers;
 using GalsaDex.Framework.Imaging.IO;
 using GalsaDex.Framework.Imaging.Processors;
-using GalsaDex.Framework.Interfaces.Imaging;
 using GalsaDex.Framework.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement.Enums;
 using Xunit;
@@ -149,10 +148,35 @@ namespace GalsaDex.Tests
             Color sketched = pencil.GetPixel(40, 30);
             Assert.True(sketched.R == sketched.G && sketched.G == sketched.B, "pencil " + sketched);
 
-            foreach (IImageProcessor processor in new IImageProcessor[] { new Bevel(), new FrostedGlass(3), new OilPainting(3, 20), new Wave(), new Sharpen(1) })
-                Assert.Equal(new Size(80, 40), processor.Apply(Draw()).Size);
+            // Bevel lights the top and left edges and shades the bottom and right ones (the ground sums 350).
+            Bitmap bevelled = new Bevel().Apply(Draw(200, 100));
+            int sum(Color c) => c.R + c.G + c.B;
+            Assert.True(sum(bevelled.GetPixel(100, 1)) > 400 && sum(bevelled.GetPixel(1, 50)) > 400, "bevel light");
+            Assert.True(sum(bevelled.GetPixel(100, 98)) < 300 && sum(bevelled.GetPixel(198, 50)) < 300, "bevel dark");
+            Same(Ground, bevelled.GetPixel(100, 50));
 
-            Same(Ground, new OilPainting(3, 20).Apply(Draw()).GetPixel(60, 30));
+            // Frosted glass scatters the block's edge pixels within its amount, and only those.
+            Bitmap frosted = new FrostedGlass(3).Apply(Draw());
+            int moved = 0;
+            for (int x = 0; x < 80; x++) for (int y = 0; y < 40; y++)
+            {
+                bool wasBlue = x >= 10 && x < 30 && y >= 10 && y < 20, near = x >= 7 && x < 33 && y >= 7 && y < 23;
+                Color c = frosted.GetPixel(x, y);
+                Assert.True(c.ToArgb() == Color.Blue.ToArgb() || c.ToArgb() == Ground.ToArgb(), "frosted glass mixed " + c);
+                if ((c.ToArgb() == Color.Blue.ToArgb()) != wasBlue) { Assert.True(near, "frosted glass moved a pixel far"); moved++; }
+            }
+            Assert.True(moved > 50, "frosted glass moved " + moved);
+
+            // Oil painting paints each pixel with its neighbourhood's commonest colour: the block's corners round off.
+            Bitmap painted = new OilPainting(3, 20).Apply(Draw());
+            Same(Ground, painted.GetPixel(10, 10));
+            Same(Color.Blue, painted.GetPixel(15, 15));
+
+            // A horizontal wave shifts the rows sideways by different amounts, widening the image.
+            Bitmap waved = new Wave(WaveSmoothing.Bilinear, 40, 0, 5, 0, Color.White).Apply(Draw());
+            Assert.Equal(new Size(90, 40), waved.Size);
+            int blockStart(int y) { int x = 0; while (waved.GetPixel(x, y).R > 100) x++; return x; }
+            Assert.True(blockStart(10) - blockStart(19) >= 3, "wave");
 
             // A mask's black keeps the image and its white lets the blend colour through.
             var maskImage = new Bitmap(80, 40, PixelFormat.Format32bppArgb);
@@ -173,6 +197,13 @@ namespace GalsaDex.Tests
             Color edge = blurred.GetPixel(10, 15);
             Assert.True(edge.B > 50 && edge.B < 255, "blur " + edge);
             Same(Ground, blurred.GetPixel(60, 30), 1);
+
+            // Sharpen raises the contrast at the block's edge and leaves flat areas as they were.
+            Bitmap sharp = new Sharpen(1).Apply(Draw());
+            Color outside = sharp.GetPixel(9, 15);
+            Assert.True(outside.R > 220 && outside.B < 30, "sharpen " + outside);
+            Same(Color.Blue, sharp.GetPixel(15, 15));
+            Same(Ground, sharp.GetPixel(60, 30));
 
             var identity = new KernalMatrix(3);
             identity.Cells[1, 1] = 1;
