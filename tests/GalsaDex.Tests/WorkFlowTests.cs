@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Threading;
 using GalsaDex.Framework.Common.Types;
 using GalsaDex.Framework.Imaging.ImageProcessing;
+using GalsaDex.Framework.Imaging.Processors;
 using GalsaDex.Framework.Interfaces.Common;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using GalsaDex.Framework.WorkFlowManagement;
@@ -15,59 +16,59 @@ using Xunit;
 
 namespace GalsaDex.Tests
 {
-    public enum Shade { Light, Dark }
-
-    /// <summary>An operation with a setting of each kind that Operation serializes its own way.</summary>
-    public class SettingsOperation : Operation
-    {
-        public Shade Shade { get; set; } = Shade.Light;
-        public bool Flag { get; set; }
-        public Color Colour { get; set; } = Color.Black;
-        public Font Font { get; set; } = new Font(FontFamily.GenericSansSerif, 8);
-        public ScreenMeasurement Width { get; set; } = new ScreenMeasurement();
-        public PrintMeasurement Height { get; set; } = new PrintMeasurement();
-        public int Count { get; set; }
-        public string Text { get; set; } = "";
-    }
-
     public class WorkFlowTests
     {
         [Fact]
         public void AWorkFlowWithBranchesSavesToXmlAndLoadsBackTheSame()
         {
+            // The Yes branch captions and prints the image: its steps hold settings of each kind that operations save their own way.
             var workFlow = new ImageProcessingWorkFlow(new VariableCollection());
             var start = new WorkFlowItem(new StartOperation());
             var check = new WorkFlowItem(new AnalyzeVariable("Count", "3", AnalyzerOperator.GreaterThan));
-            var create = new WorkFlowItem(new CreateVariable("Big", VariableValueType.Number, "Set when the count is big"));
+            var caption = new WorkFlowItem(new TextOverlay("a <b> & 'c'", new Font(FontFamily.GenericSerif, 12, FontStyle.Bold), Color.FromArgb(128, 10, 20, 30), true, 45,
+                TextAlignment.Right, ContentAlignment.TopLeft, new ScreenMeasurement(40, ScreenUnits.Percent), new ScreenMeasurement(), new ScreenMeasurement(), new ScreenMeasurement()) { ShadowOffset = 7 });
+            var print = new WorkFlowItem(new PrintImage { Copies = 3, Orientation = PrintOrientation.Landscape, PreviewOnly = false, LeftMargin = new PrintMeasurement(2.5f, PrintUnits.Centimetres) });
             var pause = new WorkFlowItem(new Pause { Seconds = 2 }) { Disabled = true };
             var end = new WorkFlowItem(new EndOperation());
             workFlow.FirstItem = start;
             workFlow.Link(start, check);
-            workFlow.Link(check, create);
+            workFlow.Link(check, caption);
             workFlow.Link(check, pause);
-            workFlow.Link(create, end);
+            workFlow.Link(caption, print);
+            workFlow.Link(print, end);
             workFlow.Link(pause, end);
-            check.ItemsLinkedTo.SetLinkRule(create, new ImageProcessingLinkRule(AnalyzerYesNo.Yes));
+            check.ItemsLinkedTo.SetLinkRule(caption, new ImageProcessingLinkRule(AnalyzerYesNo.Yes));
             check.ItemsLinkedTo.SetLinkRule(pause, new ImageProcessingLinkRule(AnalyzerYesNo.No));
             string xml = workFlow.Serialize();
 
             var loaded = new ImageProcessingWorkFlow(new VariableCollection());
             loaded.Deserialize(xml);
 
-            Assert.Equal(5, loaded.Items.Count);
+            Assert.Equal(6, loaded.Items.Count);
             Assert.Equal(start.Uid, loaded.FirstItem.Uid);
             IWorkFlowItem loadedCheck = loaded.Items.FindByUid(check.Uid);
             var analyzer = Assert.IsType<AnalyzeVariable>(loadedCheck.Operation);
-            Assert.Equal(AnalyzerOperator.GreaterThan, analyzer.Operator);
-            Assert.Equal("3", analyzer.Expression);
+            Assert.Equal((AnalyzerOperator.GreaterThan, "3"), (analyzer.Operator, analyzer.Expression));
             Assert.Same(loaded.VariableStore, analyzer.VariableStore);
             Assert.Equal(pause.Uid, Assert.Single(loadedCheck.ItemsLinkedTo.FindByLinkRule(new ImageProcessingLinkRule(AnalyzerYesNo.No))).Uid);
-            Assert.Equal(create.Uid, Assert.Single(loadedCheck.ItemsLinkedTo.FindByLinkRule(new ImageProcessingLinkRule(AnalyzerYesNo.Yes))).Uid);
+            Assert.Equal(caption.Uid, Assert.Single(loadedCheck.ItemsLinkedTo.FindByLinkRule(new ImageProcessingLinkRule(AnalyzerYesNo.Yes))).Uid);
             IWorkFlowItem loadedPause = loaded.Items.FindByUid(pause.Uid);
             Assert.True(loadedPause.Disabled);
             Assert.Equal(2, ((Pause)loadedPause.Operation).Seconds);
             Assert.True(loaded.IsLinked(loadedPause, loaded.Items.FindByUid(end.Uid)));
+
+            var overlay = Assert.IsType<TextOverlay>(loaded.Items.FindByUid(caption.Uid).Operation);
+            var font = ((TextOverlay)caption.Operation).Font;
+            Assert.Equal(("a <b> & 'c'", font.Name, 12f, true, Color.FromArgb(128, 10, 20, 30).ToArgb(), 45f, true, TextAlignment.Right, ContentAlignment.TopLeft, 40, ScreenUnits.Percent, 7),
+                (overlay.Text, overlay.Font.Name, overlay.Font.Size, overlay.Font.Bold, overlay.TextColour.ToArgb(), overlay.Rotation, overlay.Antialias, overlay.TextAlignment, overlay.Position, overlay.LeftMargin.Value, overlay.LeftMargin.Unit, overlay.ShadowOffset));
+            var printer = Assert.IsType<PrintImage>(loaded.Items.FindByUid(print.Uid).Operation);
+            Assert.Equal((3, PrintOrientation.Landscape, false, 2.5f, PrintUnits.Centimetres), (printer.Copies, printer.Orientation, printer.PreviewOnly, printer.LeftMargin.Value, printer.LeftMargin.Unit));
             Assert.Equal(xml, loaded.Serialize());
+
+            // Settings missing from the XML keep their values; "yes" reads as true.
+            overlay.Deserialize("<Operation><Property Name=\"Shadow\">Yes</Property></Operation>");
+            Assert.True(overlay.Shadow);
+            Assert.Equal("a <b> & 'c'", overlay.Text);
         }
 
         [Fact]
@@ -93,43 +94,6 @@ namespace GalsaDex.Tests
             Assert.Equal(0, start.ItemsLinkedTo.Count);
             Assert.Equal(0, end.ItemsLinkedFrom.Count);
             Assert.False(workFlow.Items.Contains(middle));
-        }
-
-        [Fact]
-        public void OperationSettingsOfEachKindSurviveSerializeAndDeserialize()
-        {
-            var saved = new SettingsOperation
-            {
-                Shade = Shade.Dark,
-                Flag = true,
-                Colour = Color.FromArgb(128, 10, 20, 30),
-                Font = new Font(FontFamily.GenericSerif, 12, FontStyle.Bold),
-                Width = new ScreenMeasurement(40, ScreenUnits.Percent),
-                Height = new PrintMeasurement(2.5f, PrintUnits.Centimetres),
-                Count = 42,
-                Text = "a <b> & 'c'",
-            };
-            var loaded = new SettingsOperation();
-            loaded.Deserialize(saved.Serialize());
-
-            Assert.Equal(Shade.Dark, loaded.Shade);
-            Assert.True(loaded.Flag);
-            Assert.Equal(saved.Colour.ToArgb(), loaded.Colour.ToArgb());
-            Assert.Equal(saved.Font.Name, loaded.Font.Name);
-            Assert.Equal(12, loaded.Font.Size);
-            Assert.True(loaded.Font.Bold);
-            Assert.Equal(40, loaded.Width.Value);
-            Assert.Equal(ScreenUnits.Percent, loaded.Width.Unit);
-            Assert.Equal(2.5f, loaded.Height.Value);
-            Assert.Equal(PrintUnits.Centimetres, loaded.Height.Unit);
-            Assert.Equal(42, loaded.Count);
-            Assert.Equal("a <b> & 'c'", loaded.Text);
-
-            // Settings missing from the XML keep their values; "yes" reads as true.
-            var partial = new SettingsOperation { Count = 7 };
-            partial.Deserialize("<Operation><Property Name=\"Flag\">Yes</Property></Operation>");
-            Assert.True(partial.Flag);
-            Assert.Equal(7, partial.Count);
         }
 
         [Fact]
