@@ -151,24 +151,31 @@ namespace GalsaDex.Tests
         }
 
         [Fact]
-        public void TheFirst4FotosWizardGivesAPipelineThatUploadsToTheAlbum_AndAnEmptyPasswordKeepsThePage()
+        public void TheFirst4FotosWizardGivesAPipelineThatUploadsToTheAlbum_GoesBackKeepingThePages_AndCancelledGivesNone()
         {
             var app = new ImageGeniusApplication();
             var wizard = Wizard<CreateFirst4FotosPipelineWizard>(app);
+            Func<WizardContainer, (string, bool, string)> host = c =>
+                (Ui.Find<Label>(c, "_instructions").Text, Ui.Find<Button>(c, "_back").Enabled, Ui.Find<Button>(c, "_next").Text);
             IPipeline pipeline = RunWizard(wizard,
                 OnPage("Pipeline Details", c =>
                 {
+                    Assert.Equal((c.CurrentPage.Instructions, false, "Next >"), host(c));
                     Ui.Find<TextBox>(c, "_name").Text = "Prints";
                     Next(c);
                 }),
                 OnPage("First4Fotos Details", c =>
                 {
+                    Assert.Equal((c.CurrentPage.Instructions, true, "Finish"), host(c));
                     Ui.Find<TextBox>(c, "_userName").Text = "ann";
                     Ui.Find<TextBox>(c, "_albumName").Text = "Holiday";
                     Next(c, "You must enter your First4Fotos password before you can continue.");
                     Ui.Find<TextBox>(c, "_password").Text = "secret";
+                    Ui.Find<Button>(c, "_back").PerformClick();
+                    Assert.Equal(("Pipeline Details", "Prints"), (c.CurrentPage.Title, Ui.Find<TextBox>(c, "_name").Text));
                     Next(c);
-                }));
+                }),
+                OnPage("First4Fotos Details", c => Next(c)));
 
             Assert.Equal("Prints", pipeline.Name);
             Assert.Equal(new[] { typeof(StartOperation), typeof(OpenCurrentImage), typeof(UploadToFirst4Fotos), typeof(EndOperation) }, Steps(pipeline));
@@ -186,6 +193,16 @@ namespace GalsaDex.Tests
             finally { server.Stop(); }
             using (var uploaded = new Bitmap(Path.Combine(data, "uploads", "first4fotos", "ann", "Holiday", "beach.jpg")))
                 Assert.Equal((System.Drawing.Imaging.ImageFormat.Jpeg.Guid, new Size(300, 200)), (uploaded.RawFormat.Guid, uploaded.Size));
+
+            // File > New with the same wizard again shows its pages as they were left, not disposed with the last host; Cancel gives no pipeline.
+            DialogResult again = DialogResult.None;
+            using (var container = new WizardContainer(wizard, new Font(FontFamily.GenericSansSerif, 9)))
+                Ui.WithModals(() => again = container.ShowDialog(), OnPage("Pipeline Details", c => Next(c)), OnPage("First4Fotos Details", c =>
+                {
+                    Assert.Equal("ann", Ui.Find<TextBox>(c, "_userName").Text);
+                    Ui.Find<Button>(c, "_cancel").PerformClick();
+                }));
+            Assert.Equal((DialogResult.Cancel, null), (again, wizard.Pipeline));
         }
     }
 }

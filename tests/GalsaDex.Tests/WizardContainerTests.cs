@@ -1,142 +1,21 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using GalsaDex.Framework.Controls.Forms;
 using GalsaDex.Framework.Controls.UserControls;
 using GalsaDex.Framework.Imaging.Processors;
-using GalsaDex.Framework.Interfaces.Controls;
 using GalsaDex.Framework.WorkFlowManagement;
 using Xunit;
 
 namespace GalsaDex.Tests
 {
     /// <summary>
-    /// The wizard host, run the way the main window runs its pipeline wizards, and the settings
-    /// panel the main window docks.
+    /// The settings panel the main window docks (the wizard host is tested through the program's
+    /// own wizards in PipelineWizardTests).
     /// </summary>
     public class WizardContainerTests
     {
-        /// <summary>A page holding one text box, as the pipeline wizards' pages do.</summary>
-        class Page : UserControl, IWizardPage
-        {
-            public TextBox Box = new TextBox();
-            public string Title { get; set; }
-            public string Instructions { get { return "Enter the " + Title.ToLower(); } }
-            public UserControl PageControls { get { return this; } }
-            public Page(string title) { Title = title; Size = new Size(576, 232); Controls.Add(Box); }
-            public void UpdateFont(Font font) { Font = font; }
-            public void UpdateInterfaceText() { Box.Text = ""; }
-        }
-
-        /// <summary>Two pages: a name, which must be given, and a description.</summary>
-        class TwoPageWizard : IWizard
-        {
-            public Page NamePage = new Page("Name"), DescriptionPage = new Page("Description");
-            public string Result;
-            public bool Cancelled;
-            public string Name { get { return "Two pages"; } }
-            public string Description { get { return ""; } }
-            public void Initialise(IWizardContainer container) { Result = null; Cancelled = false; }
-            public IWizardPage GetFirstPage() { return NamePage; }
-            public IWizardPage NextPressed(IWizardPage currentPage)
-            {
-                if (currentPage == NamePage)
-                {
-                    if (NamePage.Box.Text.Length == 0) throw new Exception("The name must be given.");
-                    return DescriptionPage;
-                }
-                Result = NamePage.Box.Text + ": " + DescriptionPage.Box.Text;
-                return null;
-            }
-            public IWizardPage BackPressed(IWizardPage currentPage) { return currentPage == DescriptionPage ? NamePage : null; }
-            public void CancelPressed(IWizardPage currentPage) { Cancelled = true; }
-            public bool IsFirstPage(IWizardPage page) { return page == NamePage; }
-            public bool IsLastPage(IWizardPage page) { return page == DescriptionPage; }
-            public void Dispose() { }
-        }
-
-        static Func<Form, bool> OnPage(string title, Action<WizardContainer> act)
-        {
-            return form =>
-            {
-                WizardContainer container = form as WizardContainer;
-                if (container == null || ((Page)container.CurrentPage).Title != title) return false;
-                act(container);
-                return true;
-            };
-        }
-
-        static Button Button(Form form, string name)
-        {
-            return Ui.Find<Button>(form, name);
-        }
-
-        [Fact]
-        public void WizardContainer_RunsThePagesToTheEnd_AndKeepsThemForTheNextRun()
-        {
-            var wizard = new TwoPageWizard();
-            DialogResult result = DialogResult.None;
-            using (var container = new WizardContainer(wizard, new Font(FontFamily.GenericSansSerif, 9)))
-            {
-                Ui.WithModals(() => result = container.ShowDialog(),
-                    OnPage("Name", c =>
-                    {
-                        Assert.Equal("Enter the name", Ui.Find<Label>(c, "_instructions").Text);
-                        Assert.False(Button(c, "_back").Enabled);
-                        Assert.Equal("Next >", Button(c, "_next").Text);
-                        wizard.NamePage.Box.Text = "Holiday";
-                        Button(c, "_next").PerformClick();
-                    }),
-                    OnPage("Description", c =>
-                    {
-                        Assert.True(Button(c, "_back").Enabled);
-                        Assert.Equal("Finish", Button(c, "_next").Text);
-                        wizard.DescriptionPage.Box.Text = "Photos of the beach";
-                        Button(c, "_back").PerformClick();
-                    }),
-                    OnPage("Name", c =>
-                    {
-                        Assert.Equal("Holiday", wizard.NamePage.Box.Text);
-                        Button(c, "_next").PerformClick();
-                    }),
-                    OnPage("Description", c => Button(c, "_next").PerformClick()));
-            }
-            Assert.Equal(DialogResult.OK, result);
-            Assert.Equal("Holiday: Photos of the beach", wizard.Result);
-            Assert.False(wizard.NamePage.IsDisposed || wizard.DescriptionPage.IsDisposed);
-
-            using (var again = new WizardContainer(wizard, new Font(FontFamily.GenericSansSerif, 9)))
-            {
-                Assert.Null(wizard.Result);
-                Assert.Same(wizard.NamePage, again.CurrentPage);
-                Assert.Same(wizard.NamePage, Ui.Find<Panel>(again, "_pagePanel").Controls[0]);
-            }
-        }
-
-        [Fact]
-        public void WizardContainer_StaysOnAPageWhoseNextFails_AndCancelGivesCancel()
-        {
-            var wizard = new TwoPageWizard();
-            DialogResult result = DialogResult.None;
-            using (var container = new WizardContainer(wizard, new Font(FontFamily.GenericSansSerif, 9)))
-            {
-                Ui.WithModals(() => result = container.ShowDialog(),
-                    OnPage("Name", c =>
-                    {
-                        Button(c, "_next").PerformClick();
-                        Assert.Same(wizard.NamePage, c.CurrentPage);
-                        Assert.Equal("The name must be given.", Ui.Find<Label>(c, "_message").Text);
-                        Button(c, "_cancel").PerformClick();
-                    }));
-            }
-            Assert.Equal(DialogResult.Cancel, result);
-            Assert.True(wizard.Cancelled);
-            Assert.Null(wizard.Result);
-        }
-
         [Fact]
         public void PropertyPanelContainer_EditsTheOperationWithItsVariables_AndRaisesShowMe()
         {
