@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using GalsaDex.Framework.Controls.CustomOpenFileDialog;
 using GalsaDex.Framework.Controls.Forms;
@@ -11,6 +12,7 @@ using GalsaDex.Framework.Controls.UserControls.AccordionPages;
 using GalsaDex.Framework.Imaging.IO;
 using GalsaDex.Framework.Imaging.Processors;
 using GalsaDex.Framework.Interfaces.Imaging.ImageProcessing;
+using GalsaDex.Framework.WorkFlowManagement;
 using Xunit;
 
 namespace GalsaDex.Tests
@@ -202,6 +204,49 @@ namespace GalsaDex.Tests
                 dpi.Value = 300;
                 Ui.Raise(dpi, "OnValidated", EventArgs.Empty);
                 Assert.Equal(300, resize.ResolutionDpi);
+            }
+        }
+
+        [Fact]
+        public void PropertyPanelContainer_EditsTheOperationWithItsVariables_AndRaisesShowMe()
+        {
+            var operation = new SetEXIFProperty();
+            var variables = new VariableCollection();
+            variables.Set("Photographer", "Ann Example");
+            var container = new PropertyPanelContainer { VariableStore = variables, SplitterColour = Color.LightBlue };
+            int changes = 0, showMe = 0, changeImage = 0;
+            container.PropertyChanged += (s, e) => changes++;
+            container.ShowMeClicked += (s, e) => showMe++;
+            container.ChangeShowMeImageClicked += (s, e) => changeImage++;
+            using (Ui.Host(container, 300, 500))
+            {
+                container.SelectedObject = operation;
+                container.EnableShowMeLink();
+                container.Refresh();
+                Application.DoEvents();
+
+                // Right-clicking the Text box opens its menu; choosing the variable puts its name in.
+                TextBox text = All(container).OfType<TextBox>().Single(c => ((PropertyPanelItem)c.Tag).PropertyDescriptor.Name == "Text");
+                Ui.Raise(text, "OnMouseUp", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                var menu = (ContextMenuStrip)typeof(PropertyPanel).GetField("_insertVariableMenu", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Ui.Find<PropertyPanel>(container, "_propertyPanel"));
+                var variable = ((ToolStripMenuItem)menu.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "[Photographer]");
+                menu.Close();
+                variable.PerformClick();
+                container.ValidateControls();
+                Assert.Equal("[Photographer]", operation.Text);
+                Assert.True(changes > 0);
+
+                // The links are clicked where their text is, as a user clicks them.
+                LinkLabel link = Ui.Find<LinkLabel>(container, "_showMe");
+                Ui.Click(link, 5, 5);
+                Ui.Click(Ui.Find<LinkLabel>(container, "_changeShowMeImage"), 5, 5);
+                container.DisableShowMeLink();
+                Ui.Click(link, 5, 5);
+                Assert.Equal(1, showMe);
+                Assert.Equal(1, changeImage);
+
+                container.DisablePanel();
+                Assert.False(text.Enabled);
             }
         }
 
