@@ -19,18 +19,26 @@ static class Program
             return 2;
         }
 
-        var workFlow = new ImageProcessingWorkFlow(new VariableCollection());
-        workFlow.LoadXml(args[0]);
-        foreach (IWorkFlowItem item in workFlow.Items)
+        try
         {
-            IWorkFlowItem step = item;
-            step.InformationMessageChanged += (s, e) => Console.WriteLine("{0}: {1}", step.Operation.Name, e.Message);
-        }
+            var workFlow = new ImageProcessingWorkFlow(new VariableCollection());
+            workFlow.LoadXml(args[0]);
+            foreach (IWorkFlowItem item in workFlow.Items)
+            {
+                IWorkFlowItem step = item;
+                step.InformationMessageChanged += (s, e) => Console.WriteLine("{0}: {1}", step.Operation.Name, e.Message);
+            }
 
-        var runner = new ImageProcessingWorkFlowRunner(workFlow, ImageProcessingErrorMode.ContinueProcessing, RunningMode.Full);
-        runner.ProcessingImageFileFailed += (s, e) => Console.WriteLine("Failed {0}: {1}", e.FilePath, e.ErrorMessage);
-        runner.Finished += (s, e) => Console.WriteLine("{0} images, {1} errors, {2}", e.TotalImages, e.TotalErrors, e.Duration);
-        runner.Run(args.Skip(1).Select(path => (object)new ProcessingPath(Path.GetFullPath(path), true)).ToList());
-        return 0;
+            var runner = new ImageProcessingWorkFlowRunner(workFlow, ImageProcessingErrorMode.ContinueProcessing, RunningMode.Full);
+            runner.ProcessingImageFileFailed += (s, e) => Console.WriteLine("Failed {0}: {1}", e.FilePath, e.ErrorMessage);
+            runner.Finished += (s, e) => Console.WriteLine("{0} images, {1} errors, {2}", e.TotalImages, e.TotalErrors, e.Duration);
+            runner.Run(args.Skip(1).Select(path => (object)new ProcessingPath(Path.GetFullPath(path), true)).ToList());
+            return 0;
+        }
+        catch (Exception ex)
+        {
+            Console.Error.WriteLine(ex.Message);
+            return 1;
+        }
     }
 }
