@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using GalsaDex.Framework.Common.Licencing;
 
@@ -7,8 +8,9 @@ namespace GalsaDex.Framework.Controls.Forms
 {
 	/// <summary>
 	/// Tells the user the program is running as a trial. The user can go on with the trial, or
-	/// pick a licence file: one that LicencingUtils accepts for the program's public key becomes
-	/// LicenceInfo and the dialog closes with OK.
+	/// pick a licence file: one that LicencingUtils accepts for the program's public key is copied
+	/// to Licence.pdlf beside the program, where it is read at start-up, becomes LicenceInfo and
+	/// the dialog closes with OK.
 	/// </summary>
 	public class TrialDialog : Form
 	{
@@ -56,6 +58,9 @@ namespace GalsaDex.Framework.Controls.Forms
 				if (dialog.ShowDialog(this) != DialogResult.OK)
 					return;
 				_licenceInfo = LicencingUtils.ReadLicenceFile(dialog.FileName, _publicKey);
+				string licenceFile = Path.Combine(Application.StartupPath, "Licence.pdlf");
+				if (_licenceInfo != null && Path.GetFullPath(dialog.FileName) != licenceFile)
+					File.Copy(dialog.FileName, licenceFile, true);
 			}
 			if (_licenceInfo == null)
 			{
