@@ -126,6 +126,8 @@ namespace GalsaDex.Framework.Controls.CustomOpenFileDialog.Controls
 				_filter.SelectedIndex = Math.Max(0, Math.Min(settings.FilterIndex - 1, _patterns.Count - 1));
 
 				_up.Click += delegate { DirectoryInfo parent = Directory.GetParent(_currentFolder.TrimEnd(Path.DirectorySeparatorChar)); if (parent != null) ShowFolder(parent.FullName); };
+				// Enter in the folder box is its own, not the Open button's (the AcceptButton).
+				_folder.PreviewKeyDown += delegate (object s, PreviewKeyDownEventArgs e) { e.IsInputKey = e.KeyCode == Keys.Enter; };
 				_folder.KeyDown += delegate (object s, KeyEventArgs e) { if (e.KeyCode == Keys.Enter && Directory.Exists(_folder.Text)) ShowFolder(_folder.Text); };
 				_filter.SelectedIndexChanged += delegate { if (_currentFolder != null) ShowFolder(_currentFolder); };
 				_files.SelectedIndexChanged += delegate { FilesSelected(); };
