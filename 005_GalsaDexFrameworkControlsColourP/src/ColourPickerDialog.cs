@@ -630,6 +630,9 @@ namespace GalsaDex.Framework.Controls.ColourPicker
             }
             else
             {
+                // The button holds the mouse while picking (the click that checked it has let it
+                // go), so a click over another window ends the pick too.
+                _pickDesktopColour.Capture = true;
                 GetCurrentDesktopPixelColour();
             }
         }
@@ -644,6 +647,7 @@ namespace GalsaDex.Framework.Controls.ColourPicker
             else
             {
                 _desktopColourPickerTimer.Enabled = false;
+                _pickDesktopColour.Capture = false;
                 // The cursor set for picking must be put back here, or it stays changed after
                 // picking ends.
                 _screenCursor.ResetCursor();
