@@ -94,7 +94,7 @@ namespace GalsaDex.Stubs
 			string path = context.Request.Url.AbsolutePath;
 			if (context.Request.HttpMethod == "GET" && path.StartsWith("/downloads/"))
 			{
-				string file = Path.Combine(_dataFolder, "downloads", Path.GetFileName(path));
+				string file = Path.Combine(_dataFolder, "downloads", Path.GetFileName(Uri.UnescapeDataString(path)));
 				if (!File.Exists(file))
 				{
 					Reply(context.Response, 404, "text/plain", "Not found");

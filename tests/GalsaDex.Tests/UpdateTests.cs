@@ -16,13 +16,13 @@ namespace GalsaDex.Tests
     /// </summary>
     public class UpdateTests
     {
-        /// <summary>A data folder whose versions.xml names the version given for JRP.</summary>
+        /// <summary>A data folder whose versions.xml names the version given for JRP, with a file whose name the download URL escapes.</summary>
         static string Data(string version)
         {
             string data = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(Path.Combine(data, "downloads"));
-            File.WriteAllText(Path.Combine(data, "versions.xml"), "<products><product code=\"JRP\" version=\"" + version + "\" file=\"update-" + version + ".zip\" /></products>");
-            File.WriteAllText(Path.Combine(data, "downloads", "update-" + version + ".zip"), "the update");
+            File.WriteAllText(Path.Combine(data, "versions.xml"), "<products><product code=\"JRP\" version=\"" + version + "\" file=\"update " + version + ".zip\" /></products>");
+            File.WriteAllText(Path.Combine(data, "downloads", "update " + version + ".zip"), "the update");
             return data;
         }
 
@@ -81,8 +81,13 @@ namespace GalsaDex.Tests
             server = Serve(Data("99.0.0.0"));
             try
             {
-                string downloaded = CheckWithUI(form => Ui.Find<Button>(form, "_download").PerformClick());
-                Assert.Equal("update-99.0.0.0.zip", Path.GetFileName(downloaded));
+                string downloaded = CheckWithUI(form =>
+                {
+                    // A failed download leaves the dialog open with its reason, so it is closed then.
+                    Ui.Find<Label>(form, "_status").TextChanged += (s, e) => { if (((Label)s).Text.StartsWith("Unable")) form.Close(); };
+                    Ui.Find<Button>(form, "_download").PerformClick();
+                });
+                Assert.Equal("update 99.0.0.0.zip", Path.GetFileName(downloaded));
                 Assert.Equal("the update", File.ReadAllText(downloaded));
             }
             finally { server.Stop(); }
