@@ -333,7 +333,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 			else
 			{
 				//End the Application
-				System.Windows.Forms.Application.Exit();
+				BeginInvoke(new MethodInvoker(System.Windows.Forms.Application.Exit));
 			}
 
 		}
