@@ -383,6 +383,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 			_application.CloseDown(_settingsXmlPath, _processingPathsXmlFilePath, _folderWatcherXmlFilePath);
 
 			_dockingManager.SaveConfigToFile(_dockingXmlPath, UnicodeEncoding.Unicode);
+			_systemTrayIcon.Dispose();
 		}
 
 		#region Force Closing
