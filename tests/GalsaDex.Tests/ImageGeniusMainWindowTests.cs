@@ -8,7 +8,12 @@ using GalsaDex.Applications.ImageGenius;
 using GalsaDex.Applications.ImageGenius.Interfaces;
 using GalsaDex.Applications.ImageGenius.WinApp.Forms;
 using GalsaDex.Framework.Controls.Forms;
+using GalsaDex.Framework.Controls.UserControls;
+using GalsaDex.Framework.Imaging.IO;
+using GalsaDex.Framework.Imaging.Processors;
 using GalsaDex.Framework.Interfaces.Common;
+using GalsaDex.Framework.Interfaces.Controls;
+using GalsaDex.Framework.Interfaces.WorkFlowManagement;
 using Xunit;
 using MagicTabControl = Crownwood.Magic.Controls.TabControl;
 
@@ -107,6 +112,23 @@ namespace GalsaDex.Tests
             return Field<MagicTabControl>("_filler").SelectedTab;
         }
 
+        /// <summary>File > New > Create a basic pipeline with its pages as they are, but GIF chosen as the format.</summary>
+        IPipeline NewBasicPipeline()
+        {
+            var basic = ((ToolStripMenuItem)Field<ToolStripItem>("_newToolStripMenuItem")).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Create a basic pipeline");
+            Ui.WithModals(() => basic.PerformClick(), form =>
+            {
+                if (!(form is WizardContainer)) return false;
+                while (((WizardContainer)form).CurrentPage.Title != "Format Save Settings") Ui.Find<Button>(form, "_next").PerformClick();
+                Ui.Find<RadioButton>(form, "_customFormat").Checked = true;
+                ComboBox formats = Ui.Find<ComboBox>(form, "_formats");
+                formats.SelectedItem = formats.Items.Cast<SupportedFormat>().Single(f => f.Extensions[0] == ".gif");
+                Ui.Find<Button>(form, "_next").PerformClick();
+                return true;
+            });
+            return App.SelectedPipeline;
+        }
+
         [Fact]
         public void OpensWithItsPanelsAndStartPage_AndRunsAnOpenedPipelineOverTheImagesAdded()
         {
@@ -160,6 +182,24 @@ namespace GalsaDex.Tests
             Open(saved);
             Assert.NotSame(pipeline, App.SelectedPipeline);
             Assert.Equal((6, 6), (App.SelectedPipeline.FlowChart.Items.Count, App.SelectedPipeline.WorkFlow.Items.Count));
+        }
+
+        [Fact]
+        public void TheSaveStepsFormatIsChosenInTheSettingsPanel_AndSavedWithThePipeline()
+        {
+            Start();
+            IPipeline pipeline = NewBasicPipeline();
+            IFlowChartItem save = pipeline.FlowChart.Items[2];
+            // A box that says the format can't be set comes again each time it is answered, unless the panel is cleared.
+            Assert.Empty(Ui.AnswerMessageBoxes(() => Ui.Click((FlowChart)pipeline.FlowChart, save.Location.X + 5, save.Location.Y + 5), () => Field<PropertyPanelContainer>("_settingsPanel").SelectedObject = null));
+            ComboBox formats = All(Field<Control>("_settingsPanel")).OfType<ComboBox>().Single(c => c.Tag is PropertyPanelItem && ((PropertyPanelItem)c.Tag).PropertyDescriptor.Name == "CustomFormat");
+            Assert.Equal(".gif", ((SupportedFormat)formats.SelectedItem).Extensions[0]);
+            formats.SelectedItem = formats.Items.Cast<SupportedFormat>().Single(f => f.Extensions[0] == ".png");
+
+            string saved = Path.Combine(ImageGeniusCoreTests.NewFolder(), "png.igpf");
+            Ui.WithModals(() => Click("_saveAsToolStripMenuItem"), FileDialog(saved));
+            Open(saved);
+            Assert.Equal(".png", ((SaveImageSimple)((IWorkFlowItem)App.SelectedPipeline.FlowChart.Items[2].Tag).Operation).CustomFormat.Extensions[0]);
         }
 
         [Fact]

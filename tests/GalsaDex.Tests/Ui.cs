@@ -15,8 +15,8 @@ namespace GalsaDex.Tests
     /// </summary>
     static class Ui
     {
-        /// <summary>Runs the action, answering with OK each message box it shows; returns their texts.</summary>
-        public static List<string> AnswerMessageBoxes(Action action)
+        /// <summary>Runs the action, answering with OK each message box it shows and then running answered; returns their texts.</summary>
+        public static List<string> AnswerMessageBoxes(Action action, Action answered = null)
         {
             List<string> texts = new List<string>();
             using (Timer timer = new Timer { Interval = 50 })
@@ -27,6 +27,7 @@ namespace GalsaDex.Tests
                     {
                         texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
                         box.Close();
+                        answered?.Invoke();
                     }
                 };
                 timer.Start();

@@ -60,7 +60,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 			set { _format = value; }
 		}
 
-		[PropertyInfo(typeof(SaveImage), "Custom Format", "The format to save the image in.", "Basic Settings", typeof(SupportedFormatConverter), typeof(SaveImageCustomFormatDependency), 2)]
+		[PropertyInfo(typeof(SaveImage), "Custom Format", "The format to save the image in.", "Basic Settings", typeof(SupportedFormatConverter), typeof(SaveImageCustomFormatDependency), 2, typeof(Common.UserInterfaceHints.FormatForSavingHint))]
 		public SupportedFormat CustomFormat
 		{
 			get { return _customFormat; }

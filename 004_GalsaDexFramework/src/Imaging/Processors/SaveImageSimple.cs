@@ -149,7 +149,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 			set { _originalFormat = value; }
 		}
 
-		[PropertyInfo(typeof(SaveImageSimple), "Custom Format", "The format to save the image in when not the original one, or when the original one cannot be saved.", "Format Settings", typeof(SupportedFormatConverter), 12)]
+		[PropertyInfo(typeof(SaveImageSimple), "Custom Format", "The format to save the image in when not the original one, or when the original one cannot be saved.", "Format Settings", typeof(SupportedFormatConverter), 12, typeof(FormatForSavingHint))]
 		public SupportedFormat CustomFormat
 		{
 			get { return _customFormat; }
