@@ -73,7 +73,7 @@ namespace GalsaDex.Applications.ImageGenius.Wizards
                 }
                 else
                 {
-                    FlowChartItemType type = FlowChartItemType.Process;
+                    FlowChartItemType type = FlowChartItemType.Operation;
                     // Only the last item, the end operation, is drawn as a terminator; all steps
                     // in between are drawn as process boxes.
                     if (i == workFlowItems.Count - 1)

@@ -40,7 +40,7 @@ namespace GalsaDex.Tests
             {
                 var workFlowItem = new WorkFlowItem(steps[i]);
                 pipeline.WorkFlow.Add(workFlowItem);
-                var chartItem = new FlowChartItem(steps[i].Name, new Point(20, 10 + 60 * i), 120, 40, i == 0 || i == steps.Length - 1 ? FlowChartItemType.Terminator : FlowChartItemType.Process) { Tag = workFlowItem };
+                var chartItem = new FlowChartItem(steps[i].Name, new Point(20, 10 + 60 * i), 120, 40, i == 0 || i == steps.Length - 1 ? FlowChartItemType.Terminator : FlowChartItemType.Operation) { Tag = workFlowItem };
                 pipeline.FlowChart.Items.Add(chartItem);
                 if (previous == null)
                 {
@@ -77,7 +77,7 @@ namespace GalsaDex.Tests
             Assert.Equal(4, pipeline.FlowChart.Items.Count);
             Assert.Equal(3, pipeline.FlowChart.Lines.Count);
             IFlowChartItem open = pipeline.FlowChart.Items[1];
-            Assert.Equal((new Point(20, 70), FlowChartItemType.Process), (open.Location, open.ItemType));
+            Assert.Equal((new Point(20, 70), FlowChartItemType.Operation), (open.Location, open.ItemType));
             Assert.True(pipeline.FlowChart.Items[0].StartItem);
             Assert.Same(open, app.FindFlowChartItemFromWorkFlowItem(pipeline, (IWorkFlowItem)open.Tag));
             Assert.Same(open.Tag, pipeline.WorkFlow.Items.FindByUid(((IWorkFlowItem)open.Tag).Uid));

@@ -185,6 +185,25 @@ namespace GalsaDex.Tests
         }
 
         [Fact]
+        public void AStepTheWizardMadeIsDisabledFromTheChartsMenu_AndReopenedSo()
+        {
+            Start();
+            IPipeline pipeline = NewBasicPipeline();
+            IFlowChartItem open = pipeline.FlowChart.Items[1];
+            Ui.Raise((FlowChart)pipeline.FlowChart, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, open.Location.X + 5, open.Location.Y + 5, 0));
+            Field<ContextMenuStrip>("_flowChartContextMenuStrip").Close();
+            ToolStripItem disable = Field<ToolStripItem>("_disableFlowChartToolStripMenuItem");
+            Assert.True(disable.Enabled);
+            disable.PerformClick();
+            Assert.True(((IWorkFlowItem)open.Tag).Disabled);
+
+            string saved = Path.Combine(ImageGeniusCoreTests.NewFolder(), "disabled.igpf");
+            Ui.WithModals(() => Click("_saveAsToolStripMenuItem"), FileDialog(saved));
+            Open(saved);
+            Assert.Equal((true, true), (App.SelectedPipeline.FlowChart.Items[1].Disabled, ((IWorkFlowItem)App.SelectedPipeline.FlowChart.Items[1].Tag).Disabled));
+        }
+
+        [Fact]
         public void TheSaveStepsFormatIsChosenInTheSettingsPanel_AndSavedWithThePipeline()
         {
             Start();

@@ -317,7 +317,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
                 }
 
                 IWorkFlowItem workFlowItem = new GalsaDex.Framework.WorkFlowManagement.WorkFlowItem(operation);
-                FlowChartItemType itemType = FlowChartItemType.Standard;
+                FlowChartItemType itemType = FlowChartItemType.Operation;
                 Int32 width = _application.Settings.FlowChartItemWidth;
                 Int32 height = _application.Settings.FlowChartItemHeight;
                 Int32 lineLength = 30;
