@@ -357,6 +357,11 @@ namespace Crownwood.Magic.Docking
 		{
 			content.Window = this;
 			content.Visible = true;
+			// Stacked on a side, a content starts no lower than its control was designed.
+			if (!ParentZone.Across)
+			{
+				content.DisplaySize = new Size(content.DisplaySize.Width, Math.Max(content.DisplaySize.Height, content.Control.Height));
+			}
 			content.Control.Dock = DockStyle.Fill;
 			Contents.Add(content);
 			Controls.Add(content.Control);
