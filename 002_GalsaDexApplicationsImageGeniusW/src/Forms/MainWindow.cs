@@ -349,11 +349,11 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 
           if (variable.ValueType == VariableValueType.Text)
           {
-            item.SubItems.Add("\"" + variable.Value.ToString() + "\"");
+            item.SubItems.Add("\"" + variable.Value + "\"");
           }
           else
           {
-            item.SubItems.Add(variable.Value.ToString());
+            item.SubItems.Add(Convert.ToString(variable.Value));
           }
 
           // A value type outside the four cases adds no type subitem, which shifts the description
@@ -380,8 +380,8 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
     }
 
     /// <summary>
-    /// Finds the row by comparing Tag with Equals and rewrites the value and type columns; the
-    /// description is not changed. An unmatched variable is ignored.
+    /// Finds the row by comparing Tag with Equals and rewrites the value, type and description
+    /// columns. An unmatched variable is ignored.
     /// </summary>
     private void UpdateVariableInList(IVariable variable)
     {
@@ -433,6 +433,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
                 foundItem.SubItems[3].Text = "Date & Time";
                 break;
             }
+            foundItem.SubItems[4].Text = variable.Description;
           }
         }
       }
