@@ -333,7 +333,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 			else
 			{
 				//End the Application
-				System.Windows.Forms.Application.Exit();
+				BeginInvoke(new MethodInvoker(System.Windows.Forms.Application.Exit));
 			}
 
 		}
@@ -383,6 +383,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 			_application.CloseDown(_settingsXmlPath, _processingPathsXmlFilePath, _folderWatcherXmlFilePath);
 
 			_dockingManager.SaveConfigToFile(_dockingXmlPath, UnicodeEncoding.Unicode);
+			_systemTrayIcon.Dispose();
 		}
 
 		#region Force Closing
