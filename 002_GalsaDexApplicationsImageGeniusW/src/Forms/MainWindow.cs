@@ -410,11 +410,11 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
             {
               // SubItems index 2 is the value and index 3 is the type, following the order used in
               // AddVariableToList.
-              foundItem.SubItems[2].Text = "\"" + variable.Value.ToString() + "\"";
+              foundItem.SubItems[2].Text = "\"" + variable.Value + "\"";
             }
             else
             {
-              foundItem.SubItems[2].Text = variable.Value.ToString();
+              foundItem.SubItems[2].Text = Convert.ToString(variable.Value);
             }
             switch (variable.ValueType)
             {
