@@ -63,10 +63,11 @@ namespace GalsaDex.Tests
                 // The wheel keeps the centre and radius it measured when it was built.
                 Point centre = (Point)wheel.GetType().GetField("_centrePoint", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wheel);
                 int radius = (int)wheel.GetType().GetField("_radius", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(wheel);
-                // Right of the centre: hue 0; nine tenths of the radius gives saturation 229.
+                // Right of the centre: hue 0; nine tenths of the radius (in whole pixels) gives about nine tenths of full saturation.
+                int saturation = (int)((radius * 9 / 10) * 255.0 / radius);
                 Ui.Click(wheel, centre.X + radius * 9 / 10, centre.Y);
-                Assert.Equal(ColourConverter.HSBtoColor(0, (int)((radius * 9 / 10) * 255.0 / radius), 255).ToArgb(), dialog.Colour.ToArgb());
-                Assert.InRange(Slider(dialog, "_saturation"), 228, 230);
+                Assert.Equal(ColourConverter.HSBtoColor(0, saturation, 255).ToArgb(), dialog.Colour.ToArgb());
+                Assert.InRange(Slider(dialog, "_saturation"), saturation - 1, saturation + 1);
 
                 // Straight up and beyond the rim: hue 90 degrees (63), saturation full.
                 Ui.Click(wheel, centre.X, centre.Y - radius * 2);
