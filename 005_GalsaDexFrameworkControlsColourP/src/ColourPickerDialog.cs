@@ -410,6 +410,10 @@ namespace GalsaDex.Framework.Controls.ColourPicker
 
         private Boolean _showAlpha = true;
 
+        // Whether the left button has been up since picking started: under Mono the press on Pick
+        // checks it as it takes the focus, and that press must not end the pick.
+        private Boolean _releasedSincePickStarted;
+
         private Cursor _eyeDropperCursor;
         private Stream _eyeDropperStream;
 
@@ -619,17 +623,22 @@ namespace GalsaDex.Framework.Controls.ColourPicker
         #endregion
 
         /// <summary>
-        /// Runs every 50 ms while desktop picking is on. Pressing the left mouse button unchecks
-        /// the button, and that stops the timer and restores the cursor through CheckedChanged.
+        /// Runs every 50 ms while desktop picking is on. Pressing the left mouse button, once it has
+        /// been up since picking started, unchecks the button, and that stops the timer and
+        /// restores the cursor through CheckedChanged.
         /// </summary>
         private void _desktopColourPickerTimer_Tick(object sender, EventArgs e)
         {
             if (Control.MouseButtons == MouseButtons.Left)
             {
-                _pickDesktopColour.Checked = false;
+                if (_releasedSincePickStarted)
+                {
+                    _pickDesktopColour.Checked = false;
+                }
             }
             else
             {
+                _releasedSincePickStarted = true;
                 // The button holds the mouse while picking (the click that checked it has let it
                 // go), so a click over another window ends the pick too.
                 _pickDesktopColour.Capture = true;
@@ -641,6 +650,7 @@ namespace GalsaDex.Framework.Controls.ColourPicker
         {
             if (_pickDesktopColour.Checked)
             {
+                _releasedSincePickStarted = false;
                 _desktopColourPickerTimer.Enabled = true;
                 _screenCursor.SetCursor(_eyeDropperCursor);
             }

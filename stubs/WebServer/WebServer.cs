@@ -94,7 +94,8 @@ namespace GalsaDex.Stubs
 			string path = context.Request.Url.AbsolutePath;
 			if (context.Request.HttpMethod == "GET" && path.StartsWith("/downloads/"))
 			{
-				string file = Path.Combine(_dataFolder, "downloads", Path.GetFileName(Uri.UnescapeDataString(path)));
+				// The name is taken from the raw request path, unescaped once: Url.AbsolutePath is already unescaped in part.
+				string file = Path.Combine(_dataFolder, "downloads", Path.GetFileName(Uri.UnescapeDataString(context.Request.RawUrl.Split('?')[0])));
 				if (!File.Exists(file))
 				{
 					Reply(context.Response, 404, "text/plain", "Not found");

@@ -148,13 +148,16 @@ namespace GalsaDex.Tests
 
             // Images > Select Images To Process > Files...
             var source = ((ToolStripMenuItem)Field<ToolStripItem>("_selectImagesToProcessToolStripMenuItem")).DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Files...");
-            string[] photos = Photos(2);
+            string[] photos = Photos(20);
             Ui.WithModals(() => source.PerformClick(), ImageFiles(photos));
-            Assert.Equal(2, Field<ListView>("_filePathList").Items.Count);
+            Assert.Equal(20, Field<ListView>("_filePathList").Items.Count);
 
             var said = Ui.AnswerMessageBoxes(() => { Click("_startProcessingToolStripMenuItem"); Ui.PumpUntil(() => !App.ProcessingPipeline); Ui.PumpUntil(() => !App.ProcessingPipeline); });
             Assert.Single(said);
-            Assert.Equal(new[] { "photo1.gif", "photo2.gif" }, Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(n => n));
+            Assert.Equal(photos.Select(p => Path.GetFileNameWithoutExtension(p) + ".gif").OrderBy(n => n), Directory.GetFiles(output).Select(Path.GetFileName).OrderBy(n => n));
+            // The Messages panel keeps its rows in the order the run added them.
+            var started = Field<ListView>("_messages").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).Where(t => t.StartsWith("Started processing image"));
+            Assert.Equal(Enumerable.Range(1, 20).Select(i => "Started processing image " + i + " of 20..."), started);
         }
     
 

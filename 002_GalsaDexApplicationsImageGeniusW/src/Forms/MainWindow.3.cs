@@ -413,8 +413,8 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 		{
 			_filePathList = new ListView();
 			_filePathList.AllowDrop = true;
-			// SortOrder.None keeps insertion order; ListViewColumnSorter is set for the
-			// column-click handler to use.
+			// SortOrder.None keeps insertion order; the column-click handler sets a
+			// ListViewColumnSorter, as Mono re-sorts the rows on each Add while a sorter is set.
 			_filePathList.Sorting = SortOrder.None;
 			_filePathList.FullRowSelect = true;			
 			_filePathList.View = View.Details;
@@ -423,7 +423,6 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 			_filePathList.FullRowSelect = true;
 			_filePathList.MultiSelect = true;
 			_filePathList.HideSelection = false;
-			_filePathList.ListViewItemSorter = new ListViewColumnSorter();
 			// The first, unnamed 24-pixel column holds the row icon from SmallImageList.
 			_filePathList.Columns.Add("", 24, HorizontalAlignment.Left);
             _filePathList.Columns.Add(_gu.GetText(/* Label of the column in the images to process list containing the file name of the image, or the name of the folder if a folder has been added */"Name"), 200, HorizontalAlignment.Left);
@@ -452,7 +451,6 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 			_messages = new ListView();
 			_messages.View = View.Details;
 			_messages.Sorting = SortOrder.None;
-			_messages.ListViewItemSorter = new ListViewColumnSorter();
 			_messages.SmallImageList = _controlsImages;
             _messages.Font = _application.Settings.InterfaceFont;
 			_messages.Columns.Add("", 24, HorizontalAlignment.Left);
@@ -472,7 +470,6 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 			// _variables is not created here, so it must already exist before SetupDocking runs.
 			_variables.View = View.Details;
 			_variables.Sorting = SortOrder.None;
-			_variables.ListViewItemSorter = new ListViewColumnSorter();
 			_variables.SmallImageList = _controlsImages;
             _variables.Font = _application.Settings.InterfaceFont;
 			_variables.FullRowSelect = true;

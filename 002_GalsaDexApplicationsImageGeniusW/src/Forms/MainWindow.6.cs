@@ -906,8 +906,9 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
         {
             if (_filePathList.Items.Count > 0)
             {
-                ListViewColumnSorter sorter = (ListViewColumnSorter)_filePathList.ListViewItemSorter;
+                ListViewColumnSorter sorter = (ListViewColumnSorter)_filePathList.ListViewItemSorter ?? new ListViewColumnSorter();
                 ConfigureSort(sorter, e.Column);
+                _filePathList.ListViewItemSorter = sorter;
                 _filePathList.Sort();
 
                 ArrayList sortedItems = new ArrayList();

@@ -120,8 +120,9 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 			// Sorting is skipped on an empty list.
 			if(this._variables.Items.Count > 0)
 			{
-				ListViewColumnSorter sorter = (ListViewColumnSorter)this._variables.ListViewItemSorter;
+				ListViewColumnSorter sorter = (ListViewColumnSorter)this._variables.ListViewItemSorter ?? new ListViewColumnSorter();
 				ConfigureSort(sorter, e.Column);
+				this._variables.ListViewItemSorter = sorter;
 				this._variables.Sort();
 			}
 		}

@@ -844,7 +844,8 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
         /// </summary>
         private void ShowUpdateLink()
         {
-            // Invoke if needed; asked of the page, as Mono's form answers false on any thread
+            // Invoke if needed; asked of the page, as Mono's form answers false on a worker thread
+            // while it is loading (the update check may answer then), and true only once it is shown
             if (_welcomePage.InvokeRequired)
             {
                 BeginInvoke(new VoidDelegate(ShowUpdateLink));
