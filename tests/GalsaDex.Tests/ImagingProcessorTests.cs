@@ -121,6 +121,7 @@ namespace GalsaDex.Tests
             Assert.Equal(new Size(90, 50), bordered.Size);
             Same(Color.Red, bordered.GetPixel(2, 2));
             Same(Ground, bordered.GetPixel(6, 6));
+            Assert.Equal("pixels", ((GalsaDex.Framework.Common.PropertyInfo.PropertyInfoAttribute)Attribute.GetCustomAttribute(typeof(Border).GetProperty("Thickness"), typeof(GalsaDex.Framework.Common.PropertyInfo.PropertyInfoAttribute))).PostLabel);
 
             var holed = Draw();
             holed.SetPixel(1, 1, Color.Transparent);
