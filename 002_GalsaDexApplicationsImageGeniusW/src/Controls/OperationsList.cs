@@ -252,13 +252,12 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
                         fc.Lines.Add(line);
                     }
                     // If no hanging end point was found, insert this item after
-                    // the connected lines that don't lead to a save operation.
+                    // the first connected line that doesn't lead to a save operation.
                     if (item.Location == Point.Empty)
                     {
                         // An unchanged location means no hanging line was found, because
-                        // CreateDragItems always creates the item at (0,0). The loop does not stop
-                        // at the first match, so InsertItemAfterLine runs for every connected line
-                        // that qualifies.
+                        // CreateDragItems always creates the item at (0,0). The loop stops at the
+                        // first match, so InsertItemAfterLine runs for one qualifying line only.
                         foreach (IFlowChartLine line in fc.Lines)
                         {
                             if (line.ToItem != null && line.FromItem != null && line.ToItem != item)
@@ -270,6 +269,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
                                     wfItem.Operation.GetType() != typeof(GalsaDex.Framework.Imaging.Processors.SaveImageSimple))
                                 {
                                     fc.InsertItemAfterLine(item, line);
+                                    break;
                                 }
                             }
                         }
