@@ -73,7 +73,11 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Controls
 
 		public PictureBox Icon	{
 			get	{ return _icon; }
-			set	{ _icon = value; }
+			set	{
+				_background.Controls.Remove(_icon);
+				_icon = value;
+				_background.Controls.Add(_icon);
+			}
 		}
 		#endregion
 		
