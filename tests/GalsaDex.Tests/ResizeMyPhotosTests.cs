@@ -227,6 +227,19 @@ namespace GalsaDex.Tests
             Assert.StartsWith("Image '" + photos[1] + "' failed to process because: ", errors);
         }
 
+        [Fact]
+        public void AFolderGoneBeforeTheRun_EndsOnTheFinishedPageWithTheError()
+        {
+            string output = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string folder = Path.GetDirectoryName(Photos(1)[0]);
+            Start();
+            ChooseSettings(new[] { folder }, output);
+            Directory.Delete(folder, true);
+            Ui.Find<Button>(Page<Control>("_confirmationPreviewPage"), "_startProcessing").PerformClick();
+            Assert.True(Finished());
+            Assert.True(Ui.Find<LinkLabel>(Page<Control>("_finishedPage"), "_showErrorLog").Visible);
+        }
+
         /// <summary>A step that answers a yes/no message box with No.</summary>
         static bool AnswerNo(Form form)
         {

@@ -236,7 +236,7 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
             string folder = Path.Combine(Application.StartupPath, "WorkFlows");
             // A failure to create the folder is ignored here.
             if (!Directory.Exists(folder)) { try { Directory.CreateDirectory(folder); } catch (Exception) { } }
-            string[] filePaths = Directory.GetFiles(folder, "*.xml");
+            string[] filePaths = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.xml") : new string[0];
             if (filePaths.Length > 0)
             {
                 int padding = 5;
@@ -736,8 +736,11 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Forms
                 Thread.Sleep(1000);
                 ShowFinishedPage();
             }
-            catch (Exception)
+            catch (Exception err)
             {
+                _errorCount++;
+                _errors.AppendLine(string.Format("Processing stopped because: {0}\r\n", err.Message));
+                ShowFinishedPage();
             }
             finally
             {
