@@ -77,7 +77,7 @@ namespace GalsaDex.Framework.Common.Cryptography
             if (Key == null) throw new InvalidOperationException("Password must be provided or set.");
             
             // Get the text to encode
-            byte[] Data = new ASCIIEncoding().GetBytes(plainText);
+            byte[] Data = new UTF8Encoding().GetBytes(plainText);
             
             // Create the encoder
             RijndaelManaged RM = new RijndaelManaged();
@@ -135,7 +135,7 @@ namespace GalsaDex.Framework.Common.Cryptography
             MS.Close();
             CS.Close();
             
-            return new ASCIIEncoding().GetString(Data, 0, i);
+            return new UTF8Encoding().GetString(Data, 0, i);
         }
     }
 }
