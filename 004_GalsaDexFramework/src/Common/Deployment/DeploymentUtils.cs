@@ -58,6 +58,12 @@ namespace GalsaDex.Framework.Common.Deployment
                                     {
                                         continue;
                                     }
+                                    if (entry.IsDirectory)
+                                    {
+                                        Directory.CreateDirectory(tempFilePath);
+                                        continue;
+                                    }
+                                    Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(tempFilePath)));
                                     Stream stream = zip.GetInputStream(entry);
                                     FileStream streamWriter = new FileStream(tempFilePath, FileMode.Create, FileAccess.Write);
 
