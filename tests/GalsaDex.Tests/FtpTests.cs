@@ -158,6 +158,11 @@ namespace GalsaDex.Tests
 
             var notThere = Assert.Throws<ProcessingException>(() => Run(Connected(new FTPDeleteFile { RemoteFilePath = "/nowhere/a.png" }), photo));
             Assert.IsType<FtpException>(notThere.InnerException);
+
+            // A remote folder that can't be entered, here a file of that name, fails the upload.
+            File.WriteAllText(Path.Combine(_ftp.Home, "taken"), "a file");
+            Assert.Throws<ProcessingException>(() => Run(Connected(new FTPUploadFile { FilePath = "[OriginalFullPath]", RemoteFolderPath = "/taken/2026" }), photo));
+            Assert.False(Directory.Exists(Path.Combine(_ftp.Home, "2026")));
         }
 
         [Fact]

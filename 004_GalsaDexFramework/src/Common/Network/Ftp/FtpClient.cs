@@ -63,8 +63,9 @@ namespace GalsaDex.Framework.Common.Network.Ftp
 
 		/// <summary>
 		/// Only the first call, or the first after Reconnect clears the client, builds the client
-		/// and applies host, port, modes and timeout. Later calls just cache the new details and
-		/// reopen the control connection if it dropped. The cached details are what Reconnect uses.
+		/// and applies host, port, modes and timeout. A call made while the client is not connected
+		/// rebuilds it the same way. Later calls while connected just cache the new details. The
+		/// cached details are what Reconnect uses.
 		/// </summary>
 		public void Connect(string server, int port, string userName, string password, FtpConnectionMode connectionMode, FtpTransferMode transferMode, int timeout)
 		{
@@ -77,7 +78,7 @@ namespace GalsaDex.Framework.Common.Network.Ftp
 			_lastConnectionTransferMode = transferMode;
 			_lastConnectionTimeout = timeout;
 			
-			if (_ftpClient == null)
+			if (_ftpClient == null || !_ftpClient.IsConnected)
 			{
 				_port = port;
 				_ftpClient = new FTPClient();
@@ -194,20 +195,6 @@ namespace GalsaDex.Framework.Common.Network.Ftp
 					_ftpClient.TransferType = FTPTransferType.BINARY;
 				}
 			}
-			else
-			{
-				if (!_ftpClient.IsConnected)
-				{
-					try
-					{
-						_ftpClient.Connect();
-					}
-					catch (Exception ex)
-					{
-						throw new FtpConnectionFailedException(string.Format("Unable to connect to the remote server because: {0}", ex.Message), ex);
-					}
-				}
-			}
 		}
 
 		/// <summary>
@@ -215,9 +202,9 @@ namespace GalsaDex.Framework.Common.Network.Ftp
 		/// </summary>
 		public void Reconnect()
 		{
-			// Does nothing unless a client exists and still reports a connection. Dropping the
+			// Does nothing unless a client exists. Dropping the
 			// client forces Connect to rebuild it from the cached details.
-			if (this._ftpClient != null && this._ftpClient.IsConnected)
+			if (this._ftpClient != null)
 			{
 				Console.WriteLine("FTP Reconnecting...");
 				Disconnect();
@@ -266,8 +253,8 @@ namespace GalsaDex.Framework.Common.Network.Ftp
 				{
 					// Builds the path one segment at a time from the current directory. "/a/b/"
 					// becomes "", "a", "b", so a leading '/' starts at the root. A relative path
-					// starts where the session already is. MkDir and ChDir errors are ignored, so
-					// the session ends in the deepest folder it could enter.
+					// starts where the session already is. MkDir errors are ignored; a ChDir error
+					// throws FtpException, leaving the session in the deepest folder it entered.
 					if (createIfDoesNotExist)
 					{
 						// split the directory path into pieces so as to create the folder structure if nessecary
@@ -294,8 +281,9 @@ namespace GalsaDex.Framework.Common.Network.Ftp
 								{
 									this._ftpClient.ChDir(folder);
 								}
-								catch (FTPException)
+								catch (FTPException ex2)
 								{
+									throw new FtpException(string.Format("Unable to change working directory because: {0}", ex2.Message), ex2);
 								}
 							}
 						}
