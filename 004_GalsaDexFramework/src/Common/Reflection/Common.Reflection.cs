@@ -84,7 +84,9 @@ namespace GalsaDex.Framework.Common.Reflection
                 if (resourceName.ToLower().EndsWith("." + resourceFilename.ToLower()))
                 {
                     Stream rScriptStream = assembly.GetManifestResourceStream(resourceName);
-                    Bitmap result = new Bitmap(rScriptStream);
+                    Bitmap source = new Bitmap(rScriptStream);
+                    Bitmap result = new Bitmap(source);
+                    source.Dispose();
                     rScriptStream.Close();
                     return result;
                 }
