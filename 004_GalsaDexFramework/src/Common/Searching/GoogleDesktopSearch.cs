@@ -27,8 +27,8 @@ namespace GalsaDex.Framework.Common.Searching
 			
 			if (regKey != null)
 			{
-				// Throws if the key exists but has no search_url value.
-				_searchUrl = regKey.GetValue("search_url").ToString();
+				// A missing search_url value yields an empty string.
+				_searchUrl = Convert.ToString(regKey.GetValue("search_url"));
 				regKey.Close();
 
 				if (_searchUrl.Length > 0)
