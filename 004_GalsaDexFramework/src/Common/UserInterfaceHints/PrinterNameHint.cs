@@ -69,9 +69,8 @@ namespace GalsaDex.Framework.Common.UserInterfaceHints
             {
                 combobox.Items.Add(p);
 
-                // Value must not be null, since ToString is called on it for every printer; with
-                // no match, no item is selected.
-                if (p == value.ToString())
+                // With a null value or no match, no item is selected.
+                if (value != null && p == value.ToString())
                 {
                     // Selects the printer that matches the current value exactly, case included.
                     combobox.SelectedIndex = combobox.Items.IndexOf(p);
