@@ -66,12 +66,12 @@ namespace GalsaDex.Framework.Controls.ColourPicker
     }
 
     /// <summary>
-    /// The hash is per instance, so two equal RGB values can give different hashes and will not
+    /// The hash is computed from the three channels, so two equal RGB values give the same hash and
     /// match as keys in a hash-based collection.
     /// </summary>
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      unchecked { return (m_red * 397 ^ m_green) * 397 ^ m_blue; }
     }
   }
 }
