@@ -44,6 +44,7 @@ namespace GalsaDex.Framework.Controls.CustomOpenFileDialog
 		/// thumbnails are disposed in OnClosingDialog.
 		/// </summary>
 		private Dictionary<string, PreviewImage> _previews = new Dictionary<string, PreviewImage>();
+		private readonly object _previewsLock = new object();
 		/// <summary>
 		/// Bounding box for thumbnails. It is replaced with the picture box size on every supported
 		/// selection before the worker is queued.
@@ -74,9 +75,9 @@ namespace GalsaDex.Framework.Controls.CustomOpenFileDialog
 				return;
 			}
 
-			if(_previews.ContainsKey(_filePath))
+			lock(_previewsLock)
 			{
-				PreviewImage previewImage = _previews[_filePath];
+				PreviewImage previewImage = (_previews != null && _previews.ContainsKey(_filePath)) ? _previews[_filePath] : null;
 				if(previewImage != null)
 				{
 					pbxPreview.Image = previewImage.Image;
@@ -129,7 +130,10 @@ namespace GalsaDex.Framework.Controls.CustomOpenFileDialog
 
 			try
 			{
-				if(!_previews.ContainsKey(filePath))
+				bool cached;
+				lock(_previewsLock)
+					cached = _previews == null || _previews.ContainsKey(filePath);
+				if(!cached)
 				{
 					PreviewImage previewImage		= new PreviewImage();
 					previewImage.FilePath			= filePath;
@@ -150,7 +154,13 @@ namespace GalsaDex.Framework.Controls.CustomOpenFileDialog
 					frameImage.Dispose();
 					ir.Dispose();
 
-					_previews.Add(filePath, previewImage);
+					lock(_previewsLock)
+					{
+						if(_previews != null && !_previews.ContainsKey(filePath))
+							_previews.Add(filePath, previewImage);
+						else
+							previewImage.Image.Dispose();
+					}
 				}
 				
 				// Also runs for an already cached file, so reselecting it refreshes the labels.
@@ -177,12 +187,15 @@ namespace GalsaDex.Framework.Controls.CustomOpenFileDialog
 		/// </summary>
 		public override void OnClosingDialog()
 		{
-			foreach(PreviewImage previewImage in _previews.Values)
+			lock(_previewsLock)
 			{
-				if(previewImage.Image != null)
-					previewImage.Image.Dispose();
+				foreach(PreviewImage previewImage in _previews.Values)
+				{
+					if(previewImage.Image != null)
+						previewImage.Image.Dispose();
+				}
+				_previews = null;
 			}
-			_previews = null;
 		}
 
 		#region Dispose
