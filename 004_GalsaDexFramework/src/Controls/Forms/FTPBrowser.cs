@@ -690,6 +690,13 @@ namespace GalsaDex.Framework.Controls.Forms
 			// Replace any back slashes with forward slashes.
 			path = path.Replace ("\\", "/");
 
+			// A path under the folder the login landed in is walked from the root node.
+			string rootPath = ((FtpFolderInfo) _folders.Nodes [0].Tag).FullPath;
+			if ((path + "/").StartsWith (rootPath))
+			{
+				path = "/" + (path + "/").Substring (rootPath.Length);
+			}
+
 			if (path.StartsWith ("/"))
 			{
 				// Remove / from the start of the string.
@@ -698,10 +705,10 @@ namespace GalsaDex.Framework.Controls.Forms
 				// Split the path into a list and navigate to the first folder,
 				// then continue navigating recursively until we get to last folder.
 				ArrayList remainingFolders = new ArrayList (path.Split (new char [] {'/'}));
-				// The leading "/" is the root node's label, so the walk starts by matching the
-				// root. Example: "\pub\docs" becomes "/pub/docs", then the list ["/", "pub",
-				// "docs"].
-				remainingFolders.Insert (0, "/");
+				// The root node's label is inserted first, so the walk starts by matching the
+				// root. Example: "\pub\docs" becomes "/pub/docs", then the list [root label,
+				// "pub", "docs"].
+				remainingFolders.Insert (0, _folders.Nodes [0].Text);
 
 				NavigateToFolder (remainingFolders, _folders.Nodes);
 			}
@@ -806,25 +813,34 @@ namespace GalsaDex.Framework.Controls.Forms
 						Cursor.Current = Cursors.WaitCursor;
 						_messageStatusLabel.Text = "Deleting folder...";
 
-						// Deletion and rename go through the parent's directory because the server
-						// command takes the folder's own name, not its full path.
-						FtpFolderInfo parentFolderInfo = (FtpFolderInfo) node.Parent.Tag;
+						try
+						{
+							// Deletion and rename go through the parent's directory because the server
+							// command takes the folder's own name, not its full path.
+							FtpFolderInfo parentFolderInfo = (FtpFolderInfo) node.Parent.Tag;
 
-						// Change the working directory of the FTP server to the parent
-						// folder of the node we want to delete.
-						_ftp.ChangeWorkingDirectory (parentFolderInfo.FullPath);
+							// Change the working directory of the FTP server to the parent
+							// folder of the node we want to delete.
+							_ftp.ChangeWorkingDirectory (parentFolderInfo.FullPath);
 
-						_ftp.DeleteDirectory (node.Text);
+							_ftp.DeleteDirectory (node.Text);
 
-						// The parent is selected before the refresh so that RefreshSelectedFolder
-						// reloads the parent's listing and not the removed node.
-						_folders.SelectedNode = node.Parent;
+							// The parent is selected before the refresh so that RefreshSelectedFolder
+							// reloads the parent's listing and not the removed node.
+							_folders.SelectedNode = node.Parent;
 
-						// Update the list of folder and files on the parent node.
-						RefreshSelectedFolder (null);
-
-						_messageStatusLabel.Text = "Ready";
-						Cursor.Current = Cursors.Default;
+							// Update the list of folder and files on the parent node.
+							RefreshSelectedFolder (null);
+						}
+						catch (Exception ex)
+						{
+							MessageBox.Show (ex.Message, "Delete Folder", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						}
+						finally
+						{
+							_messageStatusLabel.Text = "Ready";
+							Cursor.Current = Cursors.Default;
+						}
 					}
 				}
 			}
@@ -855,24 +871,33 @@ namespace GalsaDex.Framework.Controls.Forms
 						Cursor.Current = Cursors.WaitCursor;
 						_messageStatusLabel.Text = "Renaming folder...";
 
-						FtpFolderInfo parentFolderInfo = (FtpFolderInfo) node.Parent.Tag;
+						try
+						{
+							FtpFolderInfo parentFolderInfo = (FtpFolderInfo) node.Parent.Tag;
 
-						// Change the working directory of the FTP server to the parent
-						// folder of the node we want to rename.
-						_ftp.ChangeWorkingDirectory (parentFolderInfo.FullPath);
+							// Change the working directory of the FTP server to the parent
+							// folder of the node we want to rename.
+							_ftp.ChangeWorkingDirectory (parentFolderInfo.FullPath);
 
-						// Rename the folder.
-						_ftp.RenameDirectory (node.Text, form.EntityName);
+							// Rename the folder.
+							_ftp.RenameDirectory (node.Text, form.EntityName);
 
-						// After a rename the old node's path is stale; the parent is reloaded and
-						// the renamed child is selected by its new name.
-						_folders.SelectedNode = node.Parent;
+							// After a rename the old node's path is stale; the parent is reloaded and
+							// the renamed child is selected by its new name.
+							_folders.SelectedNode = node.Parent;
 
-						// Update the list of folder and files on the parent node.
-						RefreshSelectedFolder (form.EntityName);
-
-						_messageStatusLabel.Text = "Ready";
-						Cursor.Current = Cursors.Default;
+							// Update the list of folder and files on the parent node.
+							RefreshSelectedFolder (form.EntityName);
+						}
+						catch (Exception ex)
+						{
+							MessageBox.Show (ex.Message, "Rename Folder", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						}
+						finally
+						{
+							_messageStatusLabel.Text = "Ready";
+							Cursor.Current = Cursors.Default;
+						}
 					}
 				}
 			}
@@ -895,19 +920,28 @@ namespace GalsaDex.Framework.Controls.Forms
 					Cursor.Current = Cursors.WaitCursor;
 					_messageStatusLabel.Text = "Renaming file...";
 
-					FtpFolderInfo folderInfo = (FtpFolderInfo) _folders.SelectedNode.Tag;
+					try
+					{
+						FtpFolderInfo folderInfo = (FtpFolderInfo) _folders.SelectedNode.Tag;
 
-					// Change the working directory of the FTP server to the selected folder.
-					_ftp.ChangeWorkingDirectory (folderInfo.FullPath);
+						// Change the working directory of the FTP server to the selected folder.
+						_ftp.ChangeWorkingDirectory (folderInfo.FullPath);
 
-					// Rename the file.
-					_ftp.RenameFile (fileItem.Text, form.EntityName);
+						// Rename the file.
+						_ftp.RenameFile (fileItem.Text, form.EntityName);
 
-					// Update the list of folder and files.
-					RefreshSelectedFolder (null);
-
-					_messageStatusLabel.Text = "Ready";
-					Cursor.Current = Cursors.Default;
+						// Update the list of folder and files.
+						RefreshSelectedFolder (null);
+					}
+					catch (Exception ex)
+					{
+						MessageBox.Show (ex.Message, "Rename File", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					}
+					finally
+					{
+						_messageStatusLabel.Text = "Ready";
+						Cursor.Current = Cursors.Default;
+					}
 				}
 			}
 		}
@@ -926,19 +960,28 @@ namespace GalsaDex.Framework.Controls.Forms
 					Cursor.Current = Cursors.WaitCursor;
 					_messageStatusLabel.Text = "Deleting file...";
 
-					FtpFolderInfo folderInfo = (FtpFolderInfo) _folders.SelectedNode.Tag;
+					try
+					{
+						FtpFolderInfo folderInfo = (FtpFolderInfo) _folders.SelectedNode.Tag;
 
-					// Change the working directory of the FTP server to the selected folders.
-					_ftp.ChangeWorkingDirectory (folderInfo.FullPath);
+						// Change the working directory of the FTP server to the selected folders.
+						_ftp.ChangeWorkingDirectory (folderInfo.FullPath);
 
-					// Delete the file from the selected folder.
-					_ftp.DeleteFile (fileItem.Text);
+						// Delete the file from the selected folder.
+						_ftp.DeleteFile (fileItem.Text);
 
-					// Update selected folder in browser.
-					RefreshSelectedFolder (null);
-
-					_messageStatusLabel.Text = "Ready";
-					Cursor.Current = Cursors.Default;
+						// Update selected folder in browser.
+						RefreshSelectedFolder (null);
+					}
+					catch (Exception ex)
+					{
+						MessageBox.Show (ex.Message, "Delete File", MessageBoxButtons.OK, MessageBoxIcon.Error);
+					}
+					finally
+					{
+						_messageStatusLabel.Text = "Ready";
+						Cursor.Current = Cursors.Default;
+					}
 				}
 			}
 		}
