@@ -329,8 +329,9 @@ namespace GalsaDex.Framework.Controls.Forms
 
 		/// <summary>
 		/// _selectingFolder stays true while the tree is walked, so that the AfterSelect events
-		/// raised on the way do not reload the file list. It is cleared only when the exact folder
-		/// is found. Paths are lowered so the comparisons ignore case.
+		/// raised on the way do not reload the file list. It is cleared when the exact folder
+		/// is found, or when the walk ends without finding it. Paths are lowered so the comparisons
+		/// ignore case.
 		/// </summary>
 		private bool SelectFolder(string folderPath)
 		{
@@ -344,15 +345,18 @@ namespace GalsaDex.Framework.Controls.Forms
 
 			// Desktop and My Documents paths live under the root node. Any other path is reached
 			// through My Computer, which is selected first so that its drive nodes get loaded.
+			bool isFound;
 			if(folderPath.StartsWith(desktopFolderPath) || folderPath.StartsWith(myDocumentsFolderPath))
 			{
-				return SelectFolder(folderPath, null);
+				isFound = SelectFolder(folderPath, null);
 			}
 			else
 			{
 				_folders.SelectedNode = _myComputerNode;
-				return SelectFolder(folderPath, _myComputerNode);
+				isFound = SelectFolder(folderPath, _myComputerNode);
 			}
+			_selectingFolder = false;
+			return isFound;
 		}
 
 		private void CreateNewFolder()
@@ -520,7 +524,19 @@ namespace GalsaDex.Framework.Controls.Forms
 			// folder's icon.
 			string folderPathLower = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
 			
-			string[] paths = Directory.GetDirectories(folderPath);
+			string[] paths;
+			try
+			{
+				paths = Directory.GetDirectories(folderPath);
+			}
+			catch(IOException)
+			{
+				paths = new string[0];
+			}
+			catch(UnauthorizedAccessException)
+			{
+				paths = new string[0];
+			}
 			string path;
 			DirectoryInfo directoryInfo;
 			TreeNode node;
@@ -591,7 +607,19 @@ namespace GalsaDex.Framework.Controls.Forms
 		private void PopulateFileList(string folderPath)
 		{
 			_statusBar.Text = "Getting file list...";
-			String[] filePaths = System.IO.Directory.GetFiles(folderPath);
+			String[] filePaths;
+			try
+			{
+				filePaths = System.IO.Directory.GetFiles(folderPath);
+			}
+			catch(IOException)
+			{
+				filePaths = new string[0];
+			}
+			catch(UnauthorizedAccessException)
+			{
+				filePaths = new string[0];
+			}
 			PopulateFileList(filePaths);
 		}
 
@@ -682,7 +710,14 @@ namespace GalsaDex.Framework.Controls.Forms
 
 			// Old thumbnails are cleared before the flag is set again and the new thread starts.
 			// This keeps the new thread from adding images while the old ones are being removed.
-			ClearThumbnails();
+			try
+			{
+				Invoke(new MethodInvoker(ClearThumbnails));
+			}
+			catch(Exception)
+			{
+				return;
+			}
 			_drawThumbnails = true;
 			_thumbnailDrawingThread.Start();
 		}
@@ -810,9 +845,67 @@ namespace GalsaDex.Framework.Controls.Forms
 			return thumbnail;
 		}
 
+		private delegate ListViewItem[] ListItemsCallback();
+		private delegate bool ListItemCallback(ListViewItem item);
+		private delegate void ThumbnailCallback(ListViewItem item, Bitmap thumbnail, int originalWidth, int originalHeight);
+
+		private ListViewItem[] GetListItems()
+		{
+			ListViewItem[] items = new ListViewItem[_imageList.Items.Count];
+			_imageList.Items.CopyTo(items, 0);
+			return items;
+		}
+
+		private bool MarkCreating(ListViewItem item)
+		{
+			if(!_drawThumbnails || item.ListView != _imageList || item.ImageIndex != (int)FileThumbnails.NeedsCreating)
+				return false;
+			item.ImageIndex = (int)FileThumbnails.Creating;
+			return true;
+		}
+
+		private bool MarkNeedsCreating(ListViewItem item)
+		{
+			if(item.ListView == _imageList)
+				item.ImageIndex = (int)FileThumbnails.NeedsCreating;
+			return true;
+		}
+
+		private void SetThumbnail(ListViewItem item, Bitmap thumbnail, int originalWidth, int originalHeight)
+		{
+			ImageBrowserListItemTag tag = (ImageBrowserListItemTag)item.Tag;
+			tag.Thumbnail = thumbnail;
+			tag.OriginalWidth = originalWidth;
+			tag.OriginalHeight = originalHeight;
+			if(item.ListView != _imageList)
+				return;
+			if(!_drawThumbnails)
+				item.ImageIndex = (int)FileThumbnails.NeedsCreating;
+			else if(tag.Thumbnail != null)
+			{
+				// Images.Add returns the index of the new image, which becomes the
+				// item's ImageIndex. Generated thumbnails therefore always sit after
+				// the three status images.
+				item.ImageIndex = _thumbnails.Images.Add(tag.Thumbnail, Color.Transparent);
+			}
+			else
+				item.ImageIndex = (int)FileThumbnails.FailedToCreate;
+		}
+
 		private void ThumbnailDrawingThread()
 		{
-			for(int i=0; i<_imageList.Items.Count; i++)
+			// The list and the thumbnails belong to the UI thread, so they are only read and
+			// changed through Invoke.
+			ListViewItem[] items;
+			try
+			{
+				items = (ListViewItem[])Invoke(new ListItemsCallback(GetListItems));
+			}
+			catch(Exception)
+			{
+				return;
+			}
+			for(int i=0; i<items.Length; i++)
 			{
 				if(!_drawThumbnails)
 					return;//CANCEL
@@ -820,46 +913,42 @@ namespace GalsaDex.Framework.Controls.Forms
 				try
 				{
 					item = null;
-					ListViewItem currentItem = _imageList.Items[i];
+					ListViewItem currentItem = items[i];
 					//THIS MAY TIMEOUT IF THE FILE LIST CHANGES
 					item = currentItem;
 					ImageBrowserListItemTag tag = (ImageBrowserListItemTag)currentItem.Tag;
                    
 					if(!_drawThumbnails)
 						return;//CANCEL
-					if(currentItem.ImageIndex == (int)FileThumbnails.NeedsCreating)
+					// The item is marked as Creating before the slow work starts, so it is
+					// never picked up twice in the same pass.
+					if((bool)Invoke(new ListItemCallback(MarkCreating), new object[]{currentItem}))
 					{
-						// The item is marked as Creating before the slow work starts, so it is
-						// never picked up twice in the same pass.
-						currentItem.ImageIndex = (int)FileThumbnails.Creating;
 						int originalWidth = 0;
 						int originalHeight = 0;
 						if(!_drawThumbnails)
 						{
-							item.ImageIndex = (int)FileThumbnails.NeedsCreating;
+							Invoke(new ListItemCallback(MarkNeedsCreating), new object[]{item});
 							return;//CANCEL
 						}
-						tag.Thumbnail = MakeThumbnail(tag.FullPath, ref originalWidth, ref originalHeight);
-						tag.OriginalWidth = originalWidth;
-						tag.OriginalHeight = originalHeight;
+						Bitmap thumbnail = MakeThumbnail(tag.FullPath, ref originalWidth, ref originalHeight);
+						Invoke(new ThumbnailCallback(SetThumbnail), new object[]{currentItem, thumbnail, originalWidth, originalHeight});
 					
-						if(tag.Thumbnail != null)
-						{
-							// Images.Add returns the index of the new image, which becomes the
-							// item's ImageIndex. Generated thumbnails therefore always sit after
-							// the three status images.
-							currentItem.ImageIndex = _thumbnails.Images.Add(tag.Thumbnail, Color.Transparent);
-						}
-						else
-						{
-							currentItem.ImageIndex = (int)FileThumbnails.FailedToCreate;
-						}
 					}
 				}
 				catch(Exception)
 				{
 					if(item != null)
-						item.ImageIndex = (int)FileThumbnails.NeedsCreating;//SO WE CHANGE BACK TO NEEDS CREATING
+					{
+						try
+						{
+							Invoke(new ListItemCallback(MarkNeedsCreating), new object[]{item});//SO WE CHANGE BACK TO NEEDS CREATING
+						}
+						catch(Exception)
+						{
+							return;//FORM IS CLOSED
+						}
+					}
 				}
 				if(!_drawThumbnails)
 					return;//CANCEL
@@ -1650,6 +1739,12 @@ namespace GalsaDex.Framework.Controls.Forms
 				//Change Name of folder
 				string originalFolderPath = node.Tag.ToString();
 				DirectoryInfo info = new DirectoryInfo(originalFolderPath);
+				if(info.Parent == null)
+				{
+					// A drive root has no parent folder to be renamed within.
+					e.CancelEdit = true;
+					return;
+				}
 				// A rename is done as a move within the same parent. The Tag then holds the new
 				// path, which later selections use.
 				string newFolderPath = Path.Combine(info.Parent.FullName, e.Label);
@@ -1657,6 +1752,8 @@ namespace GalsaDex.Framework.Controls.Forms
 				FileUtils.MoveFolder(originalFolderPath, newFolderPath);
 				//Change the tag information to the new folder path
 				node.Tag = newFolderPath;
+				//Reload the subfolders so that they carry the new path
+				PopulateSubFolders(newFolderPath, node, true);
 			}
 			else
 			{
