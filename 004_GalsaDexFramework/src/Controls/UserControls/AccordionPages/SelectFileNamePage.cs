@@ -314,7 +314,7 @@ namespace GalsaDex.Framework.Controls.UserControls.AccordionPages
 			set 
 			{ 
 				_basicControls.Visible = value;
-				_advancedControls.Visible = !_basicControls.Visible;
+				_advancedControls.Visible = !value;
 			}
 		}
 

@@ -178,7 +178,7 @@ namespace GalsaDex.Framework.Controls.UserControls.AccordionPages.OperationSetti
             {
                 _simpleSettings = value;
                 _basicControls.Visible = _simpleSettings;
-                _advancedControls.Visible = !_basicControls.Visible;
+                _advancedControls.Visible = !_simpleSettings;
             }
         }
 
