@@ -585,6 +585,10 @@ namespace GalsaDex.Framework.Controls.UserControls
                         }
                         else if (propertyDescriptor.PropertyType == typeof(string) && input is ComboBox)
                         {
+                            if (((ComboBox)input).SelectedItem == null)
+                            {
+                                return bNotBlocked;
+                            }
                             newPropertyValue = ((ComboBox)input).SelectedItem.ToString();
                         }
                         else if (propertyDescriptor.PropertyType == typeof(bool) && input is CheckBox)
@@ -965,10 +969,11 @@ namespace GalsaDex.Framework.Controls.UserControls
                                         {
                                             object descriptorValue = descriptor.GetValue(_selectedObject);
                                             // The runtime type of the current value picks the
-                                            // editor, while ValidateControlAndUpdate matches on
+                                            // editor, or the declared type when the value is null,
+                                            // while ValidateControlAndUpdate matches on
                                             // the declared PropertyType. Both have to agree for an
                                             // edit to be stored.
-                                            Type descriptorType = descriptorValue.GetType();
+                                            Type descriptorType = descriptorValue != null ? descriptorValue.GetType() : descriptor.PropertyType;
 
                                             Interfaces.Common.IUserInterfaceHint hint = null;
                                             if (userInterfaceHint != null)
@@ -1035,7 +1040,7 @@ namespace GalsaDex.Framework.Controls.UserControls
                                             {
                                                 // TextBox single-line/multiline or masked input
                                                 control = AddStandardInputControl(new TextBox(), currentFont, item, groupInfo, ControlWidth, ControlHeight, descriptor, descriptorComponents);
-                                                ((TextBox)control).Text = descriptorValue.ToString();
+                                                ((TextBox)control).Text = Convert.ToString(descriptorValue);
                                                 ((TextBox)control).AllowDrop = true;
                                                 ((TextBox)control).DragEnter += new DragEventHandler(PropertyPanel_TextBox_DragEnter);
                                                 ((TextBox)control).DragDrop += new DragEventHandler(PropertyPanel_TextBox_DragDrop);
@@ -1086,10 +1091,13 @@ namespace GalsaDex.Framework.Controls.UserControls
                                                 // Minimum and Maximum are already set above.
                                                 // NumericUpDown throws ArgumentOutOfRangeException
                                                 // when Value is outside that range. Without a
-                                                // PropertyInfoAttribute the range is 0 to 100, so a
-                                                // stored value of 150 fails here.
+                                                // PropertyInfoAttribute the range is 0 to 100, so for
+                                                // an int the range is first widened to include the
+                                                // stored value.
                                                 if (descriptorType.Equals(typeof(int)) == true)
                                                 {
+                                                    ((NumericUpDown)control).Minimum = Math.Min(min, (int)descriptorValue);
+                                                    ((NumericUpDown)control).Maximum = Math.Max(max, (int)descriptorValue);
                                                     ((NumericUpDown)control).Value = (int)descriptorValue;
                                                     ((NumericUpDown)control).DecimalPlaces = 0;
                                                 }
@@ -1213,6 +1221,11 @@ namespace GalsaDex.Framework.Controls.UserControls
                                                         }
                                                     }
                                                 }
+                                            }
+
+                                            if (control == null)
+                                            {
+                                                continue;
                                             }
 
                                             // The post label sits 2 pixels to the right of the
