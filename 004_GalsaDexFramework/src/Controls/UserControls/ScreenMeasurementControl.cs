@@ -51,6 +51,8 @@ namespace GalsaDex.Framework.Controls.UserControls
 		{
 			get
 			{
+				_measurement.Value = Value;
+				_measurement.Unit = Unit;
 				return _measurement;
 			}
 			set
