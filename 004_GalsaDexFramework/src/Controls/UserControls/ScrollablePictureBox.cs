@@ -330,7 +330,10 @@ namespace GalsaDex.Framework.Controls.UserControls {
                 _picture = value;
                 // Setting null leaves ImageBounds at the previous size.
                 if(_picture != null) {
-                    ImageBounds = new Size(_picture.Width, _picture.Height);
+                    ImageBounds = new Size(
+                        (int)Math.Round((float)(_picture.Width / 100f * _zoomPercent)),
+                        (int)Math.Round((float)(_picture.Height / 100f * _zoomPercent))
+                        );
 				}
                 _pictureBox.Invalidate();
             }
@@ -477,13 +480,15 @@ namespace GalsaDex.Framework.Controls.UserControls {
             if(ScrollingDragDrop != null) {
                 // These drag events pass scale false, so the point is shifted by the scroll offset
                 // only and not divided by zoom.
-                ScrollingDragDrop(sender, new ScrollingDragEventArgs(this.ClientPointToScrolledPoint(e.X, e.Y, false), e));
+                Point client = _pictureBox.PointToClient(new Point(e.X, e.Y));
+                ScrollingDragDrop(sender, new ScrollingDragEventArgs(this.ClientPointToScrolledPoint(client.X, client.Y, false), e));
             }
         }
 
         private void _pictureBox_DragEnter(object sender, System.Windows.Forms.DragEventArgs e) {
             if(ScrollingDragEnter != null) {
-                ScrollingDragEnter(sender, new ScrollingDragEventArgs(this.ClientPointToScrolledPoint(e.X, e.Y, false), e));
+                Point client = _pictureBox.PointToClient(new Point(e.X, e.Y));
+                ScrollingDragEnter(sender, new ScrollingDragEventArgs(this.ClientPointToScrolledPoint(client.X, client.Y, false), e));
             }
         }
 
@@ -533,7 +538,8 @@ namespace GalsaDex.Framework.Controls.UserControls {
             }
 
             if(ScrollingDragOver != null) {
-                ScrollingDragOver(sender, new ScrollingDragEventArgs(this.ClientPointToScrolledPoint(e.X, e.Y, false), e));
+                Point client = _pictureBox.PointToClient(new Point(e.X, e.Y));
+                ScrollingDragOver(sender, new ScrollingDragEventArgs(this.ClientPointToScrolledPoint(client.X, client.Y, false), e));
             }
         }
         #endregion
