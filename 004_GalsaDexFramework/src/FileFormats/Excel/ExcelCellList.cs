@@ -152,8 +152,16 @@ namespace GalsaDex.Framework.FileFormats.Excel
 		public ExcelCell this[int index] 
 		{
 			get { return (ExcelCell)_list[index]; }
-			// Replaces only the list entry. The position lookup and the events are not updated.
-			set { _list[index] = value; }
+			// Replaces the list entry and the position lookup. The events are not raised.
+			set
+			{
+				ExcelCell old = (ExcelCell)_list[index];
+				if (old != null)
+					_hashtable.Remove(old.Column.ToString() + "," + old.Row.ToString());
+				_list[index] = value;
+				if (value != null)
+					_hashtable[value.Column.ToString() + "," + value.Row.ToString()] = value;
+			}
 		}
 
 		/// <summary>
