@@ -326,6 +326,8 @@ namespace GalsaDex.Framework.FileFormats.Excel
 				}
 				catch (Exception ex)
 				{
+					if (oExcel != null)
+						KillNewExcelProcesses(idhash);
 					throw new Exception("Unable to load Excel file: " + ex.Message, ex);
 				}
 			}
@@ -343,11 +345,6 @@ namespace GalsaDex.Framework.FileFormats.Excel
 		/// </summary>
 		public void Save(string filepath)
 		{
-			//Get rid of an existing file if it exists, otherwise the save file dialog  will prompt for a replace etc
-			if (File.Exists(filepath))
-			{
-				File.Delete(filepath);
-			}
 			//Write the worksheets into an Excel workbook and then save it
 			//start the job...
 			object[] paramsArray = new object[1];
@@ -357,9 +354,9 @@ namespace GalsaDex.Framework.FileFormats.Excel
 			object oSheets = null;
 			object oSheet = null;
 
+			Hashtable idhash = new Hashtable();
 			try
 			{
-				Hashtable idhash = new Hashtable();
 
 				//Get the processes before we start using them
 				try
@@ -577,6 +574,12 @@ namespace GalsaDex.Framework.FileFormats.Excel
 				paramsSaveAs[9] = null;
 				paramsSaveAs[10] = null;
 
+				//Get rid of an existing file if it exists, otherwise the save file dialog  will prompt for a replace etc
+				if (File.Exists(filepath))
+				{
+					File.Delete(filepath);
+				}
+
 				//Save as Excel file
 				oBook.GetType().InvokeMember("SaveAs",BindingFlags.InvokeMethod,null,oBook,paramsSaveAs);
 
@@ -600,10 +603,27 @@ namespace GalsaDex.Framework.FileFormats.Excel
 
 			catch (Exception ex)
 			{
+				if (oExcel != null)
+					KillNewExcelProcesses(idhash);
 				throw new Exception("Unable to save Excel file: " + ex.Message, ex);
 			}
 		}
 		#endregion
+
+		private static void KillNewExcelProcesses(Hashtable idhash)
+		{
+			try
+			{
+				foreach (Process pr in Process.GetProcessesByName("EXCEL"))
+				{
+					if (!idhash.ContainsKey(pr.Id))
+						pr.Kill();
+				}
+			}
+			catch (Exception)
+			{
+			}
+		}
 
 		#region Private Methods - DetectExcelVersion()
 		/// <summary>
