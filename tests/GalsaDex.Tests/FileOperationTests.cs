@@ -90,14 +90,18 @@ namespace GalsaDex.Tests
         {
             string files = Folder("a.txt", "b.txt");
             string zip = Path.Combine(Folder(), "archive.zip");
-            Run(Chain(new AddToZipFile(zip, "[OriginalFullPath]", "docs", ZipCompressionLevel.Medium)), files);
-
-            using (var archive = new ZipFile(zip))
+            // A second run replaces each entry instead of adding a copy.
+            for (int run = 0; run < 2; run++)
             {
-                Assert.Equal(new[] { "docs/a.txt", "docs/b.txt" }, archive.Cast<ZipEntry>().Select(e => e.Name).OrderBy(n => n).ToArray());
-                foreach (ZipEntry entry in archive)
-                    using (var reader = new StreamReader(archive.GetInputStream(entry)))
-                        Assert.Equal(Path.GetFileName(entry.Name), reader.ReadToEnd());
+                Run(Chain(new AddToZipFile(zip, "[OriginalFullPath]", "docs", ZipCompressionLevel.Medium)), files);
+
+                using (var archive = new ZipFile(zip))
+                {
+                    Assert.Equal(new[] { "docs/a.txt", "docs/b.txt" }, archive.Cast<ZipEntry>().Select(e => e.Name).OrderBy(n => n).ToArray());
+                    foreach (ZipEntry entry in archive)
+                        using (var reader = new StreamReader(archive.GetInputStream(entry)))
+                            Assert.Equal(Path.GetFileName(entry.Name), reader.ReadToEnd());
+                }
             }
         }
 

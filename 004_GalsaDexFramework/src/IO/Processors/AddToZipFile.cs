@@ -142,15 +142,15 @@ namespace GalsaDex.Framework.IO.Processors
             }
 
             // Cleans the folder and gives it a trailing separator so it can be put straight in
-            // front of the file name, for example "docs" becomes "docs\" and the entry is
-            // "docs\a.txt".
+            // front of the file name, for example "docs" becomes "docs/" and the entry is
+            // "docs/a.txt".
             if (zipFolder.Length > 0)
             {
                 zipFolder = ZipEntry.CleanName(zipFolder);
 
-                if (zipFolder.EndsWith(@"\") == false)
+                if (zipFolder.EndsWith("/") == false)
                 {
-                    zipFolder = zipFolder + @"\";
+                    zipFolder = zipFolder + "/";
                 }
             }
 
@@ -164,8 +164,9 @@ namespace GalsaDex.Framework.IO.Processors
                 zipOutput.SetLevel((int)_compressionLevel);
 
                 // The new file is written first and stamped with the current time; if the archive
-                // already holds an entry with the same name, a second copy is written after it.
-                AddFileToZip(fileToAddPath, zipFolder + Path.GetFileName(fileToAddPath), zipOutput, DateTime.Now);
+                // already holds an entry with the same name, the old copy is not carried over.
+                string newEntryName = zipFolder + Path.GetFileName(fileToAddPath);
+                AddFileToZip(fileToAddPath, newEntryName, zipOutput, DateTime.Now);
 
                 PercentageChanged(50);
 
@@ -180,6 +181,11 @@ namespace GalsaDex.Framework.IO.Processors
                     {
                         string name = entry.Name;
                         DateTime date = entry.DateTime;
+
+                        if (name == newEntryName)
+                        {
+                            continue;
+                        }
 
                         // The relative name puts each extracted entry in the current working
                         // directory, not next to the archive.
