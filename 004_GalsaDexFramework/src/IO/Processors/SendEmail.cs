@@ -107,6 +107,7 @@ namespace GalsaDex.Framework.IO.Processors
             { ThrowException(new ProcessingException("Unable to send email because the 'To Address' ('" + to + "') is invalid.", this)); }
             if (SMTPClient.IsValidEmail(from) == false)
             { ThrowException(new ProcessingException("Unable to send email because the 'From Address' ('" + from + "') is invalid.", this)); }
+            MailMessage message = null;
             try
             {
                 MessageChanged("Sending email to '" + to + "'...");
@@ -127,7 +128,7 @@ namespace GalsaDex.Framework.IO.Processors
                 }
                 // The sender is built as name plus "<address>". For example, fromName "Studio"
                 // gives "Studio<" + from + ">". An empty name leaves just "<address>".
-                MailMessage message = new MailMessage(fromName + "<" + from + ">", to, subject, body);
+                message = new MailMessage(fromName + "<" + from + ">", to, subject, body);
                 message.IsBodyHtml = _htmlFormat;
                 if (attachments != null)
                 {
@@ -149,6 +150,13 @@ namespace GalsaDex.Framework.IO.Processors
                 // Any failure while building or sending is wrapped, with the original exception
                 // kept as the inner one.
                 ThrowException(new ProcessingException("Unable to send email because: " + ex.Message, this, ex));
+            }
+            finally
+            {
+                if (message != null)
+                {
+                    message.Dispose();
+                }
             }
         }
         /// <summary>
