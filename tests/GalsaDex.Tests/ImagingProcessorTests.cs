@@ -249,6 +249,9 @@ namespace GalsaDex.Tests
             variables.Set("OriginalFullPath", path);
             Assert.Equal(AnalyzerYesNo.Yes, new AnalyzeDates(AnalyzeDateType.DateModified, AnalyzerNonTextOperator.EqualTo, new DateTime(2020, 3, 4, 9, 30, 0)) { VariableStore = variables }.Analyze(Draw()));
             Assert.Equal(AnalyzerYesNo.No, new AnalyzeDates(AnalyzeDateType.DateModified, AnalyzerNonTextOperator.GreaterThan, new DateTime(2021, 1, 1)) { VariableStore = variables }.Analyze(Draw()));
+            // A file time finer than a millisecond is still on that day.
+            File.SetLastWriteTime(path, new DateTime(2020, 3, 4, 15, 0, 0).AddTicks(12340));
+            Assert.Equal(AnalyzerYesNo.Yes, new AnalyzeDates(AnalyzeDateType.DateModified, AnalyzerNonTextOperator.EqualTo, new DateTime(2020, 3, 4, 9, 30, 0)) { VariableStore = variables }.Analyze(Draw()));
             var formats = new SupportedFormats();
             Assert.Equal(AnalyzerYesNo.Yes, new AnalyzeFormat { Format = formats.GetSupportedFormat(".png"), VariableStore = variables }.Analyze(Draw()));
             Assert.Equal(AnalyzerYesNo.No, new AnalyzeFormat { Format = formats.GetSupportedFormat(".jpg"), VariableStore = variables }.Analyze(Draw()));

@@ -218,17 +218,11 @@ namespace GalsaDex.Framework.Imaging.Analyzers
 
 			// Strips the time of day so only calendar days are compared, e.g. 14:35:20.500 on a
 			// day becomes 00:00:00.000 on that same day.
-			dateValue = dateValue.AddHours( -dateValue.Hour );
-			dateValue = dateValue.AddMinutes( -dateValue.Minute );
-			dateValue = dateValue.AddSeconds( -dateValue.Second );
-			dateValue = dateValue.AddMilliseconds( -dateValue.Millisecond );
+			dateValue = dateValue.Date;
 
 			// The chosen date gets the same truncation, so a time stored with it cannot make
 			// EqualTo fail for images from that day.
-			DateTime compareDateValue = _date.AddHours( -_date.Hour );
-			compareDateValue = compareDateValue.AddMinutes( -compareDateValue.Minute );
-			compareDateValue = compareDateValue.AddSeconds( -compareDateValue.Second );
-			compareDateValue = compareDateValue.AddMilliseconds( -compareDateValue.Millisecond );
+			DateTime compareDateValue = _date.Date;
 
 			AnalyzerYesNo answer = EvaluateExpression( dateValue, _operator, compareDateValue );
 			PercentageChanged( 100 );
