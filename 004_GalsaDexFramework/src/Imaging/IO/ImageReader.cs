@@ -204,6 +204,8 @@ namespace GalsaDex.Framework.Imaging.IO
 
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
+
+                    File.Delete(resultFilePath);
                 }
                 else
                 {
