@@ -901,7 +901,7 @@ namespace GalsaDex.Framework.Imaging.IO
 		{
 			int width = bitmap.Width;
 			int height = bitmap.Height;
-			Bitmap bitmap2 = new Bitmap(width, height, bitmap.PixelFormat);
+			Bitmap bitmap2 = new Bitmap(width, height, (bitmap.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : bitmap.PixelFormat);
 			ExifProperties.CopyImageProperties(bitmap, bitmap2);
 			// Mono gives a bitmap made in memory no resolution (0 dpi), which SetResolution refuses.
 			if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
