@@ -22,8 +22,7 @@ namespace GalsaDex.Framework.Imaging.ImageProcessing.ImageSources
       #region Private Data
 
       /// <summary>
-      /// Paths build up over every OK from ShowDialog and are never cleared, so a second selection
-      /// adds to the first and a file picked twice appears twice.
+      /// Paths from the latest OK from ShowDialog; each new selection replaces the previous one.
       /// </summary>
       private List<IProcessingPath> _paths = new List<IProcessingPath>();
       private object _tag = null;
@@ -189,6 +188,8 @@ namespace GalsaDex.Framework.Imaging.ImageProcessing.ImageSources
             // The wait cursor is not restored if an exception escapes the loop, though
             // ProcessingPath failures are caught inside it.
             Cursor.Current = Cursors.WaitCursor;
+
+            _paths.Clear();
 
             foreach (string path in dialog.OpenDialog.FileNames)
             {

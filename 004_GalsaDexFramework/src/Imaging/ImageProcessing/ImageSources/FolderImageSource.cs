@@ -75,8 +75,7 @@ namespace GalsaDex.Framework.Imaging.ImageProcessing.ImageSources
 		}
 
 		/// <summary>
-		/// Each accepted dialog appends one more path, so picking the same folder twice leaves a
-		/// duplicate entry.
+		/// The folder from the latest accepted dialog replaces the previous one.
 		/// </summary>
 		public DialogResult ShowDialog(Control parent)
 		{
@@ -92,6 +91,7 @@ namespace GalsaDex.Framework.Imaging.ImageProcessing.ImageSources
 				try
 				{
 					IProcessingPath newPath = new ProcessingPath(dlg.SelectedPath, true);
+					_paths.Clear ();
 					_paths.Add (newPath);
 				}
 				catch (Exception)
