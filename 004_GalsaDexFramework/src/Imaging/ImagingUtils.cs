@@ -489,9 +489,10 @@ namespace GalsaDex.Framework.Imaging
             {
                 // Prepare
                 long value = (long)EncoderValue.TransformRotate90;
+                bool rotateInMemory = false;
 
-                // Only plain 90, 180 and 270 rotations are mapped; flip types keep the default of
-                // a 90-degree rotate.
+                // Plain rotations and single flips map to one jpeg transform; a rotate combined
+                // with a flip is applied to the image in memory instead.
                 switch (rotateType)
                 {
                     case RotateFlipType.Rotate90FlipNone:
@@ -505,12 +506,30 @@ namespace GalsaDex.Framework.Imaging
                     case RotateFlipType.Rotate270FlipNone:
                         value = (long)EncoderValue.TransformRotate270;
                         break;
+
+                    case RotateFlipType.RotateNoneFlipX:
+                        value = (long)EncoderValue.TransformFlipHorizontal;
+                        break;
+
+                    case RotateFlipType.Rotate180FlipX:
+                        value = (long)EncoderValue.TransformFlipVertical;
+                        break;
+
+                    case RotateFlipType.Rotate90FlipX:
+                    case RotateFlipType.Rotate270FlipX:
+                        rotateInMemory = true;
+                        break;
                 }
 
                 Encoder encoder = Encoder.Transformation;
                 EncoderParameters encoderParameters = new EncoderParameters(1);
                 encoderParameters.Param[0] = new EncoderParameter(encoder, value);
                 ImageCodecInfo encoderInfo = ImageWriter.GetCodecInfo("image/jpeg");
+                if (rotateInMemory)
+                {
+                    orig.RotateFlip(rotateType);
+                    encoderParameters = null;
+                }
                 if (updateOrientationExif)
                 {
                     ExifProperties.SetImageProperty((Bitmap)orig, ExifPropertyTags.Orientation, "1");
