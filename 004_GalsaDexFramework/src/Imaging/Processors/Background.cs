@@ -309,6 +309,11 @@ namespace GalsaDex.Framework.Imaging.Processors
 				textureBrush.Dispose();
 			}
 
+			if (backgroundImage != null && backgroundImage != _backgroundImage)
+			{
+				backgroundImage.Dispose();
+			}
+
 			MessageChanged ( _gu.GetText ("Background complete") );
 			PercentageChanged ( 100 );
 			return newBitmap;
@@ -338,7 +343,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 
 		public bool IsValid()
 		{
-			if (_mode == BackgroundMode.Image && _backgroundImageFilePath.Length == 0)
+			if (_mode == BackgroundMode.Image && _backgroundImageFilePath.Length == 0 && _backgroundImage == null)
 			{
 				ThrowException(new InvalidOperationSettingsException(_gu.GetText ("You have selected the background mode to be of type 'Image'. The background image path cannot be left blank."), this));
 			}
