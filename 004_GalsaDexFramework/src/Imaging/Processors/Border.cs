@@ -250,6 +250,12 @@ namespace GalsaDex.Framework.Imaging.Processors
 
                 // rotate it
                 textureBrush.RotateTransform(_borderImageRotation);
+
+                // A bitmap loaded from file is only needed to build the brush.
+                if (imageBrush != _borderImage)
+                {
+                    imageBrush.Dispose();
+                }
             }
 
             // border and image loaded
@@ -372,8 +378,8 @@ namespace GalsaDex.Framework.Imaging.Processors
 		{
             if (_mode == BorderMode.Image)
             {
-                // In image mode an empty path fails validation before any run.
-                if (_borderImageFilePath.Length == 0)
+                // In image mode an empty path fails validation before any run, unless a bitmap is supplied.
+                if (_borderImage == null && _borderImageFilePath.Length == 0)
                 {
                     ThrowException(new InvalidOperationSettingsException(_gu.GetText("You have selected the border mode to be of type 'Image'. The border image path cannot be left blank."), this));
                 }
