@@ -66,6 +66,8 @@ namespace GalsaDex.Tests
             Assert.Equal(new Size(20, 10), cropped.Size);
             Same(Color.Blue, cropped.GetPixel(0, 0));
             Same(Color.Blue, cropped.GetPixel(19, 9));
+            // A percent box that rounds to nothing still gives one pixel.
+            Assert.Equal(new Size(20, 1), new Crop(CropMode.CropToSize, Px(20), new ScreenMeasurement(1, ScreenUnits.Percent), Px(0), Px(0), Px(0), Px(0), ContentAlignment.TopLeft, Px(10), Px(0), Px(10), Px(0)).Apply(Draw()).Size);
 
             // Skew to the right by 10 pixels widens the image by 10.
             Bitmap skewed = new Skew { SkewAmount = 10, Direction = SkewDirection.Right, Background = Color.White }.Apply(Draw());

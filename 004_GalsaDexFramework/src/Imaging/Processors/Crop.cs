@@ -272,10 +272,18 @@ namespace GalsaDex.Framework.Imaging.Processors
                 {
                     cropBoxWidth = originalWidth;
                 }
+                else if (cropBoxWidth < 1)
+                {
+                    cropBoxWidth = 1;
+                }
 
                 if (cropBoxHeight > originalHeight)
                 {
                     cropBoxHeight = originalHeight;
+                }
+                else if (cropBoxHeight < 1)
+                {
+                    cropBoxHeight = 1;
                 }
 
                 Rectangle boundingBox = new Rectangle(0, 0, cropBoxWidth, cropBoxHeight);
