@@ -190,6 +190,12 @@ namespace GalsaDex.Framework.Imaging.Processors
 			// Draw the image to the destination
 			destinationGraphics.DrawImage(sourceBitmap, 0, 0, bitmapWidth, bitmapHeight);
 
+			// Limit the scan lines to the clipping region when one is given
+			if (region != null)
+			{
+				destinationGraphics.Clip = region;
+			}
+
 			// Find the number of scan lines
 			Brush fillBrush = new SolidBrush(_lineColour);
 			// These are shared by both branches. Only one direction is drawn per call.
