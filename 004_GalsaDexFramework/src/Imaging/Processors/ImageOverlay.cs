@@ -581,9 +581,8 @@ namespace GalsaDex.Framework.Imaging.Processors
         /// <returns>True if the settings are valid</returns>
         public bool IsValid()
         {
-            // Only the file path is checked. A configuration that supplies only OverlayImage with
-            // an empty path fails this check.
-            if (_filepath.Length == 0)
+            // The file path is only required when no OverlayImage has been supplied.
+            if (_overlay == null && _filepath.Length == 0)
             {
                 ThrowException(new InvalidOperationSettingsException(_gu.GetText("The file path cannot be left blank."), this));
             }
