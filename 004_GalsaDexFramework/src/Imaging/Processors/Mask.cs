@@ -455,13 +455,13 @@ namespace GalsaDex.Framework.Imaging.Processors
         {
             // Only the raw settings are checked here. Variable tags are expanded later, in
             // GetMaskImage and GetBlendImage. The blend path is required only in image mode.
-            if (_maskImagePath.Length == 0)
+            if (_maskImagePath.Length == 0 && _maskImage == null)
             {
                 ThrowException(new InvalidOperationSettingsException(_gu.GetText("The mask image path cannot be left blank."), this));
             }
             if (_mode == MaskMode.Image)
             {
-                if (_blendImagePath.Length == 0)
+                if (_blendImagePath.Length == 0 && _blendImage == null)
                 {
                     ThrowException(new InvalidOperationSettingsException(_gu.GetText("You have selected to use an image to blend with. The blend image path cannot be left blank."), this));
                 }
