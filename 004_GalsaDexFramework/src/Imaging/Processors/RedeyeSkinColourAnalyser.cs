@@ -73,6 +73,10 @@ namespace GalsaDex.Framework.Imaging.Processors
 		{
 			_stopping = false;
 			Bitmap returnBitmap = null;
+			SqlConnection sqlConn = null;
+			SqlCommand sqlComm = null;
+			FastBitmap localFastBitmap = null;
+			bool bitmapLocked = false;
 			try
 			{
 				PercentageChanged(0);
@@ -90,17 +94,18 @@ namespace GalsaDex.Framework.Imaging.Processors
 				int originalPercent = 0;
 
 				/* fast bitmaps */
-				FastBitmap localFastBitmap = new FastBitmap(localBitmap);
+				localFastBitmap = new FastBitmap(localBitmap);
 				localFastBitmap.LockBitmap();
+				bitmapLocked = true;
 
 				MessageChanged("Processing image...");
 
                 // Uses Windows integrated security against the local default SQL Server instance
                 // and the IG catalogue.
-                SqlConnection sqlConn = new SqlConnection(@"Data Source=(local);Initial Catalog=IG;Integrated Security=SSPI;");
+                sqlConn = new SqlConnection(@"Data Source=(local);Initial Catalog=IG;Integrated Security=SSPI;");
                 
                 
-                SqlCommand sqlComm = new SqlCommand();
+                sqlComm = new SqlCommand();
 
                 sqlConn.Open();                
                 sqlComm.Connection=sqlConn;
@@ -169,6 +174,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 				}
                 sqlConn.Close();
 				localFastBitmap.UnlockBitmap();
+				bitmapLocked = false;
 
 				returnBitmap = localFastBitmap.Bitmap;
 
@@ -183,6 +189,12 @@ namespace GalsaDex.Framework.Imaging.Processors
 		    catch (Exception)
 			{
 				/* ignore */
+			}
+			finally
+			{
+				if (sqlComm != null) sqlComm.Dispose();
+				if (sqlConn != null) sqlConn.Dispose();
+				if (bitmapLocked) localFastBitmap.UnlockBitmap();
 			}
 			// Is null if any step above threw, because the exception is swallowed and returnBitmap
 			// is never assigned.
