@@ -439,7 +439,7 @@ namespace GalsaDex.Framework.Imaging.Processors
                 else
                 {
 
-                    resizedBitmap = new Bitmap(newWidth, newHeight, bitmap.PixelFormat);
+                    resizedBitmap = new Bitmap(newWidth, newHeight, ((bitmap.PixelFormat & PixelFormat.Indexed) != 0) ? PixelFormat.Format32bppArgb : bitmap.PixelFormat);
                     ExifProperties.CopyImageProperties(bitmap, resizedBitmap);
                     Graphics g = Graphics.FromImage(resizedBitmap);
                     g.Clear(Color.Transparent);
@@ -491,7 +491,7 @@ namespace GalsaDex.Framework.Imaging.Processors
                     int x = (int)Math.Round( (float)(width - newWidth)  / 2.0f );
                     int y = (int)Math.Round( (float)(height - newHeight) / 2.0f );
 
-                    Bitmap b = new Bitmap(width, height, bitmap.PixelFormat);
+                    Bitmap b = new Bitmap(width, height, ((bitmap.PixelFormat & PixelFormat.Indexed) != 0) ? PixelFormat.Format32bppArgb : bitmap.PixelFormat);
                     ExifProperties.CopyImageProperties(bitmap, b);
                     Graphics g = Graphics.FromImage(b);
                     g.Clear( _background );
