@@ -135,6 +135,7 @@ namespace GalsaDex.Tests
             Bitmap rounded = new RoundCorners(10, Color.White).Apply(Draw());
             Same(Color.White, rounded.GetPixel(0, 0));
             Same(Ground, rounded.GetPixel(40, 20));
+            Same(Color.White, rounded.GetPixel(79, 39));
 
             Bitmap lines = new ScanLines(1, 1, Color.Black, ScanLineDirection.Horizontal).Apply(Draw());
             Assert.NotEqual(lines.GetPixel(40, 0).ToArgb(), lines.GetPixel(40, 1).ToArgb());
