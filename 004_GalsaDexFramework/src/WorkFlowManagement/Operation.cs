@@ -124,7 +124,9 @@ namespace GalsaDex.Framework.WorkFlowManagement
 					{
 						string name = pd.Name;
 						object propertyValue = pd.GetValue(this);
-						// A null property value throws here, since GetType is called on it.
+						// A null property value is not written, so loading keeps the current value.
+						if (propertyValue == null)
+							continue;
 						Type propertyType = propertyValue.GetType();
 
 						writer.WriteStartElement("Property");
@@ -190,7 +192,7 @@ namespace GalsaDex.Framework.WorkFlowManagement
 					{
 						string name = pd.Name;
 						object propertyValue = pd.GetValue(this);
-						Type propertyType = propertyValue.GetType();
+						Type propertyType = propertyValue != null ? propertyValue.GetType() : pd.PropertyType;
 						// The property name is put straight into the XPath, so a name containing
 						// an apostrophe would break the query.
 						XmlElement property = (XmlElement)xmlDoc.DocumentElement.SelectSingleNode("Property[@Name='" + name + "']");
@@ -273,7 +275,11 @@ namespace GalsaDex.Framework.WorkFlowManagement
 				StringReader reader = new StringReader(xml);
 
 				// Call the Deserialize method and cast to the object type.
+				IVariableCollection variables = _variables;
+				RunningMode runningMode = _runningMode;
 				CopyObject(serializer.Deserialize(reader),this);
+				_variables = variables;
+				_runningMode = runningMode;
 				reader.Close();
 			}
 		}
