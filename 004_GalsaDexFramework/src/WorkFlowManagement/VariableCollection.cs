@@ -265,13 +265,12 @@ namespace GalsaDex.Framework.WorkFlowManagement
             {
                 //Obtain entry
                 DictionaryEntry entry = (DictionaryEntry)enumerator.Current;
-                // The cast assumes the concrete Variable type, so any other IVariable
-                // implementation stored here throws InvalidCastException.
-                Variable variable = (Variable)entry.Value;
+                // Any IVariable implementation stored here is searched.
+                IVariable variable = (IVariable)entry.Value;
 
-                // A variable whose Value is null throws here; the order of the search follows the
+                // A variable whose Value is null never matches; the order of the search follows the
                 // hash table, so which variable is found among equal values is not defined.
-                if (variable.Value.Equals(variableValue))
+                if (variable.Value != null && variable.Value.Equals(variableValue))
                 {
                     result = variable;
                     break;
