@@ -461,6 +461,11 @@ namespace GalsaDex.Framework.WorkFlowManagement
 		{
 			_items.Remove(item);
 
+			if(_firstItem != null && _firstItem.Equals(item))
+			{
+				_firstItem = null;
+			}
+
 			// save the current linked items in to a temporary collection
 			// to enable enum.movenext to work correctly
 			IWorkFlowItemCollection linkedItems = new WorkFlowItemCollection();
