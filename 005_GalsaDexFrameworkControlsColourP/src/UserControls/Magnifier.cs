@@ -132,8 +132,8 @@ namespace GalsaDex.Framework.Controls.ColourPicker.UserControls
                 Pen p = new Pen(Color.White);
                 p.Alignment = PenAlignment.Outset;
 
-                int xStart = (((_bitmap.Width / 2) - 1) * _scale) + (_scale / 2);
-                int yStart = (((_bitmap.Height / 2) - 1) * _scale) + (_scale / 2);
+                int xStart = (_bitmap.Width / 2) * _scale;
+                int yStart = (_bitmap.Height / 2) * _scale;
 
                 e.Graphics.DrawRectangle(
                     p,
