@@ -31,12 +31,12 @@ namespace GalsaDex.Framework.Imaging.IO
 
 		public void WriteIconImage(Stream stream, Bitmap bitmap)
 		{
-			this.WriteIconImage((string)null, stream, bitmap);
+			this.WriteIconImage(null, stream, bitmap);
 		}
 
 		public void WriteIconImage(string filename, Bitmap bitmap)
 		{
-			this.WriteIconImage(filename, (Stream)null, bitmap);
+			this.WriteIconImage(filename, null, bitmap);
 		}
 
 		private void WriteIconImage(string filename, Stream stream, Bitmap bitmap)
@@ -56,12 +56,12 @@ namespace GalsaDex.Framework.Imaging.IO
 
 		public void WriteWmfImage(Stream stream, Bitmap bitmap)
 		{
-			this.WriteWmfImage((string)null, stream, bitmap);
+			this.WriteWmfImage(null, stream, bitmap);
 		}
 
 		public void WriteWmfImage(string filename, Bitmap bitmap)
 		{
-			this.WriteWmfImage(filename, (Stream)null, bitmap);
+			this.WriteWmfImage(filename, null, bitmap);
 		}
 
 		private void WriteWmfImage(string filename, Stream stream, Bitmap bitmap)
@@ -81,12 +81,12 @@ namespace GalsaDex.Framework.Imaging.IO
 
 		public void WriteExifImage(Stream stream, Bitmap bitmap)
 		{
-			this.WriteExifImage((string)null, stream, bitmap);
+			this.WriteExifImage(null, stream, bitmap);
 		}
 
 		public void WriteExifImage(string filename, Bitmap bitmap)
 		{
-			this.WriteExifImage(filename, (Stream)null, bitmap);
+			this.WriteExifImage(filename, null, bitmap);
 		}
 
 		private void WriteExifImage(string filename, Stream stream, Bitmap bitmap)
@@ -106,12 +106,12 @@ namespace GalsaDex.Framework.Imaging.IO
 
 		public void WriteEmfImage(Stream stream, Bitmap bitmap)
 		{
-			this.WriteEmfImage((string)null, stream, bitmap);
+			this.WriteEmfImage(null, stream, bitmap);
 		}
 
 		public void WriteEmfImage(string filename, Bitmap bitmap)
 		{
-			this.WriteEmfImage(filename, (Stream)null, bitmap);
+			this.WriteEmfImage(filename, null, bitmap);
 		}
 
 		private void WriteEmfImage(string filename, Stream stream, Bitmap bitmap)
@@ -131,12 +131,12 @@ namespace GalsaDex.Framework.Imaging.IO
 
 		public void WriteBmpImage(Stream stream, Bitmap bitmap, Color matte)
 		{
-			this.WriteBmpImage((string)null, stream, bitmap, matte);
+			this.WriteBmpImage(null, stream, bitmap, matte);
 		}
 
 		public void WriteBmpImage(string filename, Bitmap bitmap, Color matte)
 		{
-			this.WriteBmpImage(filename, (Stream)null, bitmap, matte);
+			this.WriteBmpImage(filename, null, bitmap, matte);
 		}
 
 		/// <summary>
@@ -145,28 +145,28 @@ namespace GalsaDex.Framework.Imaging.IO
 		/// </summary>
 		private void WriteBmpImage(string filename, Stream stream, Bitmap bitmap, Color matte)
 		{
-			Bitmap bitmap2 = this.ReplaceTransparentPixels(bitmap, matte);
-			ExifProperties.RemoveAllProperties(bitmap2);
+			Bitmap flattened = this.ReplaceTransparentPixels(bitmap, matte);
+			ExifProperties.RemoveAllProperties(flattened);
 			if (filename != null)
 			{
 				this.CreateDestinationFolderForFile(filename);
-				bitmap2.Save(filename, ImageFormat.Bmp);
+				flattened.Save(filename, ImageFormat.Bmp);
 			}
 			else if (stream != null)
 			{
-				bitmap2.Save(stream, ImageFormat.Bmp);
+				flattened.Save(stream, ImageFormat.Bmp);
 			}
-			bitmap2.Dispose();
+			flattened.Dispose();
 		}
 
 		public void WritePngImage(Stream stream, Bitmap bitmap)
 		{
-			this.WritePngImage((string)null, stream, bitmap);
+			this.WritePngImage(null, stream, bitmap);
 		}
 
 		public void WritePngImage(string filename, Bitmap bitmap)
 		{
-			this.WritePngImage(filename, (Stream)null, bitmap);
+			this.WritePngImage(filename, null, bitmap);
 		}
 
 		private void WritePngImage(string filename, Stream stream, Bitmap bitmap)
@@ -186,12 +186,12 @@ namespace GalsaDex.Framework.Imaging.IO
 
 		public void WriteTiffImage(string filename, Bitmap bitmap, bool compress)
 		{
-			this.WriteTiffImage(filename, (Stream)null, bitmap, compress);
+			this.WriteTiffImage(filename, null, bitmap, compress);
 		}
 
 		public void WriteTiffImage(Stream stream, Bitmap bitmap, bool compress)
 		{
-			this.WriteTiffImage((string)null, stream, bitmap, compress);
+			this.WriteTiffImage(null, stream, bitmap, compress);
 		}
 
 		private void WriteTiffImage(string filename, Stream stream, Bitmap bitmap, bool compress)
@@ -203,13 +203,12 @@ namespace GalsaDex.Framework.Imaging.IO
 			ExifProperties.RemoveProperty(bitmap, ExifPropertyTags.ExifIFD);
 			ImageCodecInfo codecInfo = ImageWriter.GetCodecInfo("image/tiff");
 			EncoderParameters encoderParameters = new EncoderParameters(1);
-			// System.Drawing EncoderValue numbers: 6 is no compression and 2 is LZW.
-			long num = 6L;
+			long compression = (long)EncoderValue.CompressionNone;
 			if (compress)
 			{
-				num = 2L;
+				compression = (long)EncoderValue.CompressionLZW;
 			}
-			encoderParameters.Param[0] = new EncoderParameter(Encoder.Compression, num);
+			encoderParameters.Param[0] = new EncoderParameter(Encoder.Compression, compression);
 			if (filename != null)
 			{
 				this.CreateDestinationFolderForFile(filename);
@@ -228,14 +227,14 @@ namespace GalsaDex.Framework.Imaging.IO
 		/// </summary>
 		public void WriteTgaImage(string filename, Bitmap bitmap)
 		{
-			string text = Path.Combine(Path.GetDirectoryName(filename), Guid.NewGuid().ToString() + ".tif");
-			this.WriteTiffImage(text, bitmap, false);
-			if (File.Exists(text))
+			string tempTiffPath = Path.Combine(Path.GetDirectoryName(filename), Guid.NewGuid().ToString() + ".tif");
+			this.WriteTiffImage(tempTiffPath, bitmap, false);
+			if (File.Exists(tempTiffPath))
 			{
-				this.ConvertImageFileUsingFreeImage(text, filename, FIF.FIF_TARGA, SaveFlag.DEFAULT);
+				this.ConvertImageFileUsingFreeImage(tempTiffPath, filename, FIF.FIF_TARGA, SaveFlag.DEFAULT);
 				try
 				{
-					File.Delete(text);
+					File.Delete(tempTiffPath);
 				}
 				catch (Exception)
 				{
@@ -256,12 +255,12 @@ namespace GalsaDex.Framework.Imaging.IO
 			}
 			if (fileType != FIF.FIF_UNKNOWN && FreeImage.FIFSupportsReading(fileType))
 			{
-				IntPtr num = FreeImage.Load(fileType, openPath, 0);
-				if (num != IntPtr.Zero)
+				IntPtr dib = FreeImage.Load(fileType, openPath, 0);
+				if (dib != IntPtr.Zero)
 				{
-					FreeImage.Save(saveFormat, num, saveAsPath, savingFlags);
+					FreeImage.Save(saveFormat, dib, saveAsPath, savingFlags);
 					// The FreeImage handle is unmanaged and must be unloaded after saving.
-					FreeImage.Unload(num);
+					FreeImage.Unload(dib);
 				}
 			}
 		}
@@ -278,27 +277,27 @@ namespace GalsaDex.Framework.Imaging.IO
 
 		public int WriteJpegImage(Stream stream, Bitmap bitmap, int percentageQuality, int maxFileSizeBytes, Color matte)
 		{
-			return this.WriteJpegImage((string)null, stream, bitmap, percentageQuality, maxFileSizeBytes, matte);
+			return this.WriteJpegImage(null, stream, bitmap, percentageQuality, maxFileSizeBytes, matte);
 		}
 
 		public int WriteJpegImage(string filename, Bitmap bitmap, int percentageQuality, int maxFileSizeBytes, Color matte)
 		{
-			return this.WriteJpegImage(filename, (Stream)null, bitmap, percentageQuality, maxFileSizeBytes, matte);
+			return this.WriteJpegImage(filename, null, bitmap, percentageQuality, maxFileSizeBytes, matte);
 		}
 
 		private int WriteJpegImage(string filename, Stream stream, Bitmap bitmap, int percentageQuality, int maxFileSizeBytes, Color matte)
 		{
-			Bitmap bitmap2 = this.ReplaceTransparentPixels(bitmap, matte);
-			ExifProperties.CopyImageProperties(bitmap, bitmap2);
-			ExifProperties.SetImageProperty(bitmap2, ExifPropertyTags.SoftwareUsed, this._softwareUsedText);
-			ExifProperties.RemoveThumbnailProperties(bitmap2);
+			Bitmap matted = this.ReplaceTransparentPixels(bitmap, matte);
+			ExifProperties.CopyImageProperties(bitmap, matted);
+			ExifProperties.SetImageProperty(matted, ExifPropertyTags.SoftwareUsed, this._softwareUsedText);
+			ExifProperties.RemoveThumbnailProperties(matted);
 			// A size limit of zero or less keeps the caller's quality. A positive limit replaces
 			// it with the searched value, and the quality actually used is returned.
 			if (maxFileSizeBytes > 0)
 			{
 				int maxQuality = 90;
 				int minQuality = 20;
-				percentageQuality = this.CalculateMaxQuality(bitmap2, minQuality, maxQuality, maxFileSizeBytes);
+				percentageQuality = this.CalculateMaxQuality(matted, minQuality, maxQuality, maxFileSizeBytes);
 			}
 			ImageCodecInfo codecInfo = ImageWriter.GetCodecInfo("image/jpeg");
 			EncoderParameters encoderParameters = new EncoderParameters(1);
@@ -307,30 +306,30 @@ namespace GalsaDex.Framework.Imaging.IO
 			{
 				this.CreateDestinationFolderForFile(filename);
 				// Some property sets make GDI+ fail the JPEG save. The retry removes only the ICC
-				// profile; a second failure propagates and bitmap2 is not disposed.
+				// profile; a second failure propagates and matted is not disposed.
 				try
 				{
-					bitmap2.Save(filename, codecInfo, encoderParameters);
+					matted.Save(filename, codecInfo, encoderParameters);
 				}
 				catch (Exception)
 				{
-					this.RemoveProblematicEXIFData(bitmap2);
-					bitmap2.Save(filename, codecInfo, encoderParameters);
+					this.RemoveProblematicEXIFData(matted);
+					matted.Save(filename, codecInfo, encoderParameters);
 				}
 			}
 			else if (stream != null)
 			{
 				try
 				{
-					bitmap2.Save(stream, codecInfo, encoderParameters);
+					matted.Save(stream, codecInfo, encoderParameters);
 				}
 				catch (Exception)
 				{
-					this.RemoveProblematicEXIFData(bitmap2);
-					bitmap2.Save(stream, codecInfo, encoderParameters);
+					this.RemoveProblematicEXIFData(matted);
+					matted.Save(stream, codecInfo, encoderParameters);
 				}
 			}
-			bitmap2.Dispose();
+			matted.Dispose();
 			return percentageQuality;
 		}
 
@@ -386,7 +385,7 @@ namespace GalsaDex.Framework.Imaging.IO
 			if (minQuality <= maxQuality)
 			{
 				MemoryStream memoryStream = new MemoryStream();
-				long num = 0L;
+				long encodedLength = 0L;
 				ImageCodecInfo codecInfo = ImageWriter.GetCodecInfo("image/jpeg");
 				EncoderParameters encoderParameters = new EncoderParameters(1);
 				encoderParameters.Param[0] = new EncoderParameter(Encoder.Quality, (long)maxQuality);
@@ -395,7 +394,7 @@ namespace GalsaDex.Framework.Imaging.IO
 					try
 					{
 						bitmap.Save(memoryStream, codecInfo, encoderParameters);
-						num = memoryStream.Length;
+						encodedLength = memoryStream.Length;
 					}
 					catch (Exception)
 					{
@@ -403,7 +402,7 @@ namespace GalsaDex.Framework.Imaging.IO
 						// edit stays on the bitmap for the final save as well.
 						this.RemoveProblematicEXIFData(bitmap);
 						bitmap.Save(memoryStream, codecInfo, encoderParameters);
-						num = memoryStream.Length;
+						encodedLength = memoryStream.Length;
 					}
 				}
 				finally
@@ -412,7 +411,7 @@ namespace GalsaDex.Framework.Imaging.IO
 					memoryStream.Close();
 					memoryStream.Dispose();
 				}
-				if (num > (long)maxFileSizeBytes)
+				if (encodedLength > (long)maxFileSizeBytes)
 				{
 					maxQuality -= 10;
 					maxQuality = this.CalculateMaxQuality(bitmap, minQuality, maxQuality, maxFileSizeBytes);
@@ -423,52 +422,49 @@ namespace GalsaDex.Framework.Imaging.IO
 
 		public void WriteGifImage(string filename, Bitmap bitmap, GifPaletteType paletteType, bool interlace, Color matte)
 		{
-			this.WriteGifImage(filename, (Stream)null, bitmap, paletteType, interlace, matte);
+			this.WriteGifImage(filename, null, bitmap, paletteType, interlace, matte);
 		}
 
 		public void WriteGifImage(Stream stream, Bitmap bitmap, GifPaletteType paletteType, bool interlace, Color matte)
 		{
-			this.WriteGifImage((string)null, stream, bitmap, paletteType, interlace, matte);
+			this.WriteGifImage(null, stream, bitmap, paletteType, interlace, matte);
 		}
 
 		private void WriteGifImage(string filename, Stream stream, Bitmap bitmap, GifPaletteType paletteType, bool interlace, Color matte)
 		{
 			AddMatte addMatte = new AddMatte(matte);
-			Bitmap bitmap2 = addMatte.Apply(bitmap);
-			Bitmap value = null;
-			value = this.IndexColourImage(bitmap2, paletteType);
+			Bitmap matted = addMatte.Apply(bitmap);
+			Bitmap indexed = this.IndexColourImage(matted, paletteType);
 			ImageCodecInfo codecInfo = ImageWriter.GetCodecInfo("image/gif");
 			EncoderParameters encoderParameters = new EncoderParameters(2);
 			Encoder scanMethod = Encoder.ScanMethod;
 			EncoderParameter encoderParameter = null;
 			Encoder version = Encoder.Version;
-			// GDI+ enum values: Version 10 is GIF89; ScanMethod 7 is interlaced and 8 is
-			// non-interlaced.
-			EncoderParameter encoderParameter2 = new EncoderParameter(version, 10L);
+			EncoderParameter encoderParameter2 = new EncoderParameter(version, (long)EncoderValue.VersionGif89);
 			if (interlace)
 			{
-				encoderParameter = new EncoderParameter(scanMethod, 7L);
+				encoderParameter = new EncoderParameter(scanMethod, (long)EncoderValue.ScanMethodInterlaced);
 			}
 			else
 			{
-				encoderParameter = new EncoderParameter(scanMethod, 8L);
+				encoderParameter = new EncoderParameter(scanMethod, (long)EncoderValue.ScanMethodNonInterlaced);
 			}
 			encoderParameters.Param[0] = encoderParameter;
 			encoderParameters.Param[1] = encoderParameter2;
 			// The tag goes on the indexed bitmap, because that is what gets encoded. Thumbnail
 			// properties are not removed here.
-			ExifProperties.SetImageProperty(value, ExifPropertyTags.SoftwareUsed, this._softwareUsedText);
+			ExifProperties.SetImageProperty(indexed, ExifPropertyTags.SoftwareUsed, this._softwareUsedText);
 			if (filename != null)
 			{
 				this.CreateDestinationFolderForFile(filename);
-				value.Save(filename, codecInfo, encoderParameters);
+				indexed.Save(filename, codecInfo, encoderParameters);
 			}
 			else if (stream != null)
 			{
-				value.Save(stream, codecInfo, encoderParameters);
+				indexed.Save(stream, codecInfo, encoderParameters);
 			}
-			value.Dispose();
-			bitmap2.Dispose();
+			indexed.Dispose();
+			matted.Dispose();
 		}
 
 		/// <summary>
@@ -486,14 +482,14 @@ namespace GalsaDex.Framework.Imaging.IO
 			else
 			{
 				byte[] array = new byte[bitLevel];
-				int num = 0;
+				int placeValue = 0;
 				for (int i = 7; i >= 8 - bitLevel; i--)
 				{
-					num = (int)Math.Pow(2.0, (double)i);
-					if (number >= num)
+					placeValue = (int)Math.Pow(2.0, (double)i);
+					if (number >= placeValue)
 					{
 						array[7 - i] = 1;
-						number %= num;
+						number %= placeValue;
 					}
 					else
 					{
@@ -534,14 +530,14 @@ namespace GalsaDex.Framework.Imaging.IO
 		/// </summary>
 		private unsafe Bitmap IndexColourImage(Bitmap bitmap, GifPaletteType paletteType)
 		{
-			Bitmap bitmap2 = null;
+			Bitmap indexed = null;
 			ColorPalette colorPalette = this.GetColorPalette(PixelFormat.Format8bppIndexed);
-			FastAccessRGB[] array = new FastAccessRGB[256];
-			int num = 0;
-			int num3 = 0;
-			int num4 = 0;
-			int num5 = 0;
-			int num6 = 0;
+			FastAccessRGB[] paletteRgb = new FastAccessRGB[256];
+			int paletteCount = 0;
+			int paletteIndex = 0;
+			int bitDepth = 0;
+			int maxLeaves = 0;
+			int leafCount = 0;
 			int width = bitmap.Width;
 			int height = bitmap.Height;
 			Bitmap result;
@@ -555,8 +551,8 @@ namespace GalsaDex.Framework.Imaging.IO
 				{
 					// Six levels per channel give 6*6*6 = 216 colours in slots 0..215. Slots
 					// 216..254 keep the white filler from GetColorPalette, but they are never
-					// chosen because matching only scans the first num entries.
-					int[] array2 = new int[]
+					// chosen because matching only scans the first paletteCount entries.
+					int[] webLevels = new int[]
 					{
 						0,
 						51,
@@ -565,16 +561,16 @@ namespace GalsaDex.Framework.Imaging.IO
 						204,
 						255
 					};
-					num = 0;
-					for (int i = 0; i < array2.GetLength(0); i++)
+					paletteCount = 0;
+					for (int i = 0; i < webLevels.GetLength(0); i++)
 					{
-						for (int j = 0; j < array2.GetLength(0); j++)
+						for (int j = 0; j < webLevels.GetLength(0); j++)
 						{
-							for (int k = 0; k < array2.GetLength(0); k++)
+							for (int k = 0; k < webLevels.GetLength(0); k++)
 							{
-								colorPalette.Entries[num] = Color.FromArgb(255, array2[i], array2[j], array2[k]);
-								array[num] = new FastAccessRGB(array2[i], array2[j], array2[k]);
-								num++;
+								colorPalette.Entries[paletteCount] = Color.FromArgb(255, webLevels[i], webLevels[j], webLevels[k]);
+								paletteRgb[paletteCount] = new FastAccessRGB(webLevels[i], webLevels[j], webLevels[k]);
+								paletteCount++;
 							}
 						}
 					}
@@ -612,19 +608,19 @@ namespace GalsaDex.Framework.Imaging.IO
 						}
 						fastBitmap.UnlockBitmap();
 						colourCounterList.Sort();
-						int num7 = colourCounterList.List.Count;
+						int colourCount = colourCounterList.List.Count;
 						// At most 255 colours are taken, in sorted order, so slot 255 stays free
 						// for transparency.
-						for (int i = 0; i < num7; i++)
+						for (int i = 0; i < colourCount; i++)
 						{
 							if (i > 254)
 							{
 								break;
 							}
-							ColourCounter colourCounter2 = (ColourCounter)colourCounterList.List[i];
-							colorPalette.Entries[i] = colourCounter2.Colour;
-							array[i] = new FastAccessRGB((int)colourCounter2.Colour.R, (int)colourCounter2.Colour.G, (int)colourCounter2.Colour.B);
-							num = i + 1;
+							ColourCounter counter = (ColourCounter)colourCounterList.List[i];
+							colorPalette.Entries[i] = counter.Colour;
+							paletteRgb[i] = new FastAccessRGB((int)counter.Colour.R, (int)counter.Colour.G, (int)counter.Colour.B);
+							paletteCount = i + 1;
 						}
 						colorPalette.Entries[255] = Color.FromArgb(0, 0, 0, 0);
 					}
@@ -634,199 +630,199 @@ namespace GalsaDex.Framework.Imaging.IO
 						{
 							// Tree depth is 4 bits per channel. Leaves are capped below 255 so
 							// their palette indices fit in 0..254.
-							num4 = 4;
-							num5 = 255;
-							num6 = 0;
+							bitDepth = 4;
+							maxLeaves = 255;
+							leafCount = 0;
 							byte red = 0;
 							byte green = 0;
 							byte blue = 0;
-							OctreeNode octreeNode = null;
-							OctreeNode octreeNode2 = new OctreeNode();
-							OctreeNode octreeNode3 = null;
+							OctreeNode node = null;
+							OctreeNode root = new OctreeNode();
+							OctreeNode nodeToTrim = null;
 							// Bit patterns cached by byte value. One cache serves all three
 							// channels because every channel uses the same bit depth.
-							byte[][] array3 = new byte[256][];
-							FastBitmap fastBitmap2 = new FastBitmap(bitmap);
-							fastBitmap2.LockBitmap(width, height, PixelFormat.Format8bppIndexed);
+							byte[][] bitsCache = new byte[256][];
+							FastBitmap octreeBitmap = new FastBitmap(bitmap);
+							octreeBitmap.LockBitmap(width, height, PixelFormat.Format8bppIndexed);
 							for (int i = 0; i < width; i++)
 							{
 								for (int j = 0; j < height; j++)
 								{
-									PixelDataARGB* pixelDataARGB2 = fastBitmap2.ReadPixelAtARGB(i, j);
+									PixelDataARGB* pixelDataARGB2 = octreeBitmap.ReadPixelAtARGB(i, j);
 									red = pixelDataARGB2->Red;
 									green = pixelDataARGB2->Green;
 									blue = pixelDataARGB2->Blue;
-									byte[] array4 = array3[(int)red];
-									if (array4 == null)
+									byte[] redBits = bitsCache[(int)red];
+									if (redBits == null)
 									{
-										array4 = this.IntToBits((int)red, num4);
-										array3[(int)red] = array4;
+										redBits = this.IntToBits((int)red, bitDepth);
+										bitsCache[(int)red] = redBits;
 									}
-									byte[] array5 = array3[(int)green];
-									if (array5 == null)
+									byte[] greenBits = bitsCache[(int)green];
+									if (greenBits == null)
 									{
-										array5 = this.IntToBits((int)green, num4);
-										array3[(int)green] = array5;
+										greenBits = this.IntToBits((int)green, bitDepth);
+										bitsCache[(int)green] = greenBits;
 									}
-									byte[] array6 = array3[(int)blue];
-									if (array6 == null)
+									byte[] blueBits = bitsCache[(int)blue];
+									if (blueBits == null)
 									{
-										array6 = this.IntToBits((int)blue, num4);
-										array3[(int)blue] = array6;
+										blueBits = this.IntToBits((int)blue, bitDepth);
+										bitsCache[(int)blue] = blueBits;
 									}
-									octreeNode = octreeNode2;
-									for (int l = 0; l < num4; l++)
+									node = root;
+									for (int l = 0; l < bitDepth; l++)
 									{
-										if (octreeNode.Pixels > 0)
+										if (node.Pixels > 0)
 										{
 											break;
 										}
-										byte b = this.MakeOctreeNodeIndex(array4[l], array5[l], array6[l]);
-										if (octreeNode.Nodes[(int)b] == null)
+										byte childIndex = this.MakeOctreeNodeIndex(redBits[l], greenBits[l], blueBits[l]);
+										if (node.Nodes[(int)childIndex] == null)
 										{
-											if (l == num4 - 1)
+											if (l == bitDepth - 1)
 											{
 												// When a new leaf would exceed the cap, subtrees are
 												// trimmed and the leaf count is then recounted from
 												// the tree, so the adjustment on the line before is
 												// overwritten.
-												while (num6 >= num5)
+												while (leafCount >= maxLeaves)
 												{
-													octreeNode3 = octreeNode2.FindBestNodeToTrim();
-													num6 -= octreeNode3.Trim() - 1;
-													int num8 = 0;
-													octreeNode2.CountLeafNodes(ref num8);
-													num6 = num8;
+													nodeToTrim = root.FindBestNodeToTrim();
+													leafCount -= nodeToTrim.Trim() - 1;
+													int recountedLeaves = 0;
+													root.CountLeafNodes(ref recountedLeaves);
+													leafCount = recountedLeaves;
 												}
-												octreeNode.Nodes[(int)b] = new OctreeNode();
-												octreeNode.Nodes[(int)b].Depth = l + 1;
-												num6++;
+												node.Nodes[(int)childIndex] = new OctreeNode();
+												node.Nodes[(int)childIndex].Depth = l + 1;
+												leafCount++;
 											}
 											else
 											{
-												octreeNode.Nodes[(int)b] = new OctreeNode();
-												octreeNode.Nodes[(int)b].Depth = l + 1;
+												node.Nodes[(int)childIndex] = new OctreeNode();
+												node.Nodes[(int)childIndex].Depth = l + 1;
 											}
 										}
-										octreeNode = octreeNode.Nodes[(int)b];
+										node = node.Nodes[(int)childIndex];
 									}
 									// Leaves accumulate channel sums and a pixel count, presumably
 									// for averaging when the palette is built.
-									octreeNode.Pixels++;
-									octreeNode.Red += red;
-									octreeNode.Green += green;
-									octreeNode.Blue += blue;
+									node.Pixels++;
+									node.Red += red;
+									node.Green += green;
+									node.Blue += blue;
 								}
 							}
-							num = 0;
-							octreeNode2.MakePalette(ref num, colorPalette);
+							paletteCount = 0;
+							root.MakePalette(ref paletteCount, colorPalette);
 							colorPalette.Entries[255] = Color.FromArgb(0, 0, 0, 0);
 							for (int i = 0; i < width; i++)
 							{
 								for (int j = 0; j < height; j++)
 								{
-									PixelDataARGB* pixelDataARGB3 = fastBitmap2.ReadPixelAtARGB(i, j);
+									PixelDataARGB* pixelDataARGB3 = octreeBitmap.ReadPixelAtARGB(i, j);
 									byte alpha = pixelDataARGB3->Alpha;
 									red = pixelDataARGB3->Red;
 									green = pixelDataARGB3->Green;
 									blue = pixelDataARGB3->Blue;
-									byte[] array4 = array3[(int)red];
-									if (array4 == null)
+									byte[] redBits = bitsCache[(int)red];
+									if (redBits == null)
 									{
-										array4 = this.IntToBits((int)red, num4);
-										array3[(int)red] = array4;
+										redBits = this.IntToBits((int)red, bitDepth);
+										bitsCache[(int)red] = redBits;
 									}
-									byte[] array5 = array3[(int)green];
-									if (array5 == null)
+									byte[] greenBits = bitsCache[(int)green];
+									if (greenBits == null)
 									{
-										array5 = this.IntToBits((int)green, num4);
-										array3[(int)green] = array5;
+										greenBits = this.IntToBits((int)green, bitDepth);
+										bitsCache[(int)green] = greenBits;
 									}
-									byte[] array6 = array3[(int)blue];
-									if (array6 == null)
+									byte[] blueBits = bitsCache[(int)blue];
+									if (blueBits == null)
 									{
-										array6 = this.IntToBits((int)blue, num4);
-										array3[(int)blue] = array6;
+										blueBits = this.IntToBits((int)blue, bitDepth);
+										bitsCache[(int)blue] = blueBits;
 									}
 									if (alpha <= 127)
 									{
-										num3 = 255;
+										paletteIndex = 255;
 									}
 									else
 									{
-										octreeNode = octreeNode2;
-										for (int l = 0; l < num4; l++)
+										node = root;
+										for (int l = 0; l < bitDepth; l++)
 										{
-											if (octreeNode.Pixels > 0)
+											if (node.Pixels > 0)
 											{
 												break;
 											}
-											byte b2 = this.MakeOctreeNodeIndex(array4[l], array5[l], array6[l]);
+											byte childIndex = this.MakeOctreeNodeIndex(redBits[l], greenBits[l], blueBits[l]);
 											// A missing child stops the descent at the deepest
 											// existing node, so every opaque pixel still gets an
 											// index.
-											if (octreeNode.Nodes[(int)b2] != null)
+											if (node.Nodes[(int)childIndex] != null)
 											{
-												octreeNode = octreeNode.Nodes[(int)b2];
+												node = node.Nodes[(int)childIndex];
 											}
 										}
-										num3 = octreeNode.PaletteIndex;
+										paletteIndex = node.PaletteIndex;
 									}
-									PixelDataIndexed* ptr = fastBitmap2.WritePixelAtIndexed(i, j);
-									ptr->Index = (byte)num3;
+									PixelDataIndexed* ptr = octreeBitmap.WritePixelAtIndexed(i, j);
+									ptr->Index = (byte)paletteIndex;
 								}
 							}
-							fastBitmap2.UnlockBitmap();
-							bitmap2 = fastBitmap2.Bitmap;
-							bitmap2.Palette = colorPalette;
-							result = bitmap2;
+							octreeBitmap.UnlockBitmap();
+							indexed = octreeBitmap.Bitmap;
+							indexed.Palette = colorPalette;
+							result = indexed;
 							return result;
 						}
 					}
 				}
-				FastBitmap fastBitmap3 = new FastBitmap(bitmap);
-				fastBitmap3.LockBitmap(width, height, PixelFormat.Format8bppIndexed);
+				FastBitmap nearestBitmap = new FastBitmap(bitmap);
+				nearestBitmap.LockBitmap(width, height, PixelFormat.Format8bppIndexed);
 				for (int i = 0; i < width; i++)
 				{
 					for (int j = 0; j < height; j++)
 					{
-						PixelDataARGB* pixelDataARGB4 = fastBitmap3.ReadPixelAtARGB(i, j);
-						int alpha2 = (int)pixelDataARGB4->Alpha;
-						int red2 = (int)pixelDataARGB4->Red;
-						int green2 = (int)pixelDataARGB4->Green;
-						int blue2 = (int)pixelDataARGB4->Blue;
-						if (alpha2 <= 127)
+						PixelDataARGB* pixelDataARGB4 = nearestBitmap.ReadPixelAtARGB(i, j);
+						int alpha = (int)pixelDataARGB4->Alpha;
+						int red = (int)pixelDataARGB4->Red;
+						int green = (int)pixelDataARGB4->Green;
+						int blue = (int)pixelDataARGB4->Blue;
+						if (alpha <= 127)
 						{
-							num3 = 255;
+							paletteIndex = 255;
 						}
 						else
 						{
-							num3 = 0;
-							int num9 = int.MaxValue;
-							int num10 = 0;
-							int num11 = 0;
+							paletteIndex = 0;
+							int bestDistance = int.MaxValue;
+							int bestIndex = 0;
+							int distance = 0;
 							// Linear nearest-colour search. On equal distances the lowest index is
 							// kept.
-							for (int l = 0; l < num; l++)
+							for (int l = 0; l < paletteCount; l++)
 							{
-								FastAccessRGB fastAccessRGB = array[l];
-								num11 = ImagingUtils.GetDistanceBetween2RGBColours(fastAccessRGB.Red, fastAccessRGB.Green, fastAccessRGB.Blue, red2, green2, blue2);
-								if (num11 < num9)
+								FastAccessRGB fastAccessRGB = paletteRgb[l];
+								distance = ImagingUtils.GetDistanceBetween2RGBColours(fastAccessRGB.Red, fastAccessRGB.Green, fastAccessRGB.Blue, red, green, blue);
+								if (distance < bestDistance)
 								{
-									num9 = num11;
-									num10 = l;
+									bestDistance = distance;
+									bestIndex = l;
 								}
 							}
-							num3 = num10;
+							paletteIndex = bestIndex;
 						}
-						PixelDataIndexed* ptr2 = fastBitmap3.WritePixelAtIndexed(i, j);
-						ptr2->Index = (byte)num3;
+						PixelDataIndexed* ptr2 = nearestBitmap.WritePixelAtIndexed(i, j);
+						ptr2->Index = (byte)paletteIndex;
 					}
 				}
-				fastBitmap3.UnlockBitmap();
-				bitmap2 = fastBitmap3.Bitmap;
-				bitmap2.Palette = colorPalette;
-				result = bitmap2;
+				nearestBitmap.UnlockBitmap();
+				indexed = nearestBitmap.Bitmap;
+				indexed.Palette = colorPalette;
+				result = indexed;
 			}
 			return result;
 		}
@@ -871,7 +867,7 @@ namespace GalsaDex.Framework.Imaging.IO
 					return imageEncoders[i];
 				}
 			}
-			return (ImageCodecInfo)null;
+			return null;
 		}
 
 		/// <summary>
@@ -889,7 +885,7 @@ namespace GalsaDex.Framework.Imaging.IO
 					return imageCodecInfo;
 				}
 			}
-			return (ImageCodecInfo)null;
+			return null;
 		}
 
 		/// <summary>
@@ -901,16 +897,16 @@ namespace GalsaDex.Framework.Imaging.IO
 		{
 			int width = bitmap.Width;
 			int height = bitmap.Height;
-			Bitmap bitmap2 = new Bitmap(width, height, (bitmap.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : bitmap.PixelFormat);
-			ExifProperties.CopyImageProperties(bitmap, bitmap2);
+			Bitmap matted = new Bitmap(width, height, (bitmap.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : bitmap.PixelFormat);
+			ExifProperties.CopyImageProperties(bitmap, matted);
 			// Mono gives a bitmap made in memory no resolution (0 dpi), which SetResolution refuses.
 			if (bitmap.HorizontalResolution > 0 && bitmap.VerticalResolution > 0)
-				bitmap2.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
-			Graphics graphics = Graphics.FromImage(bitmap2);
+				matted.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+			Graphics graphics = Graphics.FromImage(matted);
 			graphics.Clear(newColour);
 			graphics.DrawImage(bitmap, 0, 0, width, height);
 			graphics.Dispose();
-			return bitmap2;
+			return matted;
 		}
 	}
 }
