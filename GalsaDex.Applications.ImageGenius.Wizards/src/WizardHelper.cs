@@ -141,43 +141,43 @@ namespace GalsaDex.Applications.ImageGenius.Wizards
 
         public IWorkFlowItem CreateFirst4FotosWorkFlowItem(IPipeline pipeline, EnterFirst4FotosDetailsPage page)
         {
-            UploadToFirst4Fotos first4FotosWorkFlowItem = new UploadToFirst4Fotos();
-            first4FotosWorkFlowItem.AlbumName = page.AlbumName;
-            first4FotosWorkFlowItem.UserName = page.UserName;
-            first4FotosWorkFlowItem.Password = page.Password;
-            WorkFlowItem result = new WorkFlowItem(first4FotosWorkFlowItem);
+            UploadToFirst4Fotos first4FotosUploadOperation = new UploadToFirst4Fotos();
+            first4FotosUploadOperation.AlbumName = page.AlbumName;
+            first4FotosUploadOperation.UserName = page.UserName;
+            first4FotosUploadOperation.Password = page.Password;
+            WorkFlowItem result = new WorkFlowItem(first4FotosUploadOperation);
             pipeline.WorkFlow.Add(result);
             return result;
         }
 
         public IWorkFlowItem CreateSaveWorkFlowItem(IPipeline pipeline, EnterSaveFolderSettingsPage folderPage, EnterSaveFileSettingsPage filenamePage, EnterSaveFormatSettingsPage formatPage)
         {
-            SaveImageSimple saveOldSizeJpegsOperation = new SaveImageSimple();
-            saveOldSizeJpegsOperation.StripExif = formatPage.StripExif;
-            saveOldSizeJpegsOperation.Background = formatPage.Matte;
+            SaveImageSimple saveOperation = new SaveImageSimple();
+            saveOperation.StripExif = formatPage.StripExif;
+            saveOperation.Background = formatPage.Matte;
             // The page stores whether a custom folder is used, while the operation stores the
             // opposite flag, so each value is inverted. The same applies to the file name and
             // format flags below.
-            saveOldSizeJpegsOperation.OriginalFolder = !folderPage.IsCustomFolderPath;
-            saveOldSizeJpegsOperation.CustomFolderPath = folderPage.CustomFolderPath;
-            saveOldSizeJpegsOperation.MaintainFolderStructure = folderPage.MaintainFolderStructure;
-            saveOldSizeJpegsOperation.OriginalFileName = !filenamePage.IsCustomFilename;
-            saveOldSizeJpegsOperation.CustomFileNamePrefix = filenamePage.Prefix;
-            saveOldSizeJpegsOperation.CustomFileNameMidText = filenamePage.MidText;
-            saveOldSizeJpegsOperation.CustomFileNameSuffix = filenamePage.Suffix;
-            saveOldSizeJpegsOperation.CustomFileNameIncludeOriginal = filenamePage.IncludeOriginalFilename;
-            saveOldSizeJpegsOperation.CustomFileNameIncludeNumber = filenamePage.IncludeNumber;
-            saveOldSizeJpegsOperation.CustomFileNameStartingNumber = filenamePage.StartingNumber;
-            saveOldSizeJpegsOperation.CustomFileNameNumberPaddingDigits = filenamePage.PaddingToNumberOfDigits;
-            saveOldSizeJpegsOperation.OriginalFormat = !formatPage.IsCustomFormat;
-            saveOldSizeJpegsOperation.CustomFormat = formatPage.CustomFormat;
-            saveOldSizeJpegsOperation.CustomFormatGifInterlace = formatPage.GifInterlace;
-            saveOldSizeJpegsOperation.CustomFormatGifPaletteType = formatPage.GifPalette;
-            saveOldSizeJpegsOperation.CustomFormatTiffCompression = formatPage.TiffCompression;
-            saveOldSizeJpegsOperation.CustomFormatJpgAutoQualityFromMaxSize = formatPage.CalculateJpgQuality;
-            saveOldSizeJpegsOperation.CustomFormatJpgQuality = formatPage.JpegQuality;
-            saveOldSizeJpegsOperation.CustomFormatJpgMaxSizeKB = formatPage.JpegMaxFileSize;
-            WorkFlowItem result = new WorkFlowItem(saveOldSizeJpegsOperation);
+            saveOperation.OriginalFolder = !folderPage.IsCustomFolderPath;
+            saveOperation.CustomFolderPath = folderPage.CustomFolderPath;
+            saveOperation.MaintainFolderStructure = folderPage.MaintainFolderStructure;
+            saveOperation.OriginalFileName = !filenamePage.IsCustomFilename;
+            saveOperation.CustomFileNamePrefix = filenamePage.Prefix;
+            saveOperation.CustomFileNameMidText = filenamePage.MidText;
+            saveOperation.CustomFileNameSuffix = filenamePage.Suffix;
+            saveOperation.CustomFileNameIncludeOriginal = filenamePage.IncludeOriginalFilename;
+            saveOperation.CustomFileNameIncludeNumber = filenamePage.IncludeNumber;
+            saveOperation.CustomFileNameStartingNumber = filenamePage.StartingNumber;
+            saveOperation.CustomFileNameNumberPaddingDigits = filenamePage.PaddingToNumberOfDigits;
+            saveOperation.OriginalFormat = !formatPage.IsCustomFormat;
+            saveOperation.CustomFormat = formatPage.CustomFormat;
+            saveOperation.CustomFormatGifInterlace = formatPage.GifInterlace;
+            saveOperation.CustomFormatGifPaletteType = formatPage.GifPalette;
+            saveOperation.CustomFormatTiffCompression = formatPage.TiffCompression;
+            saveOperation.CustomFormatJpgAutoQualityFromMaxSize = formatPage.CalculateJpgQuality;
+            saveOperation.CustomFormatJpgQuality = formatPage.JpegQuality;
+            saveOperation.CustomFormatJpgMaxSizeKB = formatPage.JpegMaxFileSize;
+            WorkFlowItem result = new WorkFlowItem(saveOperation);
             pipeline.WorkFlow.Add(result);
             return result;
         }
@@ -211,9 +211,9 @@ namespace GalsaDex.Applications.ImageGenius.Wizards
 
         public IWorkFlowItem CreateAutoRotateFlowChartItem(IPipeline pipeline)
         {
-            Rotate autoRotateCorrupter = new Rotate();
-            autoRotateCorrupter.Mode = RotateMode.Auto;
-            WorkFlowItem result = new WorkFlowItem(autoRotateCorrupter);
+            Rotate autoRotateOperation = new Rotate();
+            autoRotateOperation.Mode = RotateMode.Auto;
+            WorkFlowItem result = new WorkFlowItem(autoRotateOperation);
             pipeline.WorkFlow.Add(result);
             return result;
         }

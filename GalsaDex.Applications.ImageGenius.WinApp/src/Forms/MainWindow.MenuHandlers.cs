@@ -580,22 +580,21 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
 
                 if ((fromItem.ItemType != FlowChartItemType.FromParent) && (fromItem.ItemType != FlowChartItemType.ToChild))
                 {
-                    // Despite its name, this holds the Uid of the line's source item. The loop
-                    // counts how many lines start from that item.
-                    Guid toItemGuid = fromItem.Uid;
-                    int toItemCount = 0;
+                    // The loop counts how many lines start from the line's source item.
+                    Guid fromItemUid = fromItem.Uid;
+                    int linesFromItem = 0;
 
                     foreach (IFlowChartLine line in flowChart.Lines)
                     {
-                        if (line.FromItem.Uid.Equals(toItemGuid))
+                        if (line.FromItem.Uid.Equals(fromItemUid))
                         {
-                            toItemCount++;
+                            linesFromItem++;
                         }
                     }
 
                     // With a count of 1 the selected line is the only exit, and the method does
                     // nothing.
-                    if (toItemCount > 1)
+                    if (linesFromItem > 1)
                     {
                         flowChart.Lines.Remove(flowChart.SelectedLine);
                         flowChart.SelectedLine = null;

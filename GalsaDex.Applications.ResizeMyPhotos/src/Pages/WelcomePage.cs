@@ -282,8 +282,8 @@ namespace GalsaDex.Applications.ResizeMyPhotos.Pages {
         /// Opens the about box modally, blocking the wizard until it closes.
         /// </summary>
         private void _about_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-            About sup = new About();
-            sup.ShowDialog();
+            About about = new About();
+            about.ShowDialog();
         }
 
         #endregion

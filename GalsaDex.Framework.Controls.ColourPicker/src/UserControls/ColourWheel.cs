@@ -130,24 +130,24 @@ namespace GalsaDex.Framework.Controls.ColourPicker.UserControls {
         /// wrapped. So (10, -10) gives 45 and (-10, -10) gives 135.
         /// </summary>
         private int CalcDegrees(Point pt) {
-            int num;
+            int degrees;
             // Avoids dividing by zero. Straight down is 270; straight up and the centre itself are
             // 90.
             if (pt.X == 0) {
                 if (pt.Y > 0) {
-                    num = 270;
+                    degrees = 270;
                 } else {
-                    num = 90;
+                    degrees = 90;
                 }
             } else {
-                num = (int)(-Math.Atan(pt.Y / (pt.X * 1.0)) * DEGREES_PER_RADIAN);
+                degrees = (int)(-Math.Atan(pt.Y / (pt.X * 1.0)) * DEGREES_PER_RADIAN);
                 if (pt.X < 0) {
-                    num = num + 180;
+                    degrees = degrees + 180;
                 }
-                num = (num + 360) % 360;
+                degrees = (degrees + 360) % 360;
             }
 
-            return num;
+            return degrees;
         }
 
         private void ColourWheel_MouseDown(object sender, MouseEventArgs e) {
@@ -173,17 +173,17 @@ namespace GalsaDex.Framework.Controls.ColourPicker.UserControls {
             _marker = new Point(x, y);
 
             Point pt = new Point(x - _centrePoint.X, y - _centrePoint.Y);
-            int num = CalcDegrees(pt);
+            int degrees = CalcDegrees(pt);
             double sat = Math.Sqrt(pt.X * pt.X + pt.Y * pt.Y) / (_radius * 1.0);
 
             // Outside the circle, saturation clamps to full and the marker snaps to the rim at the
             // same angle. Inside, 50 px from the centre with radius 100 gives Saturation 127.
             if (sat > 1) {
                 sat = 1;
-                _marker = GetPoint(num, _radius, _centrePoint);
+                _marker = GetPoint(degrees, _radius, _centrePoint);
             }
 
-            _hsv.Hue = (int)(num * 255 / 360);
+            _hsv.Hue = (int)(degrees * 255 / 360);
             _hsv.Saturation = (int)(sat * 255);
 
             Refresh();

@@ -126,11 +126,11 @@ namespace GalsaDex.Framework.WorkFlowManagement
         /// Generics are not supported.
         /// </summary>
         /// <param name="variableName">Name of variable</param>
-        /// <param name="variableType">Value of variable</param>
+        /// <param name="variableValue">Value of variable</param>
         /// <returns>IVariable</returns>
-        public IVariable Add(string variableName, object variableType)
+        public IVariable Add(string variableName, object variableValue)
         {
-            return Add(new Variable(variableName, variableType));
+            return Add(new Variable(variableName, variableValue));
         }
 
         /// <summary>

@@ -41,25 +41,25 @@ namespace GalsaDex.Framework.Common.Converters
             if ((destinationType == typeof(string)) && (value is PrintUnits))
             {
                 // In the following statement, "value" is the Enum to be converted.
-                PrintUnits depValue = (PrintUnits)value;
+                PrintUnits units = (PrintUnits)value;
 
-                if (depValue == PrintUnits.Inches)
+                if (units == PrintUnits.Inches)
                 {
                     return _gu.GetText("Inches");
                 }
-                else if( depValue == PrintUnits.Feet )
+                else if( units == PrintUnits.Feet )
                 {
                     return _gu.GetText("Feet");
                 }
-                else if (depValue == PrintUnits.Metres)
+                else if (units == PrintUnits.Metres)
                 {
                     return _gu.GetText("Metres");
                 }
-                else if (depValue == PrintUnits.Centimetres)
+                else if (units == PrintUnits.Centimetres)
                 {
                     return _gu.GetText("Centimetres");
                 }
-                else if (depValue == PrintUnits.Millimetres)
+                else if (units == PrintUnits.Millimetres)
                 {
                     return _gu.GetText("Millimetres");
                 }

@@ -570,32 +570,32 @@ namespace GalsaDex.Framework.Controls.Forms
 			Volume[] volumes = VolumeUtils.GetVolumeList();
 			if(volumes != null)
 			{
-				int volumeType;
+				int iconIndex;
 				TreeNode node;
 				foreach(Volume volume in volumes)
 				{
-					volumeType = (int)FolderViewIcons.HardDrive;
+					iconIndex = (int)FolderViewIcons.HardDrive;
 					switch(volume.Type)
 					{
 						case VolumeType.FixedLocal:
-							volumeType = (int)FolderViewIcons.HardDrive; 
+							iconIndex = (int)FolderViewIcons.HardDrive; 
 							break; 
 						case VolumeType.Removable:
-							volumeType = (int)FolderViewIcons.FloppyDrive; 
+							iconIndex = (int)FolderViewIcons.FloppyDrive; 
 							break; 
 						case VolumeType.CD:
-							volumeType = (int)FolderViewIcons.CDDrive; 
+							iconIndex = (int)FolderViewIcons.CDDrive; 
 							break; 
 						case VolumeType.Network: 
-							volumeType = (int)FolderViewIcons.HardDrive; 
+							iconIndex = (int)FolderViewIcons.HardDrive; 
 							break; 
 						case VolumeType.RAMDisk: 
-							volumeType = (int)FolderViewIcons.HardDrive; 
+							iconIndex = (int)FolderViewIcons.HardDrive; 
 							break;
 					}
 					// Shown as "Label (C:)", with a Tag of "C:\" so the node behaves like any
 					// directory node.
-					node = new TreeNode(volume.Label + " (" + volume.Letter + ":" + ")", volumeType, volumeType);
+					node = new TreeNode(volume.Label + " (" + volume.Letter + ":" + ")", iconIndex, iconIndex);
 					node.Tag = volume.Letter + ":\\";
 					parentNode.Nodes.Add(node);
 				}

@@ -179,11 +179,11 @@ namespace GalsaDex.Framework.Controls.UserControls
             if (item.PropertyDescriptor.PropertyType == typeof(Color))
             {
                 Color colourValue = (Color)value;
-                Controls.ColourPicker.ColourPickerDialog cout = new Controls.ColourPicker.ColourPickerDialog();
-                cout.Colour = colourValue;
-                if (cout.ShowDialog() == DialogResult.OK)
+                Controls.ColourPicker.ColourPickerDialog dialog = new Controls.ColourPicker.ColourPickerDialog();
+                dialog.Colour = colourValue;
+                if (dialog.ShowDialog() == DialogResult.OK)
                 {
-                    value = cout.Colour;
+                    value = dialog.Colour;
                 }
             }
             else if (item.PropertyDescriptor.PropertyType == typeof(Font))

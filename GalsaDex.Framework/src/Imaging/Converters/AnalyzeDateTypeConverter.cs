@@ -42,15 +42,15 @@ namespace GalsaDex.Framework.Imaging.Converters
             // other pair falls through to the EnumConverter behaviour.
             if (destinationType == typeof(string) && valueToConvert is AnalyzeDateType)
             {
-                AnalyzeDateType Type = (AnalyzeDateType)valueToConvert;
+                AnalyzeDateType dateType = (AnalyzeDateType)valueToConvert;
 
                 // Any value that is not taken, accessed or created, including an undefined numeric
                 // value cast to the enum, is shown as "Date Modified".
-                if(Type == AnalyzeDateType.DateTaken)
+                if(dateType == AnalyzeDateType.DateTaken)
                     return "Date Taken";
-                else if(Type == AnalyzeDateType.DateAccessed)
+                else if(dateType == AnalyzeDateType.DateAccessed)
                     return "Date Accessed";
-                else if(Type == AnalyzeDateType.DateCreated)
+                else if(dateType == AnalyzeDateType.DateCreated)
                     return "Date Created";
                 else
                     return "Date Modified";

@@ -29,8 +29,8 @@ namespace GalsaDex.Framework.Imaging.Converters
         {
             if (destinationType == typeof(string) && valueToConvert is GreyscaleMode)
             {
-                GreyscaleMode TargetType = (GreyscaleMode)valueToConvert;
-                if (TargetType == GreyscaleMode.Averaged)
+                GreyscaleMode mode = (GreyscaleMode)valueToConvert;
+                if (mode == GreyscaleMode.Averaged)
                 {
                     return "Averaged";
                 }

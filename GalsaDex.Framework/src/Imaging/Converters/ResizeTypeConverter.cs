@@ -53,13 +53,13 @@ namespace GalsaDex.Framework.Imaging.Converters
         {
             if (destinationType == typeof(string) && valueToConvert is ResizeType)
             {
-                ResizeType units = (ResizeType)valueToConvert;
+                ResizeType resizeType = (ResizeType)valueToConvert;
 
-                if (units == ResizeType.Screen)
+                if (resizeType == ResizeType.Screen)
                 {
                     return _gu.GetText("Screen");
                 }
-                else if (units == ResizeType.Print)
+                else if (resizeType == ResizeType.Print)
                 {
                     return _gu.GetText("Print");
                 }

@@ -154,18 +154,18 @@ namespace GalsaDex.Framework.Imaging.Processors
 						int b =pixel->Blue;
 						byte a =pixel->Alpha;
 
-						bool doIt=true;
+						bool inRegion=true;
  						
 						// determine if current pixel is within the selected region otherwise dont process it
 						if (region!=null)
 						{
 							if (!region.IsVisible(x,y))
 							{
-								doIt=false;
+								inRegion=false;
 							}
 						}
 						
-						if (doIt)
+						if (inRegion)
 						{
 							// convert to greyscale
 							if (_mode==GreyscaleMode.ColourCorrected)

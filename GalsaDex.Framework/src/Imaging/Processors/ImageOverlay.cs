@@ -441,11 +441,11 @@ namespace GalsaDex.Framework.Imaging.Processors
                 if (_resizeHeight.Unit == ScreenUnits.Percent)
                     height = (int)Math.Round((double)(((float)image_height / 100f) * (float)_resizeHeight.Value));
 
-                Resize rotator = new Resize(new ScreenMeasurement(width, ScreenUnits.Pixels), new ScreenMeasurement(height, ScreenUnits.Pixels), _resizeMode, _resizeMethod);
+                Resize resizer = new Resize(new ScreenMeasurement(width, ScreenUnits.Pixels), new ScreenMeasurement(height, ScreenUnits.Pixels), _resizeMode, _resizeMethod);
                 // A transparent background keeps any padding from non-exact resize modes from
                 // hiding the image underneath.
-                rotator.BackgroundColour = System.Drawing.Color.Transparent;
-                Bitmap resized_overlay = rotator.Apply(overlayBitmap);
+                resizer.BackgroundColour = System.Drawing.Color.Transparent;
+                Bitmap resized_overlay = resizer.Apply(overlayBitmap);
                 // The supplied overlay belongs to this object and is reused for every image, so
                 // only a bitmap loaded from file on this call is disposed here.
                 if (overlayBitmap != _overlay)

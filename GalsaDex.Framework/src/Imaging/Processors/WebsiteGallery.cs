@@ -460,9 +460,9 @@ namespace GalsaDex.Framework.Imaging.Processors
 			galleryImage.UrlEncodedFilename = urlEncodedName;
 			
 			//processing the thumbnail first
-			Resize imageResizer = new Resize(new ScreenMeasurement(_maxThumbnailWidth, ScreenUnits.Pixels), new ScreenMeasurement(_maxThumbnailHeight, ScreenUnits.Pixels), ResizeMode.BestFit, ResizeMethod.HighQualityBicubic);
-			Bitmap thumbnailBitmap = imageResizer.Apply(source);
-			imageResizer.Dispose();
+			Resize thumbnailResizer = new Resize(new ScreenMeasurement(_maxThumbnailWidth, ScreenUnits.Pixels), new ScreenMeasurement(_maxThumbnailHeight, ScreenUnits.Pixels), ResizeMode.BestFit, ResizeMethod.HighQualityBicubic);
+			Bitmap thumbnailBitmap = thumbnailResizer.Apply(source);
+			thumbnailResizer.Dispose();
 
 			PercentageChanged(25);
 
@@ -474,9 +474,9 @@ namespace GalsaDex.Framework.Imaging.Processors
 			galleryImage.ThumbnailImagePath = thumbnailSavePath;
 			galleryImage.ThumbnailImageUrl = "Thumbnails/" + urlEncodedName;
 
-			ImageWriter thumbnailSave = new ImageWriter();
+			ImageWriter writer = new ImageWriter();
 			
-			thumbnailSave.WriteJpegImage(thumbnailSavePath, thumbnailBitmap, _qualityPercent, _backgroundColour);
+			writer.WriteJpegImage(thumbnailSavePath, thumbnailBitmap, _qualityPercent, _backgroundColour);
 
 			thumbnailBitmap.Dispose();
 			
@@ -485,10 +485,10 @@ namespace GalsaDex.Framework.Imaging.Processors
 			MessageChanged(_gu.GetText("Creating large version of the image..."));
 
 			//now process the big one
-			Resize imageResizer2 = new Resize(new ScreenMeasurement(_maxImageWidth, ScreenUnits.Pixels), new ScreenMeasurement(_maxImageHeight, ScreenUnits.Pixels), ResizeMode.BestFit, ResizeMethod.HighQualityBicubic);
-			Bitmap imageBitmap = imageResizer2.Apply(source);
+			Resize imageResizer = new Resize(new ScreenMeasurement(_maxImageWidth, ScreenUnits.Pixels), new ScreenMeasurement(_maxImageHeight, ScreenUnits.Pixels), ResizeMode.BestFit, ResizeMethod.HighQualityBicubic);
+			Bitmap imageBitmap = imageResizer.Apply(source);
 
-			imageResizer2.Dispose();
+			imageResizer.Dispose();
 			
 			string largeFolderPath = _workingFolder.CreateSubFolder("Images");
 			string largeSavePath = Path.Combine(largeFolderPath, urlEncodedName);
@@ -496,7 +496,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 			galleryImage.FullSizeImagePath = largeSavePath;
 			galleryImage.FullSizeImageUrl = "Images/" + urlEncodedName;
 
-			thumbnailSave.WriteJpegImage(largeSavePath, imageBitmap, _qualityPercent, _backgroundColour);
+			writer.WriteJpegImage(largeSavePath, imageBitmap, _qualityPercent, _backgroundColour);
 
 			imageBitmap.Dispose();
 			
@@ -1248,7 +1248,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 			
 			string remoteFolderValue = VariableUtils.ReplaceVariableTags(_remoteFolderPath, _variables);
 			string userName = VariableUtils.ReplaceVariableTags(_userName, _variables);
-			string passwords = VariableUtils.ReplaceVariableTags(_password, _variables);
+			string password = VariableUtils.ReplaceVariableTags(_password, _variables);
 
 			// Backslashes become forward slashes, then "//" is collapsed once. "web\\photos"
 			// becomes "web/photos", but three slashes in a row become two.
@@ -1264,12 +1264,12 @@ namespace GalsaDex.Framework.Imaging.Processors
 			if(userName.Length==0)
 				ThrowException(new ProcessingException(_gu.GetText("Unable to upload the gallery because the user name is empty."), this));
 
-			if(passwords.Length==0)
+			if(password.Length==0)
 				ThrowException(new ProcessingException(_gu.GetText("Unable to upload the gallery because the password is empty."), this));
 			
 			IFtpClient ftp = new FtpClient();
 
-			ftp.Connect(remoteValue, _port, userName, passwords, _mode, FtpTransferMode.Binary);
+			ftp.Connect(remoteValue, _port, userName, password, _mode, FtpTransferMode.Binary);
 
 			//We will try to download the Content.xml file, if this file is not there then it is the first time this gallery has been created in this FTP folder,
 			//then we will catch the exception thrown by the FTP and not create a Content.xml file so it will overwrite it as it doesn't exist...
@@ -1317,7 +1317,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 			string remoteValue = VariableUtils.ReplaceVariableTags(_remoteServer, _variables);
 			string remoteFolderValue = VariableUtils.ReplaceVariableTags(_remoteFolderPath, _variables);
 			string userName = VariableUtils.ReplaceVariableTags(_userName, _variables);
-			string passwords = VariableUtils.ReplaceVariableTags(_password, _variables);
+			string password = VariableUtils.ReplaceVariableTags(_password, _variables);
 
 			remoteFolderValue = remoteFolderValue.Replace(@"\", @"/");
 			remoteFolderValue = remoteFolderValue.Replace(@"//", @"/");
@@ -1331,12 +1331,12 @@ namespace GalsaDex.Framework.Imaging.Processors
 			if(userName.Length==0)
 				ThrowException(new ProcessingException(_gu.GetText("Unable to upload the gallery because the user name is empty."), this));
 
-			if(passwords.Length==0)
+			if(password.Length==0)
 				ThrowException(new ProcessingException(_gu.GetText("Unable to upload the gallery because the password is empty."), this));
 			
 			IFtpClient ftp = new FtpClient();
 
-			ftp.Connect(remoteValue, _port, userName, passwords, _mode, FtpTransferMode.Binary);
+			ftp.Connect(remoteValue, _port, userName, password, _mode, FtpTransferMode.Binary);
 
 			//NOTE: chained events
 			ftp.FolderUploadPercentProcessedChanged += new PercentProcessedChangedHandler(ftp_PercentProcessedChanged);

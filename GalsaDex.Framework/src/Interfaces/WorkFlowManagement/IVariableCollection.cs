@@ -13,10 +13,7 @@ namespace GalsaDex.Framework.Interfaces.WorkFlowManagement
         event VariableAddedHandler VariableAdded;
         event VariableDeletedHandler VariableDeleted;
 
-        /// <summary>
-        /// Despite its name, variableType is an object argument.
-        /// </summary>
-        IVariable Add(string variableName, object variableType);
+        IVariable Add(string variableName, object variableValue);
         IVariable Add(IVariable variable);
         /// <summary>
         /// Set finds the variable by name.

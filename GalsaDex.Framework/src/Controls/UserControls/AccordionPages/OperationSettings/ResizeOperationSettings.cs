@@ -403,11 +403,11 @@ namespace GalsaDex.Framework.Controls.UserControls.AccordionPages.OperationSetti
             _mode.SelectedIndex = 0;
 
             _options.Items.Clear();
-            ResizeOptionsConverter resizeOptions = new ResizeOptionsConverter();
-            System.Array resizeOptionss = System.Enum.GetValues(typeof(ResizeOptions));
-            foreach (ResizeOptions enumItem in resizeOptionss)
+            ResizeOptionsConverter optionsConverter = new ResizeOptionsConverter();
+            System.Array resizeOptions = System.Enum.GetValues(typeof(ResizeOptions));
+            foreach (ResizeOptions enumItem in resizeOptions)
             {
-                DropDownEnumItem enumComboItem = new DropDownEnumItem(enumItem, resizeOptions.ConvertTo(null, System.Threading.Thread.CurrentThread.CurrentCulture, enumItem, typeof(string)).ToString());
+                DropDownEnumItem enumComboItem = new DropDownEnumItem(enumItem, optionsConverter.ConvertTo(null, System.Threading.Thread.CurrentThread.CurrentCulture, enumItem, typeof(string)).ToString());
                 _options.Items.Add(enumComboItem);
             }
             _options.SelectedIndex = 0;
