@@ -652,7 +652,7 @@ namespace GalsaDex.Applications.ImageGenius.WinApp.Forms
                 RefreshObjectsToProcessList();
             }
         }
-        #region IDockingApplication Members
+        #region Setup and interface language
 
         /// <summary>
         /// Sets the application runtime and ui up to run.

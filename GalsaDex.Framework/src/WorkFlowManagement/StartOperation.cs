@@ -48,7 +48,7 @@ namespace GalsaDex.Framework.WorkFlowManagement
 		
 		}
 
-		#region IWorfFlow Members
+		#region IOperation Members
 		
 		public string Name
 		{

@@ -63,7 +63,7 @@ namespace GalsaDex.Framework.IO.Processors
 		{get{ return _type;} set{ _type=value;} }
 		#endregion
 
-		#region IWorkFlowStep Members
+		#region IWorkFlowProcessor Members
 
 		/// <summary>
 		/// Performs the pre-processing.
@@ -197,7 +197,7 @@ namespace GalsaDex.Framework.IO.Processors
 		}
 
 		#endregion
-		#region IWorkFlowOperation Members
+		#region IOperation Members
 
 		#region IOperation Members
 

@@ -112,7 +112,7 @@ namespace GalsaDex.Framework.Imaging.Analyzers
 		}
 		#endregion
 
-		#region IAnalyer Members
+		#region IImageAnalyzer Members
 		/// <summary>
 		/// Called before processing starts.
 		/// </summary>

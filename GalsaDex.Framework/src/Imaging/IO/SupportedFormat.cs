@@ -22,12 +22,12 @@ namespace GalsaDex.Framework.Imaging.IO
 		private string _description = "";
 		
 		/// <summary>
-		/// A boolean property indicating whether the <see cref="ImageFileIO"/> class can open files in this file format.
+		/// A boolean property indicating whether the <see cref="ImageReader"/> class can open files in this file format.
 		/// </summary>
 		private bool _canOpen = false;
 		
 		/// <summary>
-		/// A boolean property indicating whether the <see cref="ImageFileIO"/> class can save files in this file format.
+		/// A boolean property indicating whether the <see cref="ImageWriter"/> class can save files in this file format.
 		/// </summary>
 		private bool _canSave = false;
 
@@ -39,10 +39,10 @@ namespace GalsaDex.Framework.Imaging.IO
 		/// </summary>
 		/// <param name="extensions">An array of the file extensions to identify that this image file format is correct.</param>
 		/// <param name="description">The description of the file extensions in the <see cref="SupportedFormat"/>.</param>
-		/// <param name="canOpen">A boolean value indicating whether the <see cref="ImageFileIO"/> class can open files in this file format.</param>
-		/// <param name="canSave">A boolean value indicating whether the <see cref="ImageFileIO"/> class can save files in this file format.</param>
-		/// <param name="loader">The loader to use for loading and saving of this format in <see cref="ImageFileIO"/>.</param>
-		/// <param name="fastLoader">The fast loader to use for loading of this format in <see cref="ImageFileIO"/>.</param>
+		/// <param name="canOpen">A boolean value indicating whether the <see cref="ImageReader"/> class can open files in this file format.</param>
+		/// <param name="canSave">A boolean value indicating whether the <see cref="ImageWriter"/> class can save files in this file format.</param>
+		/// <param name="loader">The loader to use for loading and saving of this format in <see cref="ImageReader"/> and <see cref="ImageWriter"/>.</param>
+		/// <param name="fastLoader">The fast loader to use for loading of this format in <see cref="ImageReader"/>.</param>
 		public SupportedFormat(string[] extensions, string description, bool canOpen, bool canSave, SupportedFormatLoader loader, SupportedFormatLoader fastLoader)
 		{
 			// A null array throws NullReferenceException here before this check, so the message
@@ -112,7 +112,7 @@ namespace GalsaDex.Framework.Imaging.IO
 		}
 
 		/// <summary>
-		/// The loader to use for loading and saving of this format in <see cref="ImageFileIO"/>.
+		/// The loader to use for loading and saving of this format in <see cref="ImageReader"/> and <see cref="ImageWriter"/>.
 		/// </summary>
 		public SupportedFormatLoader Loader
 		{
@@ -120,7 +120,7 @@ namespace GalsaDex.Framework.Imaging.IO
 		}
 
 		/// <summary>
-		/// The fast loader to use for loading of this format in <see cref="ImageFileIO"/>.
+		/// The fast loader to use for loading of this format in <see cref="ImageReader"/>.
 		/// </summary>
 		public SupportedFormatLoader FastLoader
 		{

@@ -81,7 +81,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 
 		#endregion
 
-		#region AbstractImageProcessor Members
+		#region ImageProcessor Members
 
 		/// <summary>
 		/// Works on a formatted copy and returns a new bitmap; the input bitmap's pixels are left

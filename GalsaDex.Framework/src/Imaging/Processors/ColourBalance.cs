@@ -163,7 +163,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 
         #region Methods
 
-        #region IImageProcessorInterface
+        #region IImageProcessor Members
         public void PreProcessing()
         {
         }

@@ -421,7 +421,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 
         #endregion IOperation Members
 
-        #region IVariables Members
+        #region IOperation Members
 
         public void AddCustomVariables()
         {

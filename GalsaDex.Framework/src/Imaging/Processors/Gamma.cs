@@ -172,7 +172,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 
 		#endregion
 
-		#region System.IDispose Members
+		#region System.IDisposable Members
 
 		/// <summary>
 		/// This method is called to clean up any resources used by this operation. Since no external resources are held, there is nothing to dispose of here.

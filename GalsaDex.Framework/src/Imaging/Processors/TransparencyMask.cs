@@ -97,7 +97,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 
         #endregion Public Properties
 
-        #region IWorkFlowCommand Members
+        #region IOperation Members
 
         /// <summary>
         /// Placeholder to perform any pre preocessing

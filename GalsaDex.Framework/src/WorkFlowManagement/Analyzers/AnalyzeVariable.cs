@@ -202,13 +202,13 @@ namespace GalsaDex.Framework.WorkFlowManagement.Analyzers
 
         #endregion IDisposable Members
 
-        #region IWorkFlowNode Members
+        #region IOperation Members
 
         public void PostProcessing()
         {
         }
 
-        #endregion IWorkFlowNode Members
+        #endregion IOperation Members
 
         #region IOperation Members
 
@@ -227,15 +227,15 @@ namespace GalsaDex.Framework.WorkFlowManagement.Analyzers
 
         #endregion IOperation Members
 
-        #region IWorkFlowAction Members
+        #region IOperation Members
 
         public void Initialise()
         {
         }
 
-        #endregion IWorkFlowAction Members
+        #endregion IOperation Members
 
-        #region IWorkFlowOperation Members
+        #region IOperation Members
 
         public void AddCustomVariables()
         {
@@ -244,6 +244,6 @@ namespace GalsaDex.Framework.WorkFlowManagement.Analyzers
             }
         }
 
-        #endregion IWorkFlowOperation Members
+        #endregion IOperation Members
     }
 }

@@ -180,13 +180,13 @@ namespace GalsaDex.Framework.WorkFlowManagement.Processors
 
         #endregion IDisposable Members
 
-        #region IWorkFlowNode Members
+        #region IOperation Members
 
         public void PostProcessing()
         {
         }
 
-        #endregion IWorkFlowNode Members
+        #endregion IOperation Members
 
         #region IOperation Members
 
@@ -213,7 +213,7 @@ namespace GalsaDex.Framework.WorkFlowManagement.Processors
 
         #endregion IWorkFlowProcessor Members
 
-        #region IWorkFlowOperation Members
+        #region IOperation Members
 
         /// <summary>
         /// Adds nothing to the store; this step only changes variables when Apply runs.
@@ -225,6 +225,6 @@ namespace GalsaDex.Framework.WorkFlowManagement.Processors
             }
         }
 
-        #endregion IWorkFlowOperation Members
+        #endregion IOperation Members
     }
 }
