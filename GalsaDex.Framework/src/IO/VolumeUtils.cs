@@ -54,22 +54,21 @@ namespace GalsaDex.Framework.IO
 		{
 			string drive = letter + ":\\";
 
-			// The mask keeps the low three bits. The Win32 drive type codes are 2 for removable, 3
-			// for fixed, 4 for remote, 5 for CD-ROM and 6 for RAM disk; 0 and 1 fall through to
-			// FixedLocal. GetDriveType is called again for each test.
-			if ( ( GetDriveType( drive ) & 7) == 5 )
+			// The mask keeps the low three bits; unknown and no-root-directory drives fall through
+			// to FixedLocal. GetDriveType is called again for each test.
+			if ( ( GetDriveType( drive ) & 7) == (long)System.IO.DriveType.CDRom )
 				return VolumeType.CD;
 			
-			if ( ( GetDriveType( drive ) & 7) == 3 )
+			if ( ( GetDriveType( drive ) & 7) == (long)System.IO.DriveType.Fixed )
 				return VolumeType.FixedLocal;
 			
-			if ( ( GetDriveType( drive ) & 7) == 2 )
+			if ( ( GetDriveType( drive ) & 7) == (long)System.IO.DriveType.Removable )
 				return VolumeType.Removable;
 			
-			if ( ( GetDriveType( drive ) & 7) == 4 )
+			if ( ( GetDriveType( drive ) & 7) == (long)System.IO.DriveType.Network )
 				return VolumeType.Network;
 			
-			if ( ( GetDriveType( drive ) & 7) == 6 )
+			if ( ( GetDriveType( drive ) & 7) == (long)System.IO.DriveType.Ram )
 				return VolumeType.RAMDisk;
 			
 			//assume it's the norm

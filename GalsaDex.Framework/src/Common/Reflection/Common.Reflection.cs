@@ -45,10 +45,9 @@ namespace GalsaDex.Framework.Common.Reflection
             // CodeBase is a file URI. It is converted to a local path so the folder can be taken
             // from it.
             string sExePath = Assembly.GetExecutingAssembly().CodeBase;
-            Uri m_uri = new Uri(sExePath);
+            Uri uri = new Uri(sExePath);
             // A separator is always appended, so callers can concatenate a file name directly.
-            string m_sExePath = Path.GetDirectoryName(m_uri.LocalPath) + Path.DirectorySeparatorChar;
-            return m_sExePath;
+            return Path.GetDirectoryName(uri.LocalPath) + Path.DirectorySeparatorChar;
         }
 
         public static string GetEmbeddedResourceTextFile(Assembly assembly, string resourceFilename)

@@ -272,8 +272,8 @@ namespace GalsaDex.Framework.Controls.UserControls {
                 if(_picture != null) {
                     _zoomPercent = value;
                     ImageBounds = new Size(
-                        (int)Math.Round((float)(_picture.Width / 100f * _zoomPercent)), 
-                        (int)Math.Round((float)(_picture.Height / 100f * _zoomPercent))
+                        (int)Math.Round(_picture.Width / 100f * _zoomPercent), 
+                        (int)Math.Round(_picture.Height / 100f * _zoomPercent)
                         );
                     _pictureBox.Invalidate();
                 }
@@ -331,8 +331,8 @@ namespace GalsaDex.Framework.Controls.UserControls {
                 // Setting null leaves ImageBounds at the previous size.
                 if(_picture != null) {
                     ImageBounds = new Size(
-                        (int)Math.Round((float)(_picture.Width / 100f * _zoomPercent)),
-                        (int)Math.Round((float)(_picture.Height / 100f * _zoomPercent))
+                        (int)Math.Round(_picture.Width / 100f * _zoomPercent),
+                        (int)Math.Round(_picture.Height / 100f * _zoomPercent)
                         );
 				}
                 _pictureBox.Invalidate();

@@ -209,15 +209,15 @@ namespace GalsaDex.Framework.IO.Processors
 		{
 			if(this._connectionString.Length==0)
 			{ 
-				this.ThrowException(new InvalidOperationSettingsException("The connection string cannot be left blank.",(IOperation)this));
+				this.ThrowException(new InvalidOperationSettingsException("The connection string cannot be left blank.",this));
 			}
 			if(this._query.Length==0)
 			{ 
-				this.ThrowException(new InvalidOperationSettingsException("The query cannot be left blank.",(IOperation)this));
+				this.ThrowException(new InvalidOperationSettingsException("The query cannot be left blank.",this));
 			}
 			if(this._filePath.Length==0)
 			{ 
-				this.ThrowException(new InvalidOperationSettingsException("The file path cannot be left blank.",(IOperation)this));
+				this.ThrowException(new InvalidOperationSettingsException("The file path cannot be left blank.",this));
 			}
 			return true;
 		}

@@ -93,7 +93,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 				{
 					// The processor is passed along so the exception can report which operation
 					// had the bad setting.
-					throw new InvalidPropertyValueException("The line thickness value '" + value.ToString() + "' is invalid, it must be a whole number greater than 0.", (IOperation)this);
+					throw new InvalidPropertyValueException("The line thickness value '" + value.ToString() + "' is invalid, it must be a whole number greater than 0.", this);
 				}
 				_lineThickness = value;
 			}
@@ -114,7 +114,7 @@ namespace GalsaDex.Framework.Imaging.Processors
 				// also make the step equal to the line thickness alone.
 				if (value < 1)
 				{
-					throw new InvalidPropertyValueException("The space thickness value '" + value.ToString() + "' is invalid, it must be a whole number greater than 0.", (IOperation)this);
+					throw new InvalidPropertyValueException("The space thickness value '" + value.ToString() + "' is invalid, it must be a whole number greater than 0.", this);
 				}
 				_spaceThickness = value;
 			}

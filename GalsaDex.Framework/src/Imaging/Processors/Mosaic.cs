@@ -290,7 +290,7 @@ namespace GalsaDex.Framework.Imaging.Processors
                     }
 
                     //calculate the percentage completed
-                    percentageComplete = (int)Math.Round((float)((float)pixelCount / (float)totalPixels) * 100.0f);
+                    percentageComplete = (int)Math.Round((float)pixelCount / totalPixels * 100.0f);
 
                     //if the percentage has changed by 1 percent or more
                     //update the percentage changed event

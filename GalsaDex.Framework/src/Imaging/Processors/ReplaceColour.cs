@@ -259,7 +259,7 @@ namespace GalsaDex.Framework.Imaging.Processors
                     }
 
                     // Calculate the percentage completed
-                    newPercentage = (int)((float)((float)pixelCount / (float)totalPixels) * 100.0f);
+                    newPercentage = (int)((float)pixelCount / totalPixels * 100.0f);
 
                     //If the percentage has changed by 1 percent or more - update the percentage changed event
                     if (newPercentage != oldPercentage)

@@ -129,8 +129,8 @@ namespace GalsaDex.Framework.Imaging.Processors
             // Places each right or bottom square so it overhangs the far edge by one pixel, matching
             // the -1 origin used on the left and top. With width 200 and radius 20, the right square
             // starts at x = 161 and spans 161..200.
-            int rightNudge = Convert.ToInt32(rightEdge - size.Width + 1);
-            int bottomNudge = Convert.ToInt32(bottomEdge - size.Height + 1);
+            int rightNudge = rightEdge - size.Width + 1;
+            int bottomNudge = bottomEdge - size.Height + 1;
 
             float fDegrees = 90;
 
