@@ -13,10 +13,7 @@ namespace GalsaDex.Framework.Controls
 	{
 			
 		[DllImport("user32.dll")]
-		private static extern long SetWindowLong ( IntPtr hwnd, int index, long val );
-
-		[DllImport("user32.dll", EntryPoint = "SetWindowLong")]
-		private static extern int SetWindowLong32 ( IntPtr hwnd, int index, int val );
+		private static extern int SetWindowLong ( IntPtr hwnd, int index, int val );
 
 		private const long WS_POPUP = 0x80000000;
 		private const long TTS_BALLOON = 0x40;
@@ -33,7 +30,7 @@ namespace GalsaDex.Framework.Controls
 			NativeWindow w =(NativeWindow) f.GetValue(toolTip);
 			// Skipped until the native window exists. The whole style is replaced, and adding the
 			// flags equals OR-ing them because their bits do not overlap.
-			if ( !(w.Handle.Equals(IntPtr.Zero)) )	SetWindowLong32(w.Handle,GWL_STYLE,unchecked((int)(WS_POPUP+TTS_BALLOON+TTS_NOFADE)));
+			if ( !(w.Handle.Equals(IntPtr.Zero)) )	SetWindowLong(w.Handle,GWL_STYLE,unchecked((int)(WS_POPUP+TTS_BALLOON+TTS_NOFADE)));
 
 		}
 		
