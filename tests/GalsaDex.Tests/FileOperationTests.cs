@@ -214,15 +214,15 @@ namespace GalsaDex.Tests
                 database.Open();
                 new OdbcCommand("DROP TABLE IF EXISTS processed_files; CREATE TABLE processed_files (name varchar(100), number int)", database).ExecuteNonQuery();
 
-                string files = Folder("a.txt", "b.txt");
+                string files = Folder("a.txt", "b.txt", "c'd.txt");
                 Run(Chain(new DsnExecuteQuery("dsntest", "INSERT INTO processed_files (name, number) VALUES ('[OriginalFileName]', [ImageNumber])", "dsntest", "dsntest")), files);
 
                 var rows = new List<string>();
                 using (var reader = new OdbcCommand("SELECT name, number FROM processed_files ORDER BY name", database).ExecuteReader())
                     while (reader.Read())
                         rows.Add(reader.GetString(0));
-                Assert.Equal(new[] { "a.txt", "b.txt" }, rows);
-                Assert.Equal(3L, Convert.ToInt64(new OdbcCommand("SELECT SUM(number) FROM processed_files", database).ExecuteScalar()));
+                Assert.Equal(new[] { "a.txt", "b.txt", "c'd.txt" }, rows);
+                Assert.Equal(6L, Convert.ToInt64(new OdbcCommand("SELECT SUM(number) FROM processed_files", database).ExecuteScalar()));
                 new OdbcCommand("DROP TABLE processed_files", database).ExecuteNonQuery();
             }
         }
@@ -265,7 +265,7 @@ namespace GalsaDex.Tests
         }
 
         [Fact]
-        public void FolderMonitorReportsAMissingFolderAndAPathChangedWhileEnabled()
+        public void FolderMonitorReportsAMissingFolderAPathChangedWhileEnabledAndAFailingHandler()
         {
             var errors = new List<string>();
             using (var monitor = new FolderMonitor { FolderPath = Path.Combine(Folder(), "missing"), SearchInterval = 50 })
@@ -277,6 +277,18 @@ namespace GalsaDex.Tests
             }
             Assert.Contains(errors, m => m.StartsWith("Can't change the path"));
             Assert.Contains(errors, m => m.EndsWith("does not exist."));
+
+            string folder = Folder();
+            using (var monitor = new FolderMonitor { FolderPath = folder, SearchInterval = 50, FileSizeCheckInterval = 50 })
+            {
+                monitor.FileCreated += (s, e) => { throw new IOException("The handler failed."); };
+                monitor.ExceptionThrown += (s, e) => { lock (errors) errors.Add(e.Exception.Message); };
+                monitor.Enabled = true;
+                Thread.Sleep(1500);
+                File.WriteAllText(Path.Combine(folder, "new"), "new");
+                for (int i = 0; i < 100 && !errors.Contains("The handler failed."); i++) Thread.Sleep(50);
+            }
+            Assert.Contains("The handler failed.", errors);
         }
 
         [Fact]

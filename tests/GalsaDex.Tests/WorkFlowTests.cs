@@ -157,6 +157,7 @@ namespace GalsaDex.Tests
             var bad = new SetVariable("Half", "[Width] +") { ValueType = VariableValueType.Number, VariableStore = variables };
             Assert.Throws<ProcessingException>(() => bad.Apply());
             Assert.Equal(320.5, variables.FindByName("Half").Value);
+            Assert.Equal(VariableValueType.Decimal, variables.FindByName("Half").ValueType);
         }
 
         [Fact]

@@ -20,6 +20,7 @@ namespace GalsaDex.Framework.IO
 		private Thread _thread = null;
 		private bool _enabled = false;
 		private Dictionary<string,string> _cache = null;
+		private readonly object _cacheLock = new object();
 		private int _searchInterval = 1000;
 		private int _fileSizeCheckInterval = 1000;
 		
@@ -42,13 +43,16 @@ namespace GalsaDex.Framework.IO
 				// the files already there as existing, not new.
 				if (!_enabled)
 				{
-					if (_cache != null)
+					lock (_cacheLock)
 					{
-						_cache.Clear();
-						_cache = null;
-					}
+						if (_cache != null)
+						{
+							_cache.Clear();
+							_cache = null;
+						}
 
-					_folderPath = value;
+						_folderPath = value;
+					}
 				}
 				else
 				{
@@ -104,20 +108,32 @@ namespace GalsaDex.Framework.IO
 			{
 				if (this._enabled)
 				{
-					if (Directory.Exists(this._folderPath))
+					// A pass that fails, such as on a folder removed or denied meanwhile or a
+					// FileCreated handler that throws, is reported and the next pass goes on.
+					try
 					{
-						// The first pass after the cache is dropped only records the current
-						// files. Files present at that point are never reported.
-						if (this._cache == null)
+						lock (_cacheLock)
 						{
-							PopulateCache();
-						}
+							if (Directory.Exists(this._folderPath))
+							{
+								// The first pass after the cache is dropped only records the current
+								// files. Files present at that point are never reported.
+								if (this._cache == null)
+								{
+									PopulateCache();
+								}
 
-						CompareFolderContentsWithCache();
+								CompareFolderContentsWithCache();
+							}
+							else
+							{
+								OnExceptionThrown(new Exception("Folder '" + this._folderPath + "' does not exist."));
+							}
+						}
 					}
-					else
+					catch (Exception ex) when (!(ex is ThreadAbortException))
 					{
-						OnExceptionThrown(new Exception("Folder '" + this._folderPath + "' does not exist."));
+						OnExceptionThrown(ex);
 					}
 				}
 
@@ -132,9 +148,12 @@ namespace GalsaDex.Framework.IO
 		/// </summary>
 		public void ResetFileListCache()
 		{
-			if (_cache != null)
+			lock (_cacheLock)
 			{
-				_cache.Clear();
+				if (_cache != null)
+				{
+					_cache.Clear();
+				}
 			}
 		}
 

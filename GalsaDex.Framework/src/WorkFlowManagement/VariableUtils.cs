@@ -1,4 +1,5 @@
 using System;
+using System.Data.Common;
 using System.Globalization;
 using System.Text.RegularExpressions;
 using GalsaDex.Framework.Interfaces.WorkFlowManagement;
@@ -11,6 +12,7 @@ namespace GalsaDex.Framework.WorkFlowManagement
     public static class VariableUtils
     {
         private static readonly Regex _tag = new Regex(@"\[([^\[\]]+)\]");
+        private static readonly Regex _sqlTextOrTag = new Regex(@"'(?:[^']|'')*'|\[([^\[\]]+)\]");
 
         /// <summary>
         /// Replaces each [Name] tag of a variable in the collection by its value; other text,
@@ -19,6 +21,43 @@ namespace GalsaDex.Framework.WorkFlowManagement
         public static string ReplaceVariableTags(string text, IVariableCollection variables)
         {
             return ReplaceVariableTags(text, variables, false);
+        }
+
+        /// <summary>
+        /// Sets the command's SQL with each tag of a variable in the collection, and each quoted
+        /// text holding such tags, replaced by a parameter named by parameterFormat from its
+        /// index ("?" for ODBC), and adds the values as the command's parameters, so that no
+        /// value can change the statement.
+        /// </summary>
+        public static void SetCommandText(DbCommand command, string sql, IVariableCollection variables, string parameterFormat)
+        {
+            command.CommandText = variables == null ? sql : _sqlTextOrTag.Replace(sql, delegate(Match match)
+            {
+                object value;
+                if (match.Groups[1].Success)
+                {
+                    IVariable variable = variables.FindByName(match.Groups[1].Value);
+                    if (variable == null)
+                    {
+                        return match.Value;
+                    }
+                    value = variable.Value ?? "";
+                }
+                else
+                {
+                    string text = match.Value.Substring(1, match.Length - 2).Replace("''", "'");
+                    value = ReplaceVariableTags(text, variables);
+                    if ((string)value == text)
+                    {
+                        return match.Value;
+                    }
+                }
+                DbParameter parameter = command.CreateParameter();
+                parameter.ParameterName = string.Format(parameterFormat, command.Parameters.Count);
+                parameter.Value = value;
+                command.Parameters.Add(parameter);
+                return parameter.ParameterName;
+            });
         }
 
         /// <summary>

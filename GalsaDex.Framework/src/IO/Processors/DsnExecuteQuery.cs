@@ -211,7 +211,8 @@ namespace GalsaDex.Framework.IO.Processors
 
 				MessageChanged("Executing Query (" + query + ")...");
 				
-				OdbcCommand odbcCommand = new OdbcCommand(query, odbcConnection);
+				OdbcCommand odbcCommand = new OdbcCommand(null, odbcConnection);
+				VariableUtils.SetCommandText(odbcCommand, _query, _variables, "?");
 				// Any rows or counts returned are discarded.
 				odbcCommand.ExecuteNonQuery();
 				odbcCommand.Dispose();

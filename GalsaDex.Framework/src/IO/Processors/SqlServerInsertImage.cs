@@ -148,7 +148,7 @@ namespace GalsaDex.Framework.IO.Processors
 
 				cmd=new SqlCommand(); 
 				cmd.Connection=conn;
-				cmd.CommandText=Query;
+				GalsaDex.Framework.WorkFlowManagement.VariableUtils.SetCommandText(cmd,this._query,this._variables,"@Variable{0}");
 				cmd.CommandType=System.Data.CommandType.Text;
 
 				if(this._type==SqlServerInsertImageType.Binary)

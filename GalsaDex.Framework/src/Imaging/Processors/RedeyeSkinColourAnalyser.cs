@@ -113,7 +113,7 @@ namespace GalsaDex.Framework.Imaging.Processors
                 // rows below are linked to it by that same name.
                 sqlComm.CommandText = @"Insert into [Image] (imageName) Values (@imageName)";
                 // Requires the workflow variables to contain [OriginalFileName]. If the lookup
-                // fails, the exception is caught below and null is returned.
+                // fails, the exception is caught below and reported.
                 sqlComm.Parameters.AddWithValue("@imageName", Convert.ToString((object)this._variables.FindByName("[OriginalFileName]").Value));
                   
                 sqlComm.ExecuteNonQuery();
@@ -186,9 +186,9 @@ namespace GalsaDex.Framework.Imaging.Processors
 				MessageChanged("Processing complete");
 				PercentageChanged(100);
 			}
-		    catch (Exception)
+		    catch (Exception ex)
 			{
-				/* ignore */
+				ThrowException(new ProcessingException("Unable to analyse the image because: " + ex.Message, null, ex));
 			}
 			finally
 			{
@@ -196,8 +196,6 @@ namespace GalsaDex.Framework.Imaging.Processors
 				if (sqlConn != null) sqlConn.Dispose();
 				if (bitmapLocked) localFastBitmap.UnlockBitmap();
 			}
-			// Is null if any step above threw, because the exception is swallowed and returnBitmap
-			// is never assigned.
 			return returnBitmap;
 		}
 

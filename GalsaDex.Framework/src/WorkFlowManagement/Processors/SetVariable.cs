@@ -73,7 +73,7 @@ namespace GalsaDex.Framework.WorkFlowManagement.Processors
         }
 
         /// <summary>
-        /// When the variable already exists, its type is still replaced by this value.
+        /// When the variable already exists, it keeps its own type.
         /// </summary>
         [PropertyInfo("Value Type", "The type of the variable if it doesn't exist and needs to be created.", "Basic Settings", null, 3)]
         public VariableValueType ValueType
@@ -109,12 +109,6 @@ namespace GalsaDex.Framework.WorkFlowManagement.Processors
                     MessageChanged(string.Format("Creating the variable '{0}' value...", _variableName));
                     theVariable = _variables.Add(new Variable(_variableName, null, VariableType.User, _valueType));
                 }
-                else
-                {
-                    // Changing the type here decides the result type and the expression format
-                    // used below.
-                    theVariable.ValueType = _valueType;
-                }
 
                 MessageChanged("Setting variable value...");
 
@@ -134,7 +128,7 @@ namespace GalsaDex.Framework.WorkFlowManagement.Processors
                     res = eval.Run();
                     
                     // The value is set only after the evaluation succeeds, so a bad expression
-                    // leaves the previous value, though the type change above stays.
+                    // leaves the previous value.
                     _variables.Set(_variableName, res);
 
                     MessageChanged("Variable updated successfully");
