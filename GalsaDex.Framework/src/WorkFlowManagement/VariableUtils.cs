@@ -12,7 +12,7 @@ namespace GalsaDex.Framework.WorkFlowManagement
     public static class VariableUtils
     {
         private static readonly Regex _tag = new Regex(@"\[([^\[\]]+)\]");
-        private static readonly Regex _sqlTextOrTag = new Regex(@"'(?:[^']|'')*'|\[([^\[\]]+)\]");
+        private static readonly Regex _sqlTextOrTag = new Regex(@"'(?:[^']|'')*'|" + _tag);
 
         /// <summary>
         /// Replaces each [Name] tag of a variable in the collection by its value; other text,
